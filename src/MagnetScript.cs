@@ -1,0 +1,97 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Meat magnet power-up: follows the hero and pulls pieces tagged BoneCollect while its time lasts.
+/// </summary>
+public class MagnetScript : MonoBehaviour
+{
+    public Transform Target {
+        get {
+            if (target == null)
+            {
+                target = FindObjectOfType<CharacterBehaviourScript>().transform;
+            }
+            return target;
+        }
+    }
+
+    private CircleCollider2D collider2d;
+	float forceRadius = 10;
+	float forceMultiplier = 12;
+	private Transform target;
+	float timeLeft = 0;
+
+	private void OnTriggerEnter2D(Collider2D other)
+	{
+        if (other.tag.Equals("BoneCollect"))
+        {
+            StartCoroutine(Magnet(other.transform));
+        }
+	}
+
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.tag.Equals("BoneCollect"))
+        {
+            // This passes a new enumerator instance, not the one started on enter.
+            StopCoroutine(Magnet(other.transform));
+        }
+    }
+
+	void OnEnable(){
+		GameManagerScript.Instance.heroGameState.isMagnetActive = true;
+	}
+
+	void OnDisable()
+	{
+		timeLeft = 0;
+		GameManagerScript.Instance.heroGameState.isMagnetActive = false;
+	}
+
+    IEnumerator Magnet(Transform t)
+    {
+        do {
+            yield return 0;
+                var vect = (Vector2)(Target.position - t.position);
+            // Pulls at 12 units per second until the piece is inactive or the time runs out.
+            t.position = Vector3.MoveTowards(t.position, Target.position, forceMultiplier * Time.deltaTime);
+        } while (t.gameObject.activeInHierarchy&&timeLeft>0);
+    }
+
+	IEnumerator ZasysaczMiesa()
+	{
+		while(timeLeft>0)
+		{
+			timeLeft -= Time.deltaTime;
+
+			yield return 0;
+
+			// Keeps the magnet on the hero and disables it when time runs out, which also clears
+			// isMagnetActive.
+			transform.position = Target.transform.position;
+		}
+
+		gameObject.SetActive(false);
+	}
+
+	public void StartWorking(int level)
+	{ 
+		gameObject.SetActive(true);
+		
+		if(!collider2d)
+		{
+			collider2d = gameObject.AddComponent<CircleCollider2D>();
+		}
+		
+		collider2d.isTrigger = true;
+		collider2d.radius = forceRadius;
+		
+		// Calling this again restarts the timer instead of adding to it.
+		StopAllCoroutines();
+		
+		// The duration is 6 seconds plus the level, so level 2 gives 8 s.
+		timeLeft = 6 + level;
+		StartCoroutine(ZasysaczMiesa());
+	}
+}

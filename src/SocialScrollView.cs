@@ -1,0 +1,186 @@
+using UnityEngine;
+using Facebook.MiniJSON;
+
+public class SocialScrollView : UIScrollView<SocialRow> {
+
+	public SocialRow prefab;
+	/// <summary>
+	/// Slot per reward in fixed order: invite, two likes, visit, follow, subscribe; rows already
+	/// claimed leave their slot null.
+	/// </summary>
+	SocialRow[] list = new SocialRow[6];
+	
+	FacebookManager fb;
+
+	public event System.Action<bool> listLoading;
+
+	void Awake()
+	{
+		fb = FindObjectOfType<FacebookManager>();
+		loadAction += load;
+		
+		// Rows are built only for rewards the saved state says are unclaimed.
+		if(!GameManagerScript.Instance.heroGameState.friendInvitePrizeRecived)
+		{
+			SocialRow o = Instantiate(prefab) as SocialRow;
+			addItemToList(o.gameObject);
+			
+			o.itemDescription = "Invite 10 friends";
+			o.itemButton = "Invite";
+			o.buttonAction += inviteFriend;
+			// Only the invite row sets a reward amount, so the others keep the prefab's text.
+			o.itemReward = "500";
+			
+			list[0] = o;
+		}
+		
+		if(!GameManagerScript.Instance.heroGameState.likeDinoFBPage)
+		{
+			SocialRow o = Instantiate(prefab) as SocialRow;
+			addItemToList(o.gameObject);
+			
+			o.itemDescription = "Like Dino the Beast on Facebook";
+			o.itemButton = "Like";
+			o.buttonAction += likeDino;
+			
+			list[1] = o;
+		}
+		
+		if(!GameManagerScript.Instance.heroGameState.likeTorvotorFBPage)
+		{
+			SocialRow o = Instantiate(prefab) as SocialRow;
+			addItemToList(o.gameObject);
+			
+			o.itemDescription = "Like TORVOTOR on Facebook";
+			o.itemButton = "Like";
+			o.buttonAction += likeTorvotor;
+			
+			list[2] = o;
+		}
+		
+		if(!GameManagerScript.Instance.heroGameState.visitTorvotorPage)
+		{
+			SocialRow o = Instantiate(prefab) as SocialRow;
+			addItemToList(o.gameObject);
+			
+			o.itemDescription = "Visit TORVOTOR webpage";
+			o.itemButton = "Visit";
+			o.buttonAction += visitTorvotor;
+			
+			list[3] = o;
+		}
+		
+		if(!GameManagerScript.Instance.heroGameState.followTorvotorTwitterPage)
+		{
+			SocialRow o = Instantiate(prefab) as SocialRow;
+			addItemToList(o.gameObject);
+			
+			o.itemDescription = "Follow TORVOTOR on Twitter";
+			o.itemButton = "Follow";
+			o.buttonAction += followTorvotor;
+			
+			list[4] = o;
+		}
+		
+		if(!GameManagerScript.Instance.heroGameState.subscribeTorvotorYT)
+		{
+			SocialRow o = Instantiate(prefab) as SocialRow;
+			addItemToList(o.gameObject);
+			
+			o.itemDescription = "Subscribe TORVOTOR on Youtube";
+			o.itemButton = "Subscribe";
+			o.buttonAction += subscribeTorvotor;
+			
+			list[5] = o;
+		}
+		
+
+		// Built after all rows are added so the scroll collider covers the full list.
+		createScrollCollider();	
+	}
+	
+	public void load(bool state)
+	{
+		// Inverts the flag before passing it on; throws if nobody subscribed to listLoading.
+		listLoading((!state));
+	}
+
+	
+	void Update()
+	{
+		base.Update();
+	}
+	
+	/// <summary>
+	/// Each tap advances one step: init, then login, then invite. The row is removed only on the
+	/// last step, and no prize is granted here.
+	/// </summary>
+	void inviteFriend()
+	{
+		if (!FB.IsInitialized)
+		{
+			fb.FacebookInit();
+		}
+		else if (!FB.IsLoggedIn)
+		{
+			fb.logUser();
+		}
+		else
+		{
+            fb.inviteFriends();
+			
+			removeItemFromList(list[0].gameObject);
+		}
+	}
+	
+	void likeDino()
+	{
+		Application.OpenURL("fb://page/000000000000001");
+		// The prize is granted right after the page opens, with no check that the player acted.
+		GameManagerScript.Instance.heroGameState.reciveSocialPrize((int)socialPrizes.LIKE_DINO);
+		removeItemFromList(list[1].gameObject);
+	}
+	
+	void likeTorvotor()
+	{
+		Application.OpenURL("fb://page/000000000000002");
+		GameManagerScript.Instance.heroGameState.reciveSocialPrize((int)socialPrizes.LIKE_TORVOTOR);
+		removeItemFromList(list[2].gameObject);
+	}
+	
+	void visitTorvotor()
+	{
+		Application.OpenURL("http://www.studio.example");
+		GameManagerScript.Instance.heroGameState.reciveSocialPrize((int)socialPrizes.VISIT_TORVOTOR);
+		removeItemFromList(list[3].gameObject);
+	}
+	
+	void followTorvotor()
+	{
+		Application.OpenURL("https://twitter.com/examplestudio");
+		GameManagerScript.Instance.heroGameState.reciveSocialPrize((int)socialPrizes.FOLLOW_TORVOTOR);
+		removeItemFromList(list[4].gameObject);
+	}
+	
+	void subscribeTorvotor()
+	{
+		Application.OpenURL("https://www.youtube.com/channel/EXAMPLE_CHANNEL_ID/feed");
+		GameManagerScript.Instance.heroGameState.reciveSocialPrize((int)socialPrizes.SUBSCRIBE_TORVOTOR);
+		removeItemFromList(list[5].gameObject);
+	}
+	
+	/// <summary>
+	/// Values cast to int for reciveSocialPrize, so their order must match what it expects.
+	/// </summary>
+	private enum socialPrizes
+	{
+		LIKE_DINO,
+		LIKE_TORVOTOR,
+		VISIT_TORVOTOR,
+		FOLLOW_TORVOTOR,
+		SUBSCRIBE_TORVOTOR,
+	}
+	
+	static bool inviteRewardRecived;
+
+}
