@@ -210,7 +210,7 @@ public class CaveManager : MonoBehaviour
 
     private void setupSounds()
     {
-        int level = GameManagerScript.Instance.GetCurrentLevel();
+        int level = GameManagerScript.Instance.GetCurrentLevel().LevelNumber;
     }
 
     private void getCurrentDino()

@@ -20,7 +20,7 @@ public class CommonAds : Ads
 
     private static CommonAds _instance;
 
-    void Awake()
+    protected override void Awake()
     {
         // Ads are initialized before the duplicate check, so a duplicate initializes them too
         // before it is destroyed.
@@ -68,7 +68,7 @@ public class CommonAds : Ads
         int currentLevel = 45; // 5 world, 9 levels
         foreach (GameLevel level in GameManagerScript.Instance.gameLevels.gameLevelsArray)
         {
-            if (level.LevelStatus == LevelStatus.Behind)
+            if (level.LevelStatus == LevelStatuses.Locked)
             {
                 currentLevel = level.LevelNumber - 1; // jestem w poziomie niukumpletnym wiec od razu skipuje juz w obecnym levelu
 

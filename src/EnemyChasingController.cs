@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Pathfinding.RVO;
 
 /// <summary>
 /// Drives the big dinosaur that chases the hero, or runs ahead of it in escaping mode, by setting

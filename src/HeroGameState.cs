@@ -471,6 +471,8 @@ public class HeroGameState
 			}
 
 			CurrentLevel().LevelStatus = DinoRunner.LevelStatuses.Completed;
+			if (CurrentLevel().LevelNumber < GameManagerScript.Instance.gameLevels.gameLevelsArray.Length)
+				GameManagerScript.Instance.gameLevels.gameLevelsArray[CurrentLevel().LevelNumber].LevelStatus = DinoRunner.LevelStatuses.Unlocked;
 			if (CurrentLevel().LevelNumber == 3)
 			{
 				if(doubleJumpState != PowerUpState.unlimited)

@@ -1627,4 +1627,20 @@ public class MainMenuGUIController : GUIController
 		}
 	}
 
+	/// <summary>
+	/// In the menu RewardAds itself grants the prize, starts the cooldown and hides the ad icon;
+	/// the menu hid nothing for the ad, so it has nothing to restore.
+	/// </summary>
+	public override void RewardAdsSuccess()
+	{
+	}
+
+	public override void RewardAdsFailed()
+	{
+	}
+
+	public override void RewardAdsSkipped()
+	{
+	}
+
 }

@@ -147,7 +147,7 @@ public class MissionsManager : MonoBehaviour {
             {
                 item.MissionState = Mission.MissionStates.active;
             }
-            if (item.FinishCondition == Mission.MissionFinishConditions.amount
+            if (item.FinishCondition == Mission.MissionFinishConditions.singleRun
                 || item.FinishCondition == Mission.MissionFinishConditions.givenTime
                 || item.FinishCondition == Mission.MissionFinishConditions.noCollision)
             {

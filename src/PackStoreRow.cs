@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class PackStoreRow : StoreRow {
 	
-	public event System.Action loadingAction;
+	public override event System.Action loadingAction;
 	
 	int _meat;
 	public int meat{ get{ return _meat;} 
@@ -105,7 +105,7 @@ public class PackStoreRow : StoreRow {
 	/// Child objects must exist before any count setter runs, since setters use packObject and the
 	/// icon objects.
 	/// </summary>
-	void Awake()
+	new void Awake()
 	{	
 		base.Awake();
 		
@@ -165,7 +165,7 @@ public class PackStoreRow : StoreRow {
 	/// Hides all three lists before buying so the loading indicator shows on its own; each list
 	/// object must exist or Find returns null and this throws.
 	/// </summary>
-	public void payment() 
+	public override void payment() 
 	{
 		((StoreController)FindObjectOfType<StoreController>()).indicator.gameObject.SetActive(true);			
 
@@ -176,7 +176,7 @@ public class PackStoreRow : StoreRow {
 		StoreData.Buy(payID);
 	}
 	
-	public void paymentMeat()
+	public override void paymentMeat()
 	{
 		// int.Parse throws on an empty or non-numeric meat price.
 		int price = int.Parse(itemPriceMeat);

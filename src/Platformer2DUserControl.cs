@@ -89,12 +89,12 @@ public class Platformer2DUserControl : MonoBehaviour
                 jump = Input.GetKeyDown(KeyCode.Space);
                 // The mode comparisons depend on the order of the activeButtonsModes enum: all is
                 // lowest, and later values enable fewer keys.
-                if (buttonMode <= SpawnerManager.activeButtonsModes.wide)
+                if (buttonMode <= SpawnerManager.activeButtonsModes.two)
                 {
                     crouch = Input.GetKey(KeyCode.C);
                     down = Input.GetKey(KeyCode.V);
                 }
-                if (buttonMode <= SpawnerManager.activeButtonsModes.SlowAttack)
+                if (buttonMode <= SpawnerManager.activeButtonsModes.three)
                 {
                     slow = Input.GetKey(KeyCode.X);
                 }

@@ -453,7 +453,7 @@ public class PlatformerCharacter2D : MonoBehaviour
     {
         yield return new WaitForSeconds(blinkTime);
 
-        if (GameManagerScript.Instance.heroGameState.currentState == DinoEvolutionStates.Running)
+        if (GameManagerScript.Instance.heroGameState.currentState == HeroGameState.HeroStates.alive)
         {
             anim.SetTrigger("Blink");
         }

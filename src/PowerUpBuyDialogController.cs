@@ -87,21 +87,21 @@ public class PowerUpBuyDialogController : MonoBehaviour
     {
         amountOfActive = 0;
 
-        if (gm.gameLevels.gameLevelsArray [3].LevelStatus != GameLevelsKeeper.LevelStatuses.levelLocked
+        if (gm.gameLevels.gameLevelsArray [3].LevelStatus != DinoRunner.LevelStatuses.Locked
             && heroGameState.doubleJumpState != HeroGameState.PowerUpState.unlimited) {
             jumpPanelEnable = true;
             amountOfActive ++;
         } else {
             jumpPanelEnable = false;
         }
-        if (gm.gameLevels.gameLevelsArray [6].LevelStatus != GameLevelsKeeper.LevelStatuses.levelLocked
+        if (gm.gameLevels.gameLevelsArray [6].LevelStatus != DinoRunner.LevelStatuses.Locked
             && heroGameState.toughSkinState != HeroGameState.PowerUpState.unlimited) {
             skinPanelEnable = true;
             amountOfActive ++;
         } else {
             skinPanelEnable = false;
         }
-        if (gm.gameLevels.gameLevelsArray [9].LevelStatus != GameLevelsKeeper.LevelStatuses.levelLocked
+        if (gm.gameLevels.gameLevelsArray [9].LevelStatus != DinoRunner.LevelStatuses.Locked
             && heroGameState.timeSlowState != HeroGameState.PowerUpState.unlimited) {
             timePanelEnable = true;
             amountOfActive ++;

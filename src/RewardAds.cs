@@ -25,7 +25,7 @@ public class RewardAds : Ads
 
     public GameObject iconObject; // uzupelnionaw kazdej Menu Scenie
 
-    void Awake()
+    protected override void Awake()
     {
         base.Awake();
         createInstance();
@@ -90,7 +90,7 @@ public class RewardAds : Ads
 
     public override void adShownSuccess()
     {
-        GUIController script = GUIController.getInstance();
+        GUIController script = GUIController.Instance;
         if (script != null)
             script.RewardAdsSuccess();
 
@@ -114,7 +114,7 @@ public class RewardAds : Ads
 
     public override void adSkipped()
     {
-        GUIController script = GUIController.getInstance();
+        GUIController script = GUIController.Instance;
         if (script != null)
             script.RewardAdsSuccess();
 
@@ -135,7 +135,7 @@ public class RewardAds : Ads
     public override void adShownFailed()
     {
         Debug.Log("adShownFailed");
-        GUIController script = GUIController.getInstance();
+        GUIController script = GUIController.Instance;
         if (script != null)
             script.RewardAdsSuccess();
 

@@ -491,11 +491,11 @@ public class RunnerGameController : GUIController
 		VSDialog.SetActive (false);
 		camera2dFollowScript.SetBaseCameraSize ();
 		
-		if (heroGameState.toughSkinState != HeroGameState.PowerUpState.disabled) {
+		if (heroGameState.toughSkinState != HeroGameState.PowerUpState.off) {
 			RechargeToughSkin ();
 		}
 		
-		if (heroGameState.timeSlowState != HeroGameState.PowerUpState.disabled) {
+		if (heroGameState.timeSlowState != HeroGameState.PowerUpState.off) {
 			timeSlowPowerUp.startRecharging (15, 0);
 		}
 		
@@ -1023,9 +1023,9 @@ public class RunnerGameController : GUIController
 		// Indices 3, 6 and 9 are the levels that unlock double jump, tough skin and time slow, in
 		// the order matched by the counts below. The store is shown only if at least one of these
 		// is unlocked and not yet unlimited.
-		if(gameLevels.gameLevelsArray [3].LevelStatus == GameLevel.LevelStates.disabled &&
-		  gameLevels.gameLevelsArray [6].LevelStatus == GameLevel.LevelStates.disabled &&
-		  gameLevels.gameLevelsArray [9].LevelStatus == GameLevel.LevelStates.disabled)
+		if(gameLevels.gameLevelsArray [3].LevelStatus == LevelStatuses.Locked &&
+		  gameLevels.gameLevelsArray [6].LevelStatus == LevelStatuses.Locked &&
+		  gameLevels.gameLevelsArray [9].LevelStatus == LevelStatuses.Locked)
 		{
 			return false;
 		}
@@ -1039,17 +1039,17 @@ public class RunnerGameController : GUIController
 		
 		
 		int unlockedPowerUps = 0;
-		if(GameManagerScript.Instance.gameLevels.gameLevelsArray[3].LevelStatus != GameLevel.LevelStates.disabled
+		if(GameManagerScript.Instance.gameLevels.gameLevelsArray[3].LevelStatus != LevelStatuses.Locked
 		   && heroGameState.doubleJumpState != HeroGameState.PowerUpState.unlimited)
 		{
 			unlockedPowerUps ++;
 		}
-		if(GameManagerScript.Instance.gameLevels.gameLevelsArray[6].LevelStatus != GameLevel.LevelStates.disabled
+		if(GameManagerScript.Instance.gameLevels.gameLevelsArray[6].LevelStatus != LevelStatuses.Locked
 		   && heroGameState.toughSkinState != HeroGameState.PowerUpState.unlimited)
 		{
 			unlockedPowerUps ++;
 		}
-		if(GameManagerScript.Instance.gameLevels.gameLevelsArray[9].LevelStatus != GameLevel.LevelStates.disabled
+		if(GameManagerScript.Instance.gameLevels.gameLevelsArray[9].LevelStatus != LevelStatuses.Locked
 		   && heroGameState.timeSlowState != HeroGameState.PowerUpState.unlimited)
 		{
 			unlockedPowerUps ++;
@@ -1499,7 +1499,7 @@ public class RunnerGameController : GUIController
 	private void BackAction(){
 		// Back closes the store only when no info sub-dialog is open. Otherwise back is handled by
 		// the current GUI state.
-		if (PowerUpDialog.activeInHierarchy && PowerUpDialogController().GetCurrentState() == PowerUpBuyDialogController.InfoDialogStates.disabled) {
+		if (PowerUpDialog.activeInHierarchy && PowerUpDialogController().GetCurrentState() == PowerUpBuyDialogController.guiStates.none) {
 			HidePowerUpDialog ();
 		} else {
 		switch (currentGUIState) {

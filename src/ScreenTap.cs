@@ -7,7 +7,7 @@ public class ScreenTap : MonoBehaviour {
     lotteryController lotController;
 	void Start ()
     {
-        GUIController = global::GUIController.getInstance();
+        GUIController = global::GUIController.Instance;
         pteroController = GetComponentInChildren<SlotMachinePterodactylController>();
         lotController = GetComponentInChildren<lotteryController>();
 	}

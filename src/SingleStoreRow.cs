@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class SingleStoreRow : StoreRow {
 	
-	public event System.Action loadingAction;
+	public override event System.Action loadingAction;
 	
 	string _itemDescription;
 	public string itemDescription{ get{ return _itemDescription;} 
@@ -132,7 +132,7 @@ public class SingleStoreRow : StoreRow {
 	
 	GameObject packType;
 	
-	void Awake()
+	new void Awake()
 	{	
 		base.Awake();
 		
@@ -161,7 +161,7 @@ public class SingleStoreRow : StoreRow {
 		
 	}
 	
-	public void payment() 
+	public override void payment() 
 	{
 		((StoreController)FindObjectOfType<StoreController>()).indicator.gameObject.SetActive(true);
 			
@@ -175,7 +175,7 @@ public class SingleStoreRow : StoreRow {
 		StoreData.Buy(payID);
 	}
 	
-	public void paymentMeat()
+	public override void paymentMeat()
 	{
 		// int.Parse throws on an empty or non-numeric meat price.
 		int price = int.Parse(itemPriceMeat);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Facebook.MiniJSON;
 
 public class SocialScrollView : UIScrollView<SocialRow> {
 
@@ -106,7 +105,7 @@ public class SocialScrollView : UIScrollView<SocialRow> {
 	}
 
 	
-	void Update()
+	new void Update()
 	{
 		base.Update();
 	}

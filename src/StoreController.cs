@@ -47,6 +47,19 @@ public class StoreController : GUIController
 		handler();
 	}
 
+	/// <summary>
+	/// ViewAdPressed hid the tabs, so a skipped or failed ad brings back the last tab too.
+	/// </summary>
+	public override void RewardAdsFailed ()
+	{
+		StartCoroutine(RewardAdsSuccessCoroutine());
+	}
+
+	public override void RewardAdsSkipped ()
+	{
+		StartCoroutine(RewardAdsSuccessCoroutine());
+	}
+
 
 	public void RestorePressed()
 	{

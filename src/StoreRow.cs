@@ -3,7 +3,7 @@ using UnityEngine;
 public class StoreRow : MonoBehaviour {
 	
 	/// <summary>
-	/// Declared virtual, while subclasses declare their own loadingAction with the same name.
+	/// Declared virtual; the subclasses override it.
 	/// </summary>
 	public virtual event System.Action loadingAction;
 	

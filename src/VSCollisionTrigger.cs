@@ -11,7 +11,7 @@ public class VSCollisionTrigger : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D other) {
 		if(
-			(GameManagerScript.Instance.heroGameState.currentState == HeroGameState.HeroStates.runState && !isBoss)
+			(GameManagerScript.Instance.heroGameState.currentState == HeroGameState.HeroStates.alive && !isBoss)
 		||
 			(GameManagerScript.Instance.heroGameState.currentState != HeroGameState.HeroStates.deadRun && isBoss)
 			) {

@@ -1,0 +1,162 @@
+// The menu side's scenes: MainMenuScene, LoadScene, IntroGameScene, OutroGameScene, TutorialsScene, ScoresScene.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+static partial class Scenes
+{
+	static void RegisterMenu()
+	{
+		Scene("MainMenuScene", MainMenu);
+		Scene("LoadScene", () => { MainCamera(); Obj("LoadAsync", null, typeof(LoadAsyncController)); });
+		Scene("IntroGameScene", Cutscene);
+		// The outro is a cutscene of the same make; src has no controller of its own for it.
+		Scene("OutroGameScene", Cutscene);
+		Scene("TutorialsScene", Tutorials);
+		Scene("ScoresScene", Scores);
+	}
+
+	static void MainMenu()
+	{
+		// The controller's object comes first: its Awake makes the game manager the rest reads.
+		MainMenuGUIController menu = Comp<MainMenuGUIController>("GUI");
+		GameObject gui = menu.gameObject;
+		menu.gameManagerPrefab = GameManager;
+		MainCamera();
+		Fader();
+		Obj("FacebookManager", null, typeof(FacebookManager));
+		BackgroundMenuController volcano = Comp<BackgroundMenuController>("Background");
+		volcano.eruption = Comp<ParticleSystem>("Eruption", volcano.gameObject);
+		volcano.blowInterval = 8f;
+		menu.DinoContainer = Obj("DinoContainer", null, typeof(MainMenuDinoController), typeof(Animator));
+		Obj("AchievementsObject/Popup").SetActive(false);
+		Obj("PromotionObject/Popup").SetActive(false);
+		PointsPanel(gui);
+
+		Comp<ScreenRelativePosition>("MenuStart", gui).verticalMargin = 5f;
+		Comp<ScreenRelativePosition>("MenuSettings", gui).verticalMargin = 5f;
+		foreach (string b in new[] { "MenuStart/Play", "MenuStart/Settings", "MenuStart/About", "MenuStart/MediaButton",
+			"MenuSettings/ChooseControls", "ButtonBack", "ExitDialog/ExitYes", "ExitDialog/ExitNo",
+			"Btns/Buttons/Cave", "Btns/Buttons/Store", "Btns/Buttons/Score", "Btns/Social/Facebook", "AdsButton/getFree",
+			"MediaButtons/m_IntroButton", "MediaButtons/m_OutroButton", "MediaButtons/m_TutorialsButton", "MediaButtons/m_TutorialsVsButton" })
+			Button(b, gui);
+
+		GameObject play = Obj("MenuPlay", gui, typeof(WorldsWidgetScript), typeof(LevelsWidgetScript));
+		Buttons("StagesLayout/Stage_", 1, 5, play);
+		for (int n = 1; n <= 45; n++) Button("LevelsLayout/Level_" + ((n - 1) / 9 + 1) + "_" + n, play);
+		foreach (string mode in new[] { "StoryMode", "EndlessMode" })
+			Obj("Canvas/Text", Button("SwitchModeButtons/" + mode, play), typeof(Text));
+		Button("SwitchModeButtons/PlayEndless", play);
+		Button("goToStageButtons/prevStageButton", play);
+		Button("goToStageButtons/nextStageButton", play);
+	}
+
+	// The meat and slot-machine panels ("PointsFieldsManager") of the menu, cave, shop and scores
+	// scenes; "Plus" opens the meat dialog, "eggPic" the slot machine.
+	public static PointsManager PointsPanel(GameObject parent = null)
+	{
+		PointsManager points = Comp<PointsManager>("PointsFieldsManager", parent);
+		GameObject g = points.gameObject;
+		points.Points = Obj("Points", g, typeof(ScreenRelativePosition));
+		points.SlotMachine = Obj("SlotMachine", g, typeof(ScreenRelativePosition));
+		foreach (string t in new[] { "Points/GuiText/PointsAmount", "SlotMachine/GuiText/TimeLeft", "SlotMachine/GuiText/losCount",
+			"BuyMeatsDialog/BuyMeat3kText", "BuyMeatsDialog/BuyMeat12kText", "BuyMeatsDialog/BuyMeat200kText" })
+			Obj(t, g, typeof(Text));
+		Obj("SlotMachine/kolko", g, typeof(SpriteRenderer));
+		Obj("loading", g, typeof(LoadingIndicator));
+		GuiButton("Points/Plus", g, g, "pointsClicked");
+		GuiButton("SlotMachine/eggPic", g, g, "slotMachineClicked").AddComponent<Animation>();
+		return points;
+	}
+
+	// A button read by GUIManager: it calls method on trigger's first MonoBehaviour.
+	public static GameObject GuiButton(string path, GameObject parent, GameObject trigger, string method)
+	{
+		GameObject b = Button(path, parent, typeof(GUIManager));
+		GUIManager m = b.GetComponent<GUIManager>();
+		m.trigger = trigger;
+		m.MethodToCall = method;
+		return b;
+	}
+
+	// The intro (and outro) cutscene: IntroController on the camera, the animated comic whose clip
+	// events call AnimationIntroController, the roar signs it shows and hides, and the skip button.
+	static void Cutscene()
+	{
+		MainCamera(typeof(IntroController)).GetComponent<IntroController>().gameManagerPrefab = GameManager;
+		Fader();
+		Button("Skip", null, typeof(SkipScript));
+		AnimationIntroController intro = Comp<AnimationIntroController>("Intro");
+		intro.gameObject.AddComponent<AudioSource>();
+		foreach (string sign in new[] { "Roar_3", "Roar_2", "Grrr_1", "Grrr_2", "Wrrr_1", "Wrrr_2", "Roar_1" })
+		{
+			intro.roar1 = Obj(sign, null, typeof(EggController), typeof(AudioSource));
+			Obj("Sign", intro.roar1, typeof(SpriteRenderer), typeof(Animator));
+			Obj("Crack", intro.roar1, typeof(SpriteRenderer), typeof(Animator));
+		}
+		ClipEvents clip = intro.gameObject.AddComponent<ClipEvents>();
+		clip.times = new[] { 0.5f, 2f, 3f, 4.5f, 9.5f, 10f, 10.5f };
+		clip.events = new[] { "AnimatorPlayMusic", "roar1Start", "roar1End", "roar2Start", "shortShakeScreen", "BlackScreen", "endAnimation" };
+	}
+
+	static void Tutorials()
+	{
+		TutorialsSceneManager tutorials = MainCamera(typeof(TutorialsSceneManager)).GetComponent<TutorialsSceneManager>();
+		tutorials.gameManagerPrefab = GameManager;
+		tutorials.runnerTutorials = new[] { RunnerTutorial("TutorialCrouch", false), RunnerTutorial("TutorialSlowMotion", true) };
+		tutorials.vsTutorials = Array.ConvertAll(new[] { "Tutorial3VSGameSpin", "Tutorial3VSPowerBar", "Tutorial3VSSlider", "Tutorial3VSTouchPoint", "Tutorial17VsPower" },
+			t => (GameObject)Resources.Load("TutorialsPrefab/" + t));
+		Fader();
+		foreach (string b in new[] { "Prev", "Next", "Back" }) Button(b, null, typeof(ButtonClickTutorialScene));
+	}
+
+	// src has no controller for the scores scene: it holds the table, its slider and the panels.
+	static void Scores()
+	{
+		MainCamera();
+		Fader();
+		PointsPanel();
+		TableSlider slider = Button("highscores_region", null, typeof(TableSlider)).GetComponent<TableSlider>();
+		slider.table = Obj("highscores_table").transform;
+		slider.minY = 0f;
+		slider.maxY = 20f;
+	}
+
+	// A runner tutorial (a level's TutorialPrefab, a page of the tutorials scene): its dino and the
+	// move to try, crouch (TutorialButtonTouch) or slow motion (TutorialButtonClick).
+	public static GameObject RunnerTutorial(string name, bool slowMotion)
+	{
+		GameObject t = Engine.CreatePrefab(name);
+		TutorialManagerScript m = t.AddComponent<TutorialManagerScript>();
+		m.dino = Comp<Animator>("Dino", t);
+		if (!slowMotion)
+		{
+			Button("ButtonDown", t, typeof(TutorialButtonTouch)).GetComponent<TutorialButtonTouch>().tutorialScript = m;
+			return t;
+		}
+		GameObject b = Button("ButtonTimeSlow", t, typeof(TutorialButtonClick));
+		TutorialButtonClick click = b.GetComponent<TutorialButtonClick>();
+		click.clickable = true;
+		click.currentValue = click.maxValue;
+		Comp<SpriteRenderer>("BackgroundLayer", b).sprite = Sprite.Create(new Texture2D(100, 100), new Rect(0f, 0f, 100f, 100f), new Vector2(0.5f, 0.5f), 100f);
+		Comp<SpriteRenderer>("Symbol", b);
+		return t;
+	}
+}
+
+// Stands in for a cutscene's animation clip: its events call the named methods on this object at
+// their times from the start, as Unity's animation events do.
+class ClipEvents : MonoBehaviour
+{
+	public float[] times;
+	public string[] events;
+	int next;
+	float start;
+
+	void Start() { start = Time.time; }
+
+	void Update()
+	{
+		while (next < events.Length && Time.time - start >= times[next]) SendMessage(events[next++]);
+	}
+}

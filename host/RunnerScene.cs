@@ -1,0 +1,9 @@
+// The RunnerScene scene and its prefabs (HOST-B fills this).
+using UnityEngine;
+
+static partial class Scenes
+{
+	static void RegisterRunner()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+// The SlotMachineScene scene and its prefabs (HOST-B fills this).
+using UnityEngine;
+
+static partial class Scenes
+{
+	static void RegisterSlotMachine()
+	{
+	}
+}

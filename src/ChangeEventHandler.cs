@@ -1,0 +1,1 @@
+public delegate void ChangeEventHandler(object sender, System.EventArgs e);

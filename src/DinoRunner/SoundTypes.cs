@@ -1,0 +1,8 @@
+namespace DinoRunner
+{
+	public enum SoundTypes
+	{
+		Music,
+		Effect
+	}
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// The connection error dialog, loaded from Resources ("ErrorDialog") when a store or Facebook
+/// action cannot be done, in front of the camera. A touch on the dialog closes it.
+/// </summary>
+public class ErrorDialogScript : MonoBehaviour
+{
+	public static void ShowErrorDialog ()
+	{
+		ErrorDialogScript dialog = Instantiate (Resources.Load<ErrorDialogScript> ("ErrorDialog")) as ErrorDialogScript;
+		dialog.transform.parent = Camera.main.transform;
+		dialog.transform.localPosition = Vector3.forward * 99;
+	}
+
+	void Update ()
+	{
+		if (Finger.state == Finger.State.BEGAN) {
+			Vector3 touchPosition = Finger.realPosition;
+			if (collider2D == Physics2D.OverlapPoint (new Vector2 (touchPosition.x, touchPosition.y))) {
+				Destroy (gameObject);
+			}
+		}
+	}
+}

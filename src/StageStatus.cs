@@ -1,0 +1,5 @@
+public enum StageStatus
+{
+	Locked,
+	Unlocked
+}

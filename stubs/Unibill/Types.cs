@@ -1,0 +1,38 @@
+// Stands in for the Unibill billing library's item, event and state types.
+using System.Globalization;
+
+public enum UnibillState { SUCCESS = 0 }
+
+public enum PurchaseType { Consumable, NonConsumable }
+
+public class PurchasableItem
+{
+	public string Id { get; private set; }
+	public string name { get; private set; }
+	public string description { get; private set; }
+	public PurchaseType PurchaseType { get; private set; }
+	public double priceInLocalCurrency { get; private set; }
+	public string isoCurrencySymbol { get { return "USD"; } }
+	public string localizedPriceString { get { return "$" + priceInLocalCurrency.ToString("0.00", CultureInfo.InvariantCulture); } }
+
+	public PurchasableItem(string id, string name, string description, PurchaseType type, double price)
+	{
+		Id = id; this.name = name; this.description = description; PurchaseType = type; priceInLocalCurrency = price;
+	}
+}
+
+public class PurchaseEvent
+{
+	public PurchasableItem PurchasedItem { get; private set; }
+	public string Receipt { get; private set; }
+
+	public PurchaseEvent(PurchasableItem item, string receipt)
+	{
+		PurchasedItem = item; Receipt = receipt;
+	}
+}
+
+namespace Unibill.Impl
+{
+	public enum BillerState { Uninitilised, PurchasesQueried, PurchasesValidated, Ready }
+}
