@@ -83,7 +83,7 @@ static partial class Scenes
 	// events call AnimationIntroController, the roar signs it shows and hides, and the skip button.
 	static void Cutscene()
 	{
-		MainCamera(typeof(IntroController)).GetComponent<IntroController>().gameManagerPrefab = GameManager;
+		MainCamera(typeof(IntroController), typeof(Camera2DFollow)).GetComponent<IntroController>().gameManagerPrefab = GameManager;
 		Fader();
 		Button("Skip", null, typeof(SkipScript));
 		AnimationIntroController intro = Comp<AnimationIntroController>("Intro");
@@ -110,9 +110,9 @@ static partial class Scenes
 		foreach (string b in new[] { "Prev", "Next", "Back" }) Button(b, null, typeof(ButtonClickTutorialScene));
 	}
 
-	// src has no controller for the scores scene: it holds the table, its slider and the panels.
 	static void Scores()
 	{
+		Comp<ScoresSceneController>("GUI", null).gameManagerPrefab = GameManager;
 		MainCamera();
 		Fader();
 		PointsPanel();
@@ -120,6 +120,7 @@ static partial class Scenes
 		slider.table = Obj("highscores_table").transform;
 		slider.minY = 0f;
 		slider.maxY = 20f;
+		Button("Back");
 	}
 
 	// A runner tutorial (a level's TutorialPrefab, a page of the tutorials scene): its dino and the

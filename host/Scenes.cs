@@ -4,8 +4,9 @@ using UnityEngine;
 
 static partial class Scenes
 {
-	// Buttons of one scene get distinct places on a 16 x 9 grid of one unit cells in the camera's view.
-	static int slot;
+	// Buttons of one scene get distinct places on a 16 x 9 grid of one unit cells in the camera's view,
+	// from the top left; buttons of prefabs take places from the bottom right.
+	static int slot, prefabSlot;
 	static bool inScene;
 
 	// Every scene and the prefabs the code loads; Program calls it after Engine.Reset.
@@ -63,12 +64,13 @@ static partial class Scenes
 
 	// A button: a sprite with a box collider at the next free grid place (in front, z -1, inside a
 	// prefab, so a dialog covers the scene), read by its click component (ButtonClick by default).
+	// A scene's builder makes scene buttons; any other time the buttons are a prefab's.
 	public static GameObject Button(string path, GameObject parent = null, Type click = null)
 	{
 		GameObject g = Obj(path, parent, typeof(SpriteRenderer), typeof(BoxCollider2D), click ?? typeof(ButtonClick));
 		g.GetComponent<BoxCollider2D>().size = new Vector2(0.9f, 0.9f);
-		g.transform.position = new Vector3(-7.5f + slot % 16, 4f - slot / 16 % 9, inScene ? 0f : -1f);
-		slot++;
+		int s = inScene ? slot++ : 143 - prefabSlot++ % 144;
+		g.transform.position = new Vector3(-7.5f + s % 16, 4f - s / 16 % 9, inScene ? 0f : -1f);
 		return g;
 	}
 

@@ -273,14 +273,15 @@ public class GameManagerScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Null until the loading scene has loaded the sounds, or for a name the sounds lack; the
-	/// sound is then not played.
+	/// Loads the sounds here when the game started without the loading scene. Null for a name the
+	/// sounds lack; the sound is then not played.
 	/// </summary>
 	private AudioClip GetClip(SoundNames name)
 	{
 		AudioClip clip = null;
-		if (soundsLoaded)
-			sounds.TryGetValue(name, out clip);
+		if (!soundsLoaded)
+			LoadSounds(Resources.Load<GameObject>("Audio/Sounds"));
+		sounds.TryGetValue(name, out clip);
 		return clip;
 	}
 

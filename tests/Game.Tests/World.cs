@@ -12,6 +12,8 @@ using Xunit;
 
 public abstract class World : IDisposable
 {
+	// The host's scene and prefab registry (internal to the host program).
+	static readonly Type scenes = Type.GetType("Scenes, Host", true);
 	static readonly string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
 	readonly string data;
 
@@ -30,6 +32,7 @@ public abstract class World : IDisposable
 		GameManagerScript.CurrentLevelNumber = 1;
 		RunnerGameController.startTime = 0f;
 		RunnerGameController.vsTime = 0f;
+		scenes.GetMethod("RegisterAll").Invoke(null, null);
 	}
 
 	public void Dispose()
@@ -38,12 +41,10 @@ public abstract class World : IDisposable
 		Directory.Delete(data, true);
 	}
 
-	// As a scene controller does it: Instantiate(gameManagerPrefab), its analytics reference set.
+	// As a scene controller does it: Instantiate(gameManagerPrefab).
 	protected static GameManagerScript StartGame()
 	{
-		GameObject prefab = Engine.CreatePrefab("GameManager");
-		prefab.AddComponent<GameManagerScript>().googleAnalytics = prefab.AddComponent<GoogleAnalyticsV3>();
-		UnityEngine.Object.Instantiate(prefab);
+		UnityEngine.Object.Instantiate((GameObject)scenes.GetField("GameManager").GetValue(null));
 		return GameManagerScript.Instance;
 	}
 

@@ -1,0 +1,132 @@
+// Missions: assignment (MissionsData), progress, reward and failure through MissionsManager's events.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MissionsTests : World
+{
+	static MissionsData Missions(GameManagerScript gm)
+	{
+		gm.InitMissionsManager();
+		return gm.GetComponent<MissionsManager>().MissionsModel;
+	}
+
+	static Mission ById(MissionsData model, int id)
+	{
+		return model.missionsArray.SelectMany(l => l).Single(m => m.id == id);
+	}
+
+	static int[] ActiveIds(MissionsData model)
+	{
+		return model.activeMissions.Select(m => m.id).ToArray();
+	}
+
+	// The main menu makes the game manager and shows the missions.
+	static GameManagerScript StartMenu()
+	{
+		Engine.LoadScene("MainMenuScene");
+		Engine.RunSeconds(0.5f);
+		return GameManagerScript.Instance;
+	}
+
+	[Fact]
+	public void Three_missions_with_distinct_targets_lowest_difficulty_first_and_refilled()
+	{
+		UseMissions("1 1 meat none 5", "2 1 meat none 50", "3 1 distance none 500", "4 2 score none 100", "5 2 winVS none 1");
+		GameManagerScript gm = StartMenu();
+		MissionsData model = Missions(gm);
+		Assert.Equal(new[] { 1, 3, 4 }, ActiveIds(model));
+		Assert.All(model.activeMissions, m => Assert.Equal(Mission.MissionStates.active, m.MissionState));
+
+		for (int i = 0; i < 5; i++) gm.heroGameState.collectMeats();
+		Assert.Equal(Mission.MissionStates.finished, ById(model, 1).MissionState);
+		gm.EventRestartGame();
+		Assert.Equal(Mission.MissionStates.disabled, ById(model, 1).MissionState);
+		Assert.Equal(new[] { 3, 4, 2 }, ActiveIds(model));
+	}
+
+	[Theory]
+	[InlineData(1, 100)]
+	[InlineData(3, 300)]
+	[InlineData(9, 1000)]
+	public void Finishing_a_mission_pays_its_difficultys_meat_and_saves(int difficulty, int reward)
+	{
+		UseMissions("1 1 meat none 50", "2 1 distance none 500", "3 " + difficulty + " winVS none 2");
+		GameManagerScript gm = StartMenu();
+		MissionsData model = Missions(gm);
+		HeroGameState hero = gm.heroGameState;
+
+		hero.AddVsEnemiesKilled();
+		Assert.Equal(1f, ById(model, 3).ProgressValue);
+		Assert.Equal(0, hero.currentMeatsCollected);
+		hero.AddVsEnemiesKilled();
+		Assert.Equal(reward, hero.currentMeatsCollected);
+
+		MissionsData saved = PlayerPrefsSerializer<MissionsData.MissionSerializer>.Load("missions").missionData;
+		Assert.Equal(Mission.MissionStates.finished, ById(saved, 3).MissionState);
+	}
+
+	[Fact]
+	public void A_collision_fails_a_no_collision_mission_until_the_restart_resets_it()
+	{
+		UseMissions("1 1 eatSmallDino noCollision 3", "2 1 meat none 50", "3 1 distance none 500");
+		GameManagerScript gm = StartMenu();
+		Mission mission = ById(Missions(gm), 1);
+		HeroGameState hero = gm.heroGameState;
+		hero.ResetLevel();
+		gm.EventEatSmallDino();
+		gm.EventEatSmallDino();
+		hero.AddSlotIndestructibility(1);
+		hero.SetIndestructibility(true);
+		hero.GetHit("Stone");
+		Assert.Equal(Mission.MissionStates.active, mission.MissionState);
+
+		hero.SetIndestructibility(false);
+		hero.GetHit("Stone");
+		gm.EventEatSmallDino();
+		Assert.Equal(Mission.MissionStates.failed, mission.MissionState);
+		Assert.Equal(2f, mission.ProgressValue);
+
+		gm.EventRestartGame();
+		Assert.Equal(Mission.MissionStates.active, mission.MissionState);
+		Assert.Equal(0f, mission.ProgressValue);
+		for (int i = 0; i < 3; i++) gm.EventEatSmallDino();
+		Assert.Equal(Mission.MissionStates.finished, mission.MissionState);
+		Assert.Equal(100, hero.currentMeatsCollected);
+	}
+
+	[Fact]
+	public void A_given_time_mission_fails_once_the_level_time_passes_it()
+	{
+		UseMissions("1 1 meat givenTime 10 3", "2 1 distance none 500", "3 1 score none 100");
+		GameManagerScript gm = StartMenu();
+		Mission mission = ById(Missions(gm), 1);
+		HeroGameState hero = gm.heroGameState;
+		hero.collectMeats();
+		Engine.RunSeconds(2.5f);
+		Assert.Equal(Mission.MissionStates.active, mission.MissionState);
+
+		Engine.RunSeconds(1.5f);
+		hero.collectMeats();
+		Assert.Equal(Mission.MissionStates.failed, mission.MissionState);
+		Assert.Equal(1f, mission.ProgressValue);
+
+		gm.EventRestartGame();
+		Assert.Equal(Mission.MissionStates.active, mission.MissionState);
+		Assert.Equal(0f, mission.ProgressValue);
+	}
+
+	[Fact(Skip = "src fault: MissionsManager.UpdateDistance adds (total - baseline) on every 2 s tick, so distance missions count the same metres again")]
+	public void Distance_missions_count_the_distance_run()
+	{
+		UseMissions("1 1 distance none 500", "2 1 meat none 50", "3 1 score none 100");
+		GameManagerScript gm = StartMenu();
+		Mission mission = ById(Missions(gm), 1);
+		gm.heroGameState.AddDistance(300f, 0f);
+		Engine.RunSeconds(2.1f);
+		Assert.Equal(300f, mission.ProgressValue);
+		Engine.RunSeconds(2f);
+		Assert.Equal(300f, mission.ProgressValue);
+		Assert.Equal(Mission.MissionStates.active, mission.MissionState);
+	}
+}
