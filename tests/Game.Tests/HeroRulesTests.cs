@@ -191,15 +191,19 @@ public class HeroRulesTests : World
 		Assert.Equal(times.Min(), gm.gameLevels.gameLevelsArray[0].bestTime);
 	}
 
+	// The reward popup of a won level credits the level's bonus (Constants table) and the perfect bonus.
 	[Theory]
-	[InlineData(1, 100)]
-	[InlineData(9, 500)]
-	[InlineData(20, 2000)]
-	[InlineData(45, 50000)]
-	[InlineData(0, 100)]
-	[InlineData(46, 100)]
-	public void Level_finished_meat_bonus(int level, int meat)
+	[InlineData(1, true, false, 100)]
+	[InlineData(20, true, false, 2000)]
+	[InlineData(45, true, true, 50500)]
+	[InlineData(9, false, true, 500)]
+	[InlineData(9, false, false, 0)]
+	public void The_win_reward_credits_the_level_bonus_and_the_perfect_bonus(int level, bool completed, bool perfect, int meat)
 	{
-		Assert.Equal(meat, Constants.GetLevelFinishedMeatsBonus(level));
+		HeroGameState hero = StartGame().heroGameState;
+		GameManagerScript.CurrentLevelNumber = level;
+		WinLevelReward reward = (WinLevelReward)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<WinLevelReward>("WinLevelReward"));
+		reward.ShowReward(completed, perfect, true);
+		Assert.Equal(meat, hero.currentMeatsCollected);
 	}
 }

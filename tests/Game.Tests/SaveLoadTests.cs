@@ -24,7 +24,7 @@ public class SaveLoadTests : World
 		first.SaveGame();
 		first.SaveSettings();
 
-		Engine.Reset();
+		Restart();
 		GameManagerScript second = StartGame();
 		Assert.NotSame(first, second);
 		HeroGameState loaded = second.heroGameState;
@@ -55,7 +55,7 @@ public class SaveLoadTests : World
 		Assert.Contains(7f, progress);
 		first.SaveMission();
 
-		Engine.Reset();
+		Restart();
 		GameManagerScript second = StartGame();
 		second.InitMissionsManager();
 		MissionsData loaded = second.GetComponent<MissionsManager>().MissionsModel;

@@ -19,7 +19,6 @@ public abstract class World : IDisposable
 
 	protected World()
 	{
-		Engine.Reset();
 		Engine.ThrowExceptions = true;
 		Engine.ResourcesPath = resources;
 		Engine.DataPath = data = Directory.CreateTempSubdirectory("dino-tests").FullName;
@@ -32,6 +31,13 @@ public abstract class World : IDisposable
 		GameManagerScript.CurrentLevelNumber = 1;
 		RunnerGameController.startTime = 0f;
 		RunnerGameController.vsTime = 0f;
+		Restart();
+	}
+
+	// The app starts (again): an empty world, the host's scenes and prefabs, the same data folder.
+	protected static void Restart()
+	{
+		Engine.Reset();
 		scenes.GetMethod("RegisterAll").Invoke(null, null);
 	}
 
