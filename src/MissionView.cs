@@ -76,7 +76,10 @@ public class MissionView : MonoBehaviour {
 	}
 	
 	void OnEnable() {
-		// Progress is refreshed each time the view is shown, before the rows read it.
+		// Progress is refreshed each time the view is shown, before the rows read it. A view just
+		// made has no rows yet: a mission finished now would reach it before Instance is set.
+		if (missionRowList.Count == 0)
+			return;
 		FindObjectOfType<MissionsManager>().UpdateProgressValues();
 		foreach (MissionRow missionRow in missionRowList) {
 			missionRow.UpdateContent();

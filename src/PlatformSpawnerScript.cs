@@ -89,6 +89,15 @@ public class PlatformSpawnerScript : MonoBehaviour
 		}
 	}
 
+	void Update()
+	{
+		// Plain platforms are laid up to the spawner, which moves ahead of the camera.
+		while(platformEndX < transform.position.x)
+		{
+			RandomSpawn(minEmptyLength, maxEmptyLength, minPlatformLength, maxPlatfromLength);
+		}
+	}
+
 	public void restart(int length = 0)
 	{
 		// Starting at -20 puts the platform end behind the spawner, so spawning begins at once.

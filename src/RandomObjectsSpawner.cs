@@ -59,6 +59,10 @@ public class RandomObjectsSpawner : MonoBehaviour
             platforms[platform].SpawnOrnamentOnPlatform (script.gameObject.Spawn (platforms[platform].transform.position));
             StartCoroutine (Spawn (script));
         }
+        else if (SpawnMode == SpawnModes.All || (SpawnMode == SpawnModes.OrnamentsAndCollectibles && script.type == SpawnerScript.SpawnType.Collectible))
+        {
+            platforms[platform].SpawnObjectOnPlatform (script.gameObject.Spawn (platforms[platform].transform.position));
+        }
 	}
 
 	public void stopSpawning ()

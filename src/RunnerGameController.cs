@@ -1060,6 +1060,7 @@ public class RunnerGameController : GUIController
 			return false;
 		}
 
+		currentGUIState = guiStates.powerUpBuyMenu;
 		Time.timeScale = 0;
 		uiScript.ActiveUI (false);
 		GameManagerScript.Instance.PauseAllSounds ();

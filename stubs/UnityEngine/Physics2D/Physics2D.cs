@@ -63,14 +63,17 @@ namespace UnityEngine
 			List<Collider2D> all = Live();
 			foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
 			{
-				if (body == null || body.isKinematic || !body.gameObject.activeInHierarchy)
+				if (body == null || !body.gameObject.activeInHierarchy)
 					continue;
-				body.velocity += new Vector2(0f, Gravity * body.gravityScale * dt);
+				// A kinematic body moves by its velocity alone: no gravity, no landing.
+				if (!body.isKinematic)
+					body.velocity += new Vector2(0f, Gravity * body.gravityScale * dt);
 				Vector2 move = body.velocity * dt;
 				body.transform.position += (Vector3)move;
 				if (body.angularVelocity != 0f)
 					body.transform.rotation = Quaternion.AngleAxis(body.angularVelocity * dt, Vector3.forward) * body.transform.rotation;
-				Land(body, move.y, all);
+				if (!body.isKinematic)
+					Land(body, move.y, all);
 			}
 
 			// Pairs touch when at least one side has a body that physics moves.
