@@ -42,6 +42,10 @@ static partial class Scenes
 		GameObject gui = vs.gameObject;
 		vs.gameManagerPrefab = GameManager;
 		vs.vsDifficultLevel = gui.AddComponent<VSDifficultLevel>();
+		// The scene's intro clip starts the fight music with an event.
+		ClipEvents music = gui.AddComponent<ClipEvents>();
+		music.times = new[] { 1f };
+		music.events = new[] { "PlayMusic" };
 		MainCamera();
 		Fader();
 		Obj("loading", gui, typeof(LoadingIndicator));
