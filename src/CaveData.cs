@@ -20,14 +20,11 @@ public class CaveData : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Each read appends the matching catalogue items again to the same static list, so reading
-	/// twice gives duplicates.
+	/// Each read rebuilds the list from the catalogue.
 	/// </summary>
 	public static List<PurchasableItem> CaveList {
 		get {
-			if (caveList == null) {
-				caveList = new List<PurchasableItem>();
-			}
+			caveList = new List<PurchasableItem>();
 			foreach (PurchasableItem item in IAP.Instance.AllPurchasableItems) {
 				if (isAllowedInCave (item.Id)) {
 					caveList.Add (item);
@@ -39,9 +36,7 @@ public class CaveData : MonoBehaviour
 	
 	public static List<PurchasableItem> PowerupsList {
 		get {
-			if (powerupsList == null) {
-				powerupsList = new List<PurchasableItem>();
-			}
+			powerupsList = new List<PurchasableItem>();
 			foreach (PurchasableItem item in IAP.Instance.AllPurchasableItems) {
 				if (isAllowedInPowerups (item.Id)) {
 					powerupsList.Add (item);
@@ -55,9 +50,7 @@ public class CaveData : MonoBehaviour
 	
 	public static List<PurchasableItem> AbilitesList {
 		get {
-			if (abilitesList == null) {
-				abilitesList = new List<PurchasableItem>();
-			}
+			abilitesList = new List<PurchasableItem>();
 			foreach (PurchasableItem item in IAP.Instance.AllPurchasableItems) {
 				if (isAllowedInAbilites(item.Id)) {
 					abilitesList.Add(item);

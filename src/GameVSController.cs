@@ -1154,7 +1154,7 @@ public class GameVSController : GUIController
                     reward.transform.parent = Camera.main.transform;
                     reward.transform.localPosition = Vector3.zero + Vector3.forward * 99;
 
-                    reward.ShowReward(scoreInfo.bestScore, scoreInfo.completed, scoreInfo.perfect);
+                    reward.ShowReward(scoreInfo.completed, scoreInfo.perfect, scoreInfo.bestScore);
 
                     yield return new WaitForSeconds(2.5f);
 

@@ -447,10 +447,9 @@ public class MissionsManager : MonoBehaviour {
         {
             if (item.MissionTarget == Mission.MissionTargets.distance && item.MissionState != Mission.MissionStates.failed)
             {
-                // Adds total distance minus the baseline on every two-second tick, and the
-                // baseline is never advanced. With baseline 100 and totals of 150 and 200,
-                // progress becomes 50 and then 150, so it grows faster than the distance run.
+                // Adds the distance run since the last tick, then moves the baseline to the total.
                 item.ProgressValue += value - item.ProgressStartValue;//jeżeli bieg sie przerwie w polowie dystansu, to pokrywa ta zmiena roznice zaczynajac bieg od początku
+                item.ProgressStartValue = value;
                 if (item.ProgressValue >= item.TargetValue)
                 {
                     MissionFinished(item);

@@ -1165,7 +1165,7 @@ public class RunnerGameController : GUIController
 				winLevelReward.transform.parent = mainCamera.transform;
 				winLevelReward.transform.localPosition = Vector3.zero + Vector3.forward * 99;
 				
-				winLevelReward.ShowReward (score.bestScore, score.completed, score.perfect);
+				winLevelReward.ShowReward (score.completed, score.perfect, score.bestScore);
 				yield return new WaitForSeconds (1f);
 			}
 			// Gives the reward animation time to play out before the win dialog freezes time.

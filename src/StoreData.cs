@@ -52,15 +52,13 @@ public static class StoreData
     }
     private static List<PurchasableItem> shopList;
     /// <summary>
-    /// The cached list is never cleared, so every read appends the matching catalogue items again;
-    /// reading it twice yields each item twice.
+    /// Each read rebuilds the list from the catalogue.
     /// </summary>
     public static List<PurchasableItem> ShopList
     {
         get
         {
-            if (shopList == null)
-                shopList = new List<PurchasableItem>();
+            shopList = new List<PurchasableItem>();
 
             // Catalogue order decides row order, not the order of storeIds.
             foreach (PurchasableItem item in IAP.Instance.AllPurchasableItems)
@@ -76,14 +74,13 @@ public static class StoreData
 
     private static List<PurchasableItem> meatList;
     /// <summary>
-    /// Same as ShopList: each read appends the matching items again to the cached list.
+    /// Same as ShopList: each read rebuilds the list.
     /// </summary>
     public static List<PurchasableItem> MeatList
     {
         get
         {
-            if (meatList == null)
-                meatList = new List<PurchasableItem>();
+            meatList = new List<PurchasableItem>();
 
             foreach (PurchasableItem item in IAP.Instance.AllPurchasableItems)
             {

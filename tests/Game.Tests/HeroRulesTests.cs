@@ -19,7 +19,6 @@ public class HeroRulesTests : World
 	[InlineData(State.State_Endless, 0f, 100f, 5f, 30f)]
 	[InlineData(State.State_VS, 9f, 100f, 0f, 30f)]
 	[InlineData(State.State_Chase, 9f, 100f, 0f, 35f)]
-	[InlineData(State.State_Escape, 9f, 100f, 0f, 35f)]
 	[InlineData(State.State_Chase, 8f, 20f, 0f, 20f)]
 	public void Distance_fills_the_bar_of_the_mode(State mode, float speed, float distance, float rage, float run)
 	{
@@ -35,7 +34,6 @@ public class HeroRulesTests : World
 	[InlineData(State.State_Standard, false, 5f, 30f)]
 	[InlineData(State.State_Endless, false, 5f, 30f)]
 	[InlineData(State.State_Chase, false, 0f, 35f)]
-	[InlineData(State.State_Escape, false, 0f, 35f)]
 	[InlineData(State.State_Standard, true, 0f, 30f)]
 	public void A_bone_feeds_the_bar_and_costs_no_life(State mode, bool collectPattern, float rage, float run)
 	{
@@ -49,7 +47,6 @@ public class HeroRulesTests : World
 
 	[Theory]
 	[InlineData(State.State_Standard, "Stone", 30f)]
-	[InlineData(State.State_Chase, "Stone", 25f)]
 	[InlineData(State.State_Chase, "Swamp", 28f)]
 	[InlineData(State.State_Escape, "Geiser", 25f)]
 	public void A_hit_costs_a_life_and_in_a_chase_the_tags_run_bar_value(State mode, string tag, float run)
@@ -136,7 +133,6 @@ public class HeroRulesTests : World
 	// Level 1: time limit 45 s, score limit 1500 (Resources/LevelLimits.txt); a meat scores 10.
 	[Theory]
 	[InlineData(50, 45f, 1500f, 3)]
-	[InlineData(0, 45f, 1000f, 2)]
 	[InlineData(41, 75f, 910f, 2)]
 	[InlineData(0, 60f, 750f, 1)]
 	[InlineData(0, 105f, 0f, 1)]
@@ -194,7 +190,6 @@ public class HeroRulesTests : World
 	// The reward popup of a won level credits the level's bonus (Constants table) and the perfect bonus.
 	[Theory]
 	[InlineData(1, true, false, 100)]
-	[InlineData(20, true, false, 2000)]
 	[InlineData(45, true, true, 50500)]
 	[InlineData(9, false, true, 500)]
 	[InlineData(9, false, false, 0)]

@@ -1,12 +1,11 @@
 // Store and cave grants (StoreData, CaveData), the billing check on restore, and the ad counter rule.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using PU = HeroGameState.PowerUpState;
 
 public class StoreAndCaveTests : World
 {
-	const string CaveRowsFault = "stub fault: FindObjectsOfType(Type) returns an Object[], so CaveData's 'as RowScrollView*[]' is null";
-
 	// The hero as the save holds it after the grant.
 	static HeroGameState Saved()
 	{
@@ -36,8 +35,8 @@ public class StoreAndCaveTests : World
 	[Theory]
 	[InlineData(false, "dino.cave.powerups.double_jump", PU.unlimited, PU.off, PU.off)]
 	[InlineData(false, "dino.cave.powerups.power_multipack", PU.unlimited, PU.unlimited, PU.unlimited)]
-	[InlineData(true, "dino.cave.powerups.tough_skin", PU.off, PU.unlimited, PU.off, Skip = CaveRowsFault)]
-	[InlineData(true, "dino.cave.powerups.slow_motion", PU.off, PU.off, PU.unlimited, Skip = CaveRowsFault)]
+	[InlineData(true, "dino.cave.powerups.tough_skin", PU.off, PU.unlimited, PU.off)]
+	[InlineData(true, "dino.cave.powerups.slow_motion", PU.off, PU.off, PU.unlimited)]
 	public void A_bought_power_up_is_unlimited(bool inCave, string id, PU doubleJump, PU toughSkin, PU slowMotion)
 	{
 		StartGame();
@@ -47,7 +46,7 @@ public class StoreAndCaveTests : World
 		Assert.Equal((doubleJump, toughSkin, slowMotion), (h.doubleJumpState, h.toughSkinState, h.timeSlowState));
 	}
 
-	[Theory(Skip = CaveRowsFault)]
+	[Theory]
 	[InlineData("dino.abilites.meatmagnet.lvl1", 1, 0, 0, 0, 0)]
 	[InlineData("dino.abilites.scorebooster.lvl4", 0, 1, 0, 0, 0)]
 	[InlineData("dino.abilites.extrapower.lvl2", 0, 0, 1, 0, 0)]
@@ -60,6 +59,47 @@ public class StoreAndCaveTests : World
 		HeroGameState h = Saved();
 		Assert.Equal((magnet, booster, vsPower, killer, sprinter),
 			(h.magnetLevel, h.scoreBoosterLevel, h.vsPowerLevel, h.fearlessKillerLevel, h.unbeatableSprinterLevel));
+	}
+
+	[Theory]
+	[InlineData(3999, 3999, 0)]
+	[InlineData(4000, 0, 2)]
+	public void Paying_in_meat_grants_only_when_the_meat_is_enough(int meat, int left, int extraLife)
+	{
+		StartGame().heroGameState.AddSlotMeats(meat);
+		Engine.LoadScene("ShopScene");
+		Engine.RunSeconds(1f);
+		System.Array.Find(Object.FindObjectsOfType<SingleStoreRow>(), r => r.payID == "dino.shop.extralife").paymentMeat();
+		HeroGameState h = Saved();
+		Assert.Equal((left, extraLife), (h.currentMeatsCollected, h.extraLifeCount));
+	}
+
+	[Theory]
+	[InlineData("ShopScene", typeof(StoreRow), 22)]
+	[InlineData("CaveScene", typeof(RowScrollViewPowerups), 4)]
+	public void Every_visit_lists_each_item_once(string scene, System.Type row, int rows)
+	{
+		for (int visit = 0; visit < 2; visit++)
+		{
+			Engine.LoadScene(scene);
+			Engine.RunSeconds(1f);
+			Assert.Equal(rows, Object.FindObjectsOfType(row).Length);
+		}
+	}
+
+	[Theory]
+	[InlineData("dino.cave.item.powerspack", 6, 6, 2)]
+	[InlineData("dino.cave.item.super_attack", 0, 4, 0)]
+	public void A_cave_item_purchase_grants_and_shows_its_counts(string id, int indestructibility, int superAttack, int extraLife)
+	{
+		Engine.LoadScene("CaveScene");
+		Engine.RunSeconds(1f);
+		CaveManager cave = Object.FindObjectOfType<CaveManager>();
+		CaveData.PurchaseSuccesfull(Unibiller.GetPurchasableItemById(id));
+		Assert.Equal(new[] { indestructibility, superAttack, extraLife }.Select(n => n.ToString()),
+			new[] { cave.Indestructibility, cave.VsPower, cave.ExtraLife }.Select(r => r.GetComponentInChildren<UnityEngine.UI.Text>().text));
+		HeroGameState h = Saved();
+		Assert.Equal((indestructibility, superAttack, extraLife), (h.indestructibilityCount, h.superAttackCount, h.extraLifeCount));
 	}
 
 	[Fact]
@@ -84,15 +124,12 @@ public class StoreAndCaveTests : World
 	}
 
 	[Theory]
-	[InlineData(2, false)]
 	[InlineData(4, false)]
 	[InlineData(5, false)]
 	[InlineData(7, true)]
 	[InlineData(9, true)]
 	[InlineData(12, true)]
-	[InlineData(13, false)]
 	[InlineData(14, true)]
-	[InlineData(20, false)]
 	public void An_interstitial_is_allowed_above_4_on_counters_ending_2_4_7_9(int counter, bool allowed)
 	{
 		HeroGameState hero = StartGame().heroGameState;

@@ -57,7 +57,10 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(g)) r.Add(g);
 				foreach (Component c in g.components) if (type.IsInstanceOfType(c)) r.Add(c);
 			}
-			return r.ToArray();
+			// As in Unity, an array of the requested type.
+			Object[] a = (Object[])Array.CreateInstance(type, r.Count);
+			r.CopyTo(a);
+			return a;
 		}
 
 		// ---- Instantiate: clones a GameObject with its children and components; references into the

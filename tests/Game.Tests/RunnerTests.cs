@@ -1,0 +1,64 @@
+// The hero's rules where they reach the runner (RunnerScene): a full bar wins the level, a deadly
+// hit ends the run, a charged tough skin (charged by the runner) absorbs a hit.
+using UnityEngine;
+using DinoRunner;
+using Xunit;
+
+public class RunnerTests : World
+{
+	// A returning player (controls tutorial seen) starts a level from the menu.
+	static HeroGameState Play(int level = 1)
+	{
+		HeroGameState hero = StartGame().heroGameState;
+		hero.tutorialNewControlsDisplayed = true;
+		GameManagerScript.CurrentLevelNumber = level;
+		Engine.LoadScene("RunnerScene");
+		Engine.RunSeconds(0.5f);
+		Assert.Equal(HeroGameState.HeroStates.alive, hero.currentState);
+		return hero;
+	}
+
+	// Bones fill the rage bar (level 1, standard) or the run bar (level 7, escape); the reward is the
+	// level's bonus and 500 for a perfect level.
+	[Theory]
+	[InlineData(1, 20, false, 600)]
+	[InlineData(7, 15, false, 800)]
+	[InlineData(1, 20, true, 100)]
+	public void A_full_bar_wins_the_level_and_credits_its_rewards(int level, int bones, bool hit, int reward)
+	{
+		HeroGameState hero = Play(level);
+		if (hit) hero.GetHit("Stone");
+		for (int i = 0; i < bones; i++) hero.GetHit("BoneCollect");
+		Assert.Equal(HeroGameState.HeroStates.win, hero.currentState);
+		Engine.RunSeconds(12f);
+
+		Assert.Equal(reward, hero.currentMeatsCollected - hero.levelMeatsCollected);
+		Restart();
+		GameManagerScript saved = StartGame();
+		Assert.Equal(1, saved.heroGameState.levelsFinished);
+		Assert.Equal(LevelStatuses.Completed, saved.gameLevels.gameLevelsArray[level - 1].LevelStatus);
+	}
+
+	[Theory]
+	[InlineData("LavaStone")]
+	[InlineData("PoisonedBushes")]
+	public void Lava_and_poisoned_bushes_take_all_lives(string tag)
+	{
+		HeroGameState hero = Play();
+		hero.GetHit(tag);
+		Assert.Equal(0, hero.currentLifePoints);
+		Assert.Equal(HeroGameState.HeroStates.dead, hero.currentState);
+		Assert.Equal(1f, hero.levelDeaths);
+	}
+
+	[Fact]
+	public void A_charged_tough_skin_absorbs_one_hit()
+	{
+		HeroGameState hero = Play();
+		hero.hitsToAvoid = 1;
+		hero.GetHit("Stone");
+		Assert.Equal(3, hero.currentLifePoints);
+		hero.GetHit("Stone");
+		Assert.Equal(2, hero.currentLifePoints);
+	}
+}
