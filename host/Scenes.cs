@@ -12,6 +12,7 @@ static partial class Scenes
 	// Every scene and the prefabs the code loads; Program calls it after Engine.Reset.
 	public static void RegisterAll()
 	{
+		slot = prefabSlot = 0;
 		RegisterCommon();
 		RegisterMenu();
 		RegisterRunner();

@@ -44,6 +44,8 @@ public class ScreenFaderController : MonoBehaviour
 		while (fade.MoveNext ()) {
 			yield return fade.Current;
 		}
+		// The next scene runs at normal speed, even when this one was left paused.
+		Time.timeScale = 1f;
 		Application.LoadLevel (Constants.GAME_SCENE_LOADING);
 	}
 

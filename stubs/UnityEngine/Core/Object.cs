@@ -27,7 +27,7 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject g = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
-			if (g != null) g.transform.Root.gameObject.keep = true;
+			if (g != null) g.keep = true;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }

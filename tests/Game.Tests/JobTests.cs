@@ -1,0 +1,196 @@
+// The player's jobs (JOBS.md §2), each played once through the host program as a user plays it:
+// Program.Main with the README's arguments, then what the job leaves behind (saves, scene, world).
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using DinoRunner;
+using Xunit;
+
+public class JobTests : World
+{
+	static readonly Type host = Type.GetType("Program, Host", true);
+	static readonly FieldInfo prefabSlot = Type.GetType("Scenes, Host", true).GetField("prefabSlot", BindingFlags.NonPublic | BindingFlags.Static);
+	static readonly string[] Level1 = { "click:Play", "click:Stage_1", "click:Level_1_1", "wait:16", "click:Standard" };
+
+	public JobTests()
+	{
+		// As in a new app process: no reward-ad cooldown or ad result left by an earlier test.
+		typeof(RewardAds).GetField("nextAdShowTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, default(DateTime));
+		Advertisement.NextResult = ShowResult.Finished;
+	}
+
+	// One app run: `Host ARGS --data DIR`; returns what it printed. Every click must find its button.
+	// The prefabs' buttons get their places as in a new process (the host's counter outlives a run).
+	static string Play(params string[] args)
+	{
+		prefabSlot.SetValue(null, 0);
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try { host.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, BindingFlags.DoNotWrapExceptions, null, new object[] { args.Concat(new[] { "--data", Engine.DataPath }).ToArray() }, null); }
+		finally { Console.SetOut(console); }
+		Assert.DoesNotContain("[Host] no active button", output.ToString());
+		return output.ToString();
+	}
+
+	static string[] Run(string[] start, params string[] more) { return start.Concat(more).ToArray(); }
+
+	// The hero in the save, read as the host reads it.
+	static HeroGameState Saved() { return (HeroGameState)host.GetMethod("SavedHero", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null); }
+
+	static HeroGameState Hero { get { return GameManagerScript.Instance.heroGameState; } }
+
+	// A prize of a reward ad or the slot machine: 1000 meat or one item.
+	static int Prizes(HeroGameState h) { return h.currentMeatsCollected / 1000 + h.extraLifeCount + h.indestructibilityCount + h.superAttackCount; }
+
+	// A save with levels 1..n won, written by the game itself.
+	static void WinLevels(int n)
+	{
+		GameManagerScript game = StartGame();
+		for (int i = 1; i <= n; i++)
+		{
+			GameManagerScript.CurrentLevelNumber = i;
+			game.heroGameState.ResetLevel();
+			game.heroGameState.Win(40f);
+		}
+		game.SaveGame();
+	}
+
+	[Fact]
+	public void J1_level_1_starts_through_the_intro_and_the_hero_runs_a_locked_level_does_not_start()
+	{
+		string log = Play("click:Play", "click:Stage_1", "click:Level_1_2", "click:Level_1_1", "wait:16", "click:Standard", "wait:4");
+		Assert.Equal(new[] { "MainMenuScene", "LoadScene", "IntroGameScene", "LoadScene", "RunnerScene" },
+			log.Split('\n').Where(l => l.StartsWith("[Scene] ")).Select(l => l.Substring(8).Trim()));
+		Assert.True(Hero.currentDistance > 0f && Hero.rageBarValue > 0f);
+	}
+
+	[Fact]
+	public void J2_a_chase_level_moves_the_run_bar_and_not_the_rage_bar()
+	{
+		WinLevels(4);
+		Play("click:Play", "click:Stage_1", "click:Level_1_5", "wait:3", "click:Standard", "wait:1", "click:backFromPowerUps", "wait:4");
+		Assert.Equal(Model.GameStates.State_Chase, Model.GAME_STATE);
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<EnemyChasingController>());
+		Assert.Equal(0f, Hero.rageBarValue);
+		Assert.NotEqual(30f, Hero.runBarValue);
+	}
+
+	[Fact]
+	public void J3_endless_mode_saves_the_best_distance_at_game_over()
+	{
+		Play("click:Play", "click:EndlessMode", "click:PlayEndless", "wait:3", "click:Standard", "wait:25", "click:BtnResDialogContinue", "wait:2");
+		Assert.Equal(Model.GameStates.State_Endless, Model.GAME_STATE);
+		Assert.True(Hero.currentDistance > 0f);
+		Assert.Equal(Hero.currentDistance, Saved().bestEndlessDistance);
+	}
+
+	[Fact]
+	public void J4_a_VS_fight_won_by_VS_power_counts_the_kill_and_returns_to_the_runner()
+	{
+		GameManagerScript game = StartGame();
+		game.heroGameState.AddSlotSuperAttack(1);
+		game.SaveHero();
+		// Four VS tutorials, then the VS power one.
+		Play("VSScene", "wait:1", "click:CloseButtonTutorial", "click:CloseButtonTutorial", "click:CloseButtonTutorial",
+			"click:CloseButtonTutorial", "click:CloseButtonTutorial", "click:BtnVSPower", "wait:12");
+		Assert.Equal((1, 0), (Saved().vsEnemiesKilled, Saved().superAttackCount));
+		Assert.Equal("RunnerScene", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J5_the_cave_sells_an_ability_level_for_meat_and_Escape_returns_to_the_menu()
+	{
+		GameManagerScript game = StartGame();
+		game.heroGameState.AddSlotMeats(1000);
+		game.SaveHero();
+		// The tap is on the first ability row's meat button (meat magnet; level 1 costs 200). The
+		// first Escape closes the list, the second leaves the cave.
+		Play("click:Cave", "wait:3", "click:abilities_btn", "wait:1", "tap:856,360", "wait:1", "key:Escape", "key:Escape", "wait:3");
+		Assert.Equal((1, 800), (Saved().magnetLevel, Saved().currentMeatsCollected));
+		Assert.Equal("MainMenuScene", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J6_a_store_purchase_for_money_is_unpaid_and_grants_nothing_and_Back_returns_to_the_menu()
+	{
+		// The first money button is the starter pack's (2000 meat, 4 + 4 + 2 items when paid).
+		Play("click:Store", "wait:3", "click:buy_dolars", "wait:1", "click:backButton", "wait:3");
+		HeroGameState h = Saved();
+		Assert.Equal((0, 0), (h.currentMeatsCollected, h.indestructibilityCount + h.superAttackCount + h.extraLifeCount));
+		Assert.Equal("MainMenuScene", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J7_the_free_ad_revives_the_hero_whatever_the_ad_reports()
+	{
+		Play(Run(Level1, "wait:20", "click:BtnResDialogGetFree", "wait:1", "--ad", "Skipped"));
+		Assert.Equal((HeroGameState.HeroStates.alive, Hero.initialLifePoints), (Hero.currentState, Hero.currentLifePoints));
+		Assert.Equal(1, GameManagerScript.Instance.resurrectAdsCounter);
+	}
+
+	[Fact]
+	public void J8_after_level_3_a_new_start_offers_the_power_ups_and_uses_one_of_the_three_double_jumps()
+	{
+		WinLevels(3);
+		Play("click:Play", "click:Stage_1", "click:Level_1_4", "wait:3", "click:Standard", "wait:1", "click:backFromPowerUps", "wait:1");
+		Assert.Equal((HeroGameState.PowerUpState.limited, 2), (Hero.doubleJumpState, Hero.doubleJumpCount));
+		Assert.True(UnityEngine.Object.FindObjectOfType<RunnerGameController>().doubleJumpPowerUp.gameObject.activeInHierarchy);
+	}
+
+	[Fact]
+	public void J10_a_mission_finished_in_a_run_pays_its_meat_and_is_replaced_and_the_missions_are_kept()
+	{
+		UseMissions("1 1 distance none 10", "2 1 meat none 500", "3 1 score none 99999", "4 1 runTime none 9999");
+		Play(Run(Level1, "wait:4", "click:ButtonPause", "click:MenuLevels", "wait:3"));
+		Assert.True(Hero.currentMeatsCollected >= 100);
+		Play();
+		var active = GameManagerScript.Instance.GetComponent<MissionsManager>().MissionsModel.activeMissions;
+		Assert.Equal(new[] { 2, 3, 4 }, active.Where(m => m.MissionState == Mission.MissionStates.active).Select(m => m.id).OrderBy(id => id));
+	}
+
+	[Theory]
+	[InlineData("Finished", 1)]
+	[InlineData("Skipped", 0)]
+	public void J13_the_menu_reward_ad_gives_a_prize_only_when_watched_to_the_end(string result, int prizes)
+	{
+		Play("wait:2", "click:getFree", "wait:2", "--ad", result);
+		Assert.Equal(prizes, Prizes(Saved()));
+	}
+
+	[Fact]
+	public void J14_the_rate_popup_after_level_3_can_be_turned_off_for_good()
+	{
+		WinLevels(2);
+		Play("click:Play", "click:Stage_1", "click:Level_1_3", "wait:3", "click:Standard", "wait:2", "click:ButtonPause", "click:MenuLevels", "wait:3", "click:DontShowRate");
+		Assert.False(Saved().showRateDialog);
+	}
+
+	[Fact]
+	public void J15_a_social_row_opens_its_page_and_credits_100_meat()
+	{
+		string log = Play("click:Store", "wait:3", "click:socialButton", "wait:1", "click:buy_on", "wait:1");
+		Assert.Contains("[OpenURL] fb://page/", log);
+		Assert.Equal(100, Saved().currentMeatsCollected);
+	}
+
+	[Fact]
+	public void J16_a_second_start_gives_a_lot_and_the_slot_machine_spends_it_on_one_prize()
+	{
+		Play();
+		Play("click:eggPic", "wait:2", "tap:640,360", "wait:4", "tap:640,360", "wait:3");
+		Assert.Equal((0, 1), (Saved().lotsCount, Prizes(Saved())));
+		Assert.Equal("MainMenuScene", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J17_the_controls_mode_picked_in_the_menu_settings_is_kept_after_a_restart()
+	{
+		Play("click:Settings", "wait:1", "click:ChooseControls", "click:ScreenClick");
+		Play();
+		Assert.Equal(Settings.ControlsModes.ScreenClick, GameManagerScript.Instance.settings.controlsMode);
+	}
+}
