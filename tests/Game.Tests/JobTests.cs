@@ -12,7 +12,6 @@ using Xunit;
 public class JobTests : World
 {
 	static readonly Type host = Type.GetType("Program, Host", true);
-	static readonly FieldInfo prefabSlot = Type.GetType("Scenes, Host", true).GetField("prefabSlot", BindingFlags.NonPublic | BindingFlags.Static);
 	static readonly string[] Level1 = { "click:Play", "click:Stage_1", "click:Level_1_1", "wait:16", "click:Standard" };
 
 	public JobTests()
@@ -23,10 +22,8 @@ public class JobTests : World
 	}
 
 	// One app run: `Host ARGS --data DIR`; returns what it printed. Every click must find its button.
-	// The prefabs' buttons get their places as in a new process (the host's counter outlives a run).
 	static string Play(params string[] args)
 	{
-		prefabSlot.SetValue(null, 0);
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
