@@ -11,7 +11,6 @@ static partial class Scenes
 		foreach (string[] icons in new[] { CaveManager.abilitiesListIcon, CaveManager.itemsListIcon, CaveManager.powerupsListIcon })
 			foreach (string icon in icons)
 				Engine.RegisterPrefab("CaveScene/Atlas/CaveAtlasARGB/" + icon, new Sprite { name = icon });
-		Prefab("CaveScene/Collection/ParticleCollection", typeof(ParticleSystem));
 
 		foreach (string list in new[] { "Abilities", "Items", "Powerups" })
 		{
@@ -29,8 +28,9 @@ static partial class Scenes
 				a.PriceMoneyObject = money;
 				a.PriceMeatObject = meat;
 				a.LevelObject = Comp<Text>("LevelObject", row);
-				foreach (string s in new[] { "abilities_icon", "roar_icon", "levelBar" }) Obj(s, row, typeof(SpriteRenderer));
-				Obj("WykrzyknikObject/Sale", row, typeof(SpriteRenderer)).SetActive(false);
+				foreach (string s in new[] { "abilities_icon", "roar_icon" }) Obj(s, row, typeof(SpriteRenderer));
+				// The sale mark, the first child of WykrzyknikObject.
+				Obj("WykrzyknikObject/Sale", row);
 			}
 			else if (list == "Items")
 			{
@@ -62,7 +62,7 @@ static partial class Scenes
 		PointsPanel();
 		GUICave gui = Comp<GUICave>("GUICave");
 		camera.guiCave = gui;
-		Obj("Background", null, typeof(SpriteRenderer), typeof(Animator));
+		Obj("Background", null, typeof(Animator));
 		BoxCollider2D ground = Comp<BoxCollider2D>("Ground");
 		ground.size = new Vector2(40f, 1f);
 		ground.transform.position = new Vector3(0f, 0f, 5f);
@@ -117,8 +117,8 @@ static partial class Scenes
 		foreach (string b in new[] { "ButtonBack", "abilities_btn", "collection_btn", "items_btn", "powerups_btn", "LeftArrow", "RightArrow" })
 			Button(b, gui.gameObject, typeof(ButtonClickCave));
 		// The tabs' first child is their "new" mark.
-		Obj("Wykrzyknik", Obj("abilities_btn", gui.gameObject), typeof(SpriteRenderer)).SetActive(false);
-		Obj("Wykrzyknik", Obj("collection_btn", gui.gameObject), typeof(SpriteRenderer)).SetActive(false);
+		Obj("Wykrzyknik", Obj("abilities_btn", gui.gameObject)).SetActive(false);
+		Obj("Wykrzyknik", Obj("collection_btn", gui.gameObject)).SetActive(false);
 
 		// The counters of what the hero holds: indestructibility, super attack, extra life.
 		RowLeftViewItems[] counters = new RowLeftViewItems[3];

@@ -16,13 +16,13 @@ static partial class Scenes
 
 		GameObject rewardAds = Prefab("Ads/RewardAds", typeof(RewardAds));
 		rewardAds.GetComponent<RewardAds>().adRegion = "rewardedVideoZone";
+		// RewardAds hides its RewardInfo itself.
 		GameObject info = Obj("RewardInfo", rewardAds, typeof(RewardInfoScript));
 		foreach (string prize in new[] { "bone_prize", "heart_prize", "indestructibility_prize", "vs_power_prize" })
 		{
 			Obj(prize + "/Text", info, typeof(TypogenicText));
 			Obj(prize, info, typeof(SpriteRenderer)).SetActive(false);
 		}
-		info.SetActive(false);
 		Prefab("Ads/CommonAds", typeof(CommonAds)).GetComponent<CommonAds>().adRegion = "defaultZone";
 		Prefab("IAP", typeof(IAP));
 
@@ -31,8 +31,7 @@ static partial class Scenes
 		{
 			Sound s = Comp<Sound>(n.ToString(), sounds);
 			s.Name = n;
-			s.SoundType = n.ToString().Contains("Music") ? SoundTypes.Music : SoundTypes.Effect;
-			s.AudioClip = new AudioClip { name = n.ToString() };
+			s.AudioClip = new AudioClip();
 		}
 
 		// Dialogs: their buttons are read by ButtonClick and reach the scene's GUIController.
@@ -72,6 +71,5 @@ static partial class Scenes
 	static void MissionRowParts(GameObject row)
 	{
 		foreach (string t in new[] { "Canvas/DescriptionText", "Canvas/ProgressText", "Canvas/Reward/RewardText" }) Obj(t, row, typeof(Text));
-		for (int i = 1; i <= 12; i++) Obj("Canvas/Icon/MissionIcon" + i, row, typeof(SpriteRenderer));
 	}
 }

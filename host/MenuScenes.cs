@@ -19,11 +19,8 @@ static partial class Scenes
 	static void MainMenu()
 	{
 		// The controller's object comes first: its Awake makes the game manager the rest reads.
-		MainMenuGUIController menu = Comp<MainMenuGUIController>("GUI");
+		MainMenuGUIController menu = Controller<MainMenuGUIController>();
 		GameObject gui = menu.gameObject;
-		menu.gameManagerPrefab = GameManager;
-		MainCamera();
-		Fader();
 		Obj("FacebookManager", null, typeof(FacebookManager));
 		BackgroundMenuController volcano = Comp<BackgroundMenuController>("Background");
 		volcano.eruption = Comp<ParticleSystem>("Eruption", volcano.gameObject);
@@ -42,7 +39,7 @@ static partial class Scenes
 			Button(b, gui);
 
 		GameObject play = Obj("MenuPlay", gui, typeof(WorldsWidgetScript), typeof(LevelsWidgetScript));
-		Buttons("StagesLayout/Stage_", 1, 5, play);
+		for (int n = 1; n <= 5; n++) Button("StagesLayout/Stage_" + n, play);
 		for (int n = 1; n <= 45; n++) Button("LevelsLayout/Level_" + ((n - 1) / 9 + 1) + "_" + n, play);
 		foreach (string mode in new[] { "StoryMode", "EndlessMode" })
 			Obj("Canvas/Text", Button("SwitchModeButtons/" + mode, play), typeof(Text));
@@ -112,13 +109,10 @@ static partial class Scenes
 
 	static void Scores()
 	{
-		Comp<ScoresSceneController>("GUI", null).gameManagerPrefab = GameManager;
-		MainCamera();
-		Fader();
+		Controller<ScoresSceneController>();
 		PointsPanel();
 		TableSlider slider = Button("highscores_region", null, typeof(TableSlider)).GetComponent<TableSlider>();
 		slider.table = Obj("highscores_table").transform;
-		slider.minY = 0f;
 		slider.maxY = 20f;
 		Button("Back");
 	}

@@ -41,7 +41,6 @@ static partial class Scenes
 		GameObject dino = Piece("SmallDino", "Enemy", typeof(EnemyRunnerController), typeof(Animator), typeof(Rigidbody2D), typeof(CircleCollider2D));
 		dino.GetComponent<Rigidbody2D>().gravityScale = 4f;
 		dino.GetComponent<CircleCollider2D>().center = new Vector2(0f, 0.5f);
-		Obj("GroundCheck", dino);
 		GameObject ornament = Piece("Ornament", null, typeof(OrnamentRandomizerScript), typeof(SpawnInitScript));
 		Trigger(Piece("Collection", "Collection"), 0.5f);
 		foreach (BonusCollectScript.Bonuses b in Enum.GetValues(typeof(BonusCollectScript.Bonuses)))
@@ -75,7 +74,6 @@ static partial class Scenes
 		chaser.AddComponent<Animator>();
 		chaser.AddComponent<Rigidbody2D>().gravityScale = 4f;
 		chaser.AddComponent<CircleCollider2D>().center = new Vector2(0f, 0.5f);
-		Obj("GroundCheck", chaser);
 		Obj("Dust", chaser, typeof(ParticleSystem));
 
 		// Levels 0..45: a stage is 9 levels with its hero, its VS enemy and, on its last level, its
@@ -99,9 +97,7 @@ static partial class Scenes
 		for (int n = 1; n <= 9; n++)
 			Prefab("EndlessLevels/Level" + n, typeof(EndlessLevelsPatterns)).GetComponent<EndlessLevelsPatterns>().patternsArray = patterns;
 
-		Prefab("Backgrounds/Day", typeof(SpriteRenderer));
-		Prefab("Backgrounds/Night", typeof(SpriteRenderer));
-		Obj("dino_upper_body/dino_head/CeilingCheck", HeroBody(Hero("HeroStates/HeroState1", typeof(PlatformerCharacter2D))));
+		HeroBody(Hero("HeroStates/HeroState1", typeof(PlatformerCharacter2D)));
 		Hero("HeroStates/HeroMultiple", typeof(PlatformerMultipleCharacter2D));
 		for (int n = 1; n <= 5; n++) HeroBody(Prefab("HeroStates/HeroDynamic" + n));
 
@@ -115,8 +111,6 @@ static partial class Scenes
 		Comp<ObjectPool>("ObjectPool").startupPools = pieces.ConvertAll(p => new ObjectPool.StartupPool { prefab = p, size = p.GetComponent<EnemyRunnerController>() ? 0 : 4 }).ToArray();
 		GameObject cam = MainCamera(typeof(Camera2DFollow));
 		Fader();
-		Obj("PlatformsRoot");
-		Obj("EnemiesRoot");
 		Obj("FacebookManager", null, typeof(FacebookManager));
 
 		RunnerGameController r = Comp<RunnerGameController>("GUI");
@@ -125,36 +119,30 @@ static partial class Scenes
 		r.backgroundDay = new Color(0.55f, 0.8f, 0.95f);
 		r.backgroundNight = new Color(0.1f, 0.1f, 0.25f);
 		GameDialogs(gui);
-		GameObject vs = Obj("VSDialog", gui);
-		VSDialogController vsd = vs.AddComponent<VSDialogController>();
-		vsd.vsSign = Obj("vsSign", vs, typeof(SpriteRenderer));
-		vsd.claws = Obj("claws", vs, typeof(SpriteRenderer));
+		GameObject vs = Obj("VSDialog", gui, typeof(VSDialogController));
+		vs.GetComponent<VSDialogController>().claws = Obj("claws", vs);
 		vs.SetActive(false);
 		Button("ButtonPause", gui);
-		PowerUpDialog(gui, r);
+		PowerUpDialog(gui);
 
 		GameObject ui = Obj("UI", gui, typeof(UIScript), typeof(ScreenRelativePosition));
 		ui.GetComponent<ScreenRelativePosition>().screenEdge = ScreenRelativePosition.ScreenEdge.Top;
 		Obj("MeatsText", ui, typeof(TypogenicText));
-		Obj("Fill", Obj("RageBar", ui, typeof(BarScript), typeof(BarShakeController)));
-		GameObject slider = Obj("SliderRunner", ui, typeof(Slider), typeof(BarShakeController));
-		Obj("SliderStart", slider);
-		Obj("SliderHandle", slider);
+		Obj("RageBar", ui, typeof(BarScript), typeof(BarShakeController));
+		Obj("SliderRunner", ui, typeof(Slider), typeof(BarShakeController));
 		for (int i = 1; i <= 10; i++) Obj("LifePoints/Heart" + i, ui, typeof(HeartLifePoint), typeof(Animation));
 		Obj("DistanceObject/DistanceValue", ui, typeof(TypogenicText));
-		GameObject icons = Obj("BonusIcons", gui, typeof(BonusIconScript));
-		foreach (string b in Enum.GetNames(typeof(BonusCollectScript.Bonuses))) Obj(b, icons, typeof(SpriteRenderer)).SetActive(false);
+		Obj("BonusIcons", gui, typeof(BonusIconScript));
 
 		// The power-up charge buttons; only slow motion is tapped, the others show their charge.
 		GameObject powerUps = Obj("PowerUpButtons", gui);
 		r.toughPowerUp = Comp<PowerUpClick>("ButtonToughSkin", powerUps);
 		r.doubleJumpPowerUp = Comp<PowerUpClick>("ButtonDoubleJump", powerUps);
 		r.timeSlowPowerUp = Button("ButtonTimeSlow", powerUps).AddComponent<PowerUpClick>();
-		foreach (PowerUpClick p in new[] { r.toughPowerUp, r.doubleJumpPowerUp, r.timeSlowPowerUp }) Obj("BackgroundLayer", p.gameObject, typeof(SpriteRenderer));
 		Obj("Aura", Button("ButtonImmortality", gui, typeof(ButtonImmortality))).SetActive(false);
 		// The touch zones' buttons in their order: jump, down, slow, attack.
 		r.ControlButtons = Obj("ControlButtons", gui);
-		foreach (string b in new[] { "ButtonJump", "ButtonDown", "ButtonSlow", "ButtonAttack" }) Obj(b, r.ControlButtons, typeof(ButtonRunnerTouchEffect), typeof(SpriteRenderer));
+		foreach (string b in new[] { "ButtonJump", "ButtonDown", "ButtonSlow", "ButtonAttack" }) Obj(b, r.ControlButtons, typeof(ButtonRunnerTouchEffect));
 		Obj("loading", gui, typeof(LoadingIndicator));
 
 		// The GUI moves with the camera, in front of the level.
@@ -164,11 +152,10 @@ static partial class Scenes
 
 	// The in-game power-up shop: one panel per power-up (named as GetForFree reads them), buying for
 	// money, meat or an ad through GUIManager buttons, the meat panel and the info pop-up.
-	static void PowerUpDialog(GameObject gui, RunnerGameController r)
+	static void PowerUpDialog(GameObject gui)
 	{
 		PowerUpBuyDialogController d = Comp<PowerUpBuyDialogController>("PowerUpBuyDialoginGame", gui);
 		GameObject g = d.gameObject;
-		d.runnerGameController = r;
 		GameObject[] panels = new GameObject[3];
 		string[] names = { "DoubleJump", "ToughSkin", "TimeSlow" };
 		for (int i = 0; i < 3; i++)
@@ -184,15 +171,14 @@ static partial class Scenes
 		d.jumpPanel = panels[0];
 		d.skinPanel = panels[1];
 		d.timePanel = panels[2];
-		d.backButton = Button("backFromPowerUps", g);
+		Button("backFromPowerUps", g);
 		foreach (string b in new[] { "infoButtonJump", "infoButtonSkin", "infoButtonTime" }) Button(b, g);
 		GameObject info = Obj("InfoDialog", g, typeof(PopupWindow));
 		Obj("Canvas/Title", info, typeof(Text));
 		Obj("Canvas/Description", info, typeof(Text));
 		Button("InfoDialogExit", info);
 		info.SetActive(false);
-		d.pointsPanels = PointsPanel(g).gameObject;
-		Comp<SpriteRenderer>("Points", d.pointsPanels);
+		Comp<SpriteRenderer>("Points", PointsPanel(g).gameObject);
 		g.SetActive(false);
 	}
 
@@ -206,11 +192,9 @@ static partial class Scenes
 		GameObject res = Dialog(gui, "ResurrectionDialog", "BtnResDialogContinue", "BtnResDialogExtraLife", "BtnResDialogResurrection", "BtnResDialogGetFree");
 		res.AddComponent<ResurrectionDialogScript>();
 		Obj("heart/CountText", res, typeof(TypogenicText));
-		Obj("egg", res, typeof(SpriteRenderer));
 		Obj("clock", res, typeof(ResurrectionClock), typeof(Animator));
 		Obj("BtnResDialogExtraLife", res, typeof(Animator));
 		Obj("BtnResDialogResurrection", res, typeof(Animator));
-		foreach (string icon in new[] { "extraLife_icon", "resurrect_icon" }) Obj("BtnResDialogGetFree/container/" + icon, res, typeof(SpriteRenderer));
 	}
 
 	static GameObject Dialog(GameObject gui, string name, params string[] buttons)

@@ -75,12 +75,6 @@ static partial class Scenes
 		return g;
 	}
 
-	// Buttons named prefix+i for i in first..last, under parent.
-	public static void Buttons(string prefix, int first, int last, GameObject parent, Type click = null)
-	{
-		for (int i = first; i <= last; i++) Button(prefix + i, parent, click);
-	}
-
 	// An asset that Resources.Load(path) returns, holding the given components.
 	public static GameObject Prefab(string path, params Type[] components)
 	{
@@ -99,6 +93,17 @@ static partial class Scenes
 		g.transform.position = new Vector3(0f, 0f, -10f);
 		foreach (Type t in components) g.AddComponent(t);
 		return g;
+	}
+
+	// A scene's controller on "GUI", holding the game manager prefab its Awake makes the game manager
+	// from, then the scene's camera and fader.
+	public static T Controller<T>() where T : GUIController
+	{
+		T c = Comp<T>("GUI");
+		c.gameManagerPrefab = GameManager;
+		MainCamera();
+		Fader();
+		return c;
 	}
 
 	// The screen fader every scene has: "ScreenFader", tagged fader, with its dimming and top sprites.

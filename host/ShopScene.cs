@@ -27,32 +27,26 @@ static partial class Scenes
 		Obj("Canvas/Text", social, typeof(Text));
 		Obj("pack_store_meat/Canvas/count", social, typeof(Text));
 		GuiButton("buy_on", social, social, "buttonTriger");
-		Obj("received", social, typeof(SpriteRenderer));
 
 		Scene("ShopScene", Shop);
 	}
 
-	// A store row: title, the buy-for-money and buy-for-meat buttons with their prices, the BOUGHT mark.
+	// A store row: title, the buy-for-money and buy-for-meat buttons with their prices.
 	static GameObject StoreRow(string path, Type row)
 	{
 		GameObject g = Prefab(path, row, typeof(SpriteRenderer));
 		Obj("Canvas/Title", g, typeof(Text));
 		Obj("price", GuiButton("Canvas/buy_dolars", g, g, "payment"), typeof(Text));
 		Obj("price", GuiButton("Canvas/buy_meats", g, g, "paymentMeat"), typeof(Text));
-		Obj("Canvas/BOUGHT", g, typeof(SpriteRenderer));
 		return g;
 	}
 
 	static void Shop()
 	{
-		// The controller's Awake makes the game manager the lists read.
-		StoreController store = Comp<StoreController>("GUI");
-		GameObject gui = store.gameObject;
-		store.gameManagerPrefab = GameManager;
-		MainCamera();
-		Fader();
+		// The controller's Awake makes the game manager the lists read; its loading indicator comes first.
+		GameObject gui = Controller<StoreController>().gameObject;
 		Obj("FacebookManager", null, typeof(FacebookManager));
-		store.indicator = Comp<LoadingIndicator>("loading", gui);
+		Obj("loading", gui, typeof(LoadingIndicator));
 		string[] tabs = { "storeButton", "meatButton", "socialButton", "adButton", "restoreButton", "backButton" };
 		string[] methods = { "StorePressed", "MeatPressed", "SocialPressed", "ViewAdPressed", "RestorePressed", "BackPressed" };
 		for (int i = 0; i < tabs.Length; i++) GuiButton(tabs[i], gui, gui, methods[i]);

@@ -12,10 +12,10 @@ static partial class Scenes
 			Fader();
 			PointsPanel();
 			GameObject machine = Obj("SlotMachineGame", null, typeof(ScreenTap), typeof(SlotMachineController));
-			Obj("Pterodactyl", machine, typeof(SlotMachinePterodactylController), typeof(Animator), typeof(SpriteRenderer)).transform.localPosition = new Vector3(0f, 3f, 0f);
+			Obj("Pterodactyl", machine, typeof(SlotMachinePterodactylController), typeof(Animator)).transform.localPosition = new Vector3(0f, 3f, 0f);
 			// The reel's pictures in AwardKind order.
 			GameObject reel = Obj("Reel", machine, typeof(lotteryController));
-			foreach (string prize in Enum.GetNames(typeof(AwardKind))) Obj(prize, reel, typeof(SpriteRenderer));
+			foreach (string prize in Enum.GetNames(typeof(AwardKind))) Obj(prize, reel);
 		});
 	}
 }

@@ -15,21 +15,15 @@ static partial class Scenes
 			GameObject enemy = Prefab("VSEnemies/VS_Enemy" + n, pack ? typeof(VSCharacterGroupController) : typeof(VSCharacterController));
 			enemy.tag = "Enemy";
 			for (int i = 1; i <= (pack ? 3 : 1); i++)
-				Obj("Dino" + i, enemy, typeof(Animator), typeof(SpriteRenderer)).transform.localPosition = new Vector3(i - 1f, 0f, 0f);
+				Obj("Dino" + i, enemy, typeof(Animator)).transform.localPosition = new Vector3(i - 1f, 0f, 0f);
 		}
-		for (int n = 1; n <= 5; n++) Obj("Dino", Prefab("HeroStates/VS_HeroState" + n, typeof(VSCharacterController)), typeof(Animator), typeof(SpriteRenderer));
+		for (int n = 1; n <= 5; n++) Obj("Dino", Prefab("HeroStates/VS_HeroState" + n, typeof(VSCharacterController)), typeof(Animator));
 		// The chapter comics shown after a stage's boss (chapter + 1: 2..6), left by their skip button.
 		for (int n = 2; n <= 6; n++)
 		{
-			GameObject comic = Prefab("Cutscenes/Cutscene" + n, typeof(ComixFinal));
-			for (int i = 1; i <= 5; i++)
-			{
-				Obj("Slide" + i, comic, typeof(SpriteRenderer));
-				Obj("RelativePositionPoints/p" + i, comic).transform.localPosition = new Vector3(i * 20f - 20f, 0f, 0f);
-			}
-			GameObject skip = Obj("SkipBtnContainer", comic, typeof(BoxCollider2D));
+			GameObject skip = Obj("SkipBtnContainer", Prefab("Cutscenes/Cutscene" + n, typeof(ComixFinal)), typeof(BoxCollider2D));
 			skip.transform.localPosition = new Vector3(6f, -4f, 0f);
-			Obj("SkipButton", skip, typeof(SpriteRenderer), typeof(Animator));
+			Obj("SkipButton", skip, typeof(Animator));
 		}
 
 		Scene("VSScene", VS);
@@ -38,16 +32,13 @@ static partial class Scenes
 	static void VS()
 	{
 		// The controller first: its Awake makes the game manager and the fighters.
-		GameVSController vs = Comp<GameVSController>("GUI");
+		GameVSController vs = Controller<GameVSController>();
 		GameObject gui = vs.gameObject;
-		vs.gameManagerPrefab = GameManager;
-		vs.vsDifficultLevel = gui.AddComponent<VSDifficultLevel>();
+		gui.AddComponent<VSDifficultLevel>();
 		// The scene's intro clip starts the fight music with an event.
 		ClipEvents music = gui.AddComponent<ClipEvents>();
 		music.times = new[] { 1f };
 		music.events = new[] { "PlayMusic" };
-		MainCamera();
-		Fader();
 		Obj("loading", gui, typeof(LoadingIndicator));
 		GameDialogs(gui);
 		Dialog(gui, "LowVSPowerDialog", "BtnLowVSPowerDialog", "BtnCloseLowVSPowerDialog");
@@ -58,23 +49,20 @@ static partial class Scenes
 		GameObject fight = Obj("FightContainer");
 		Obj("HeroContainer", fight, typeof(Animator)).transform.localPosition = new Vector3(-4f, 0f, 0f);
 		Obj("EnemyContainer", fight, typeof(Animator)).transform.localPosition = new Vector3(4f, 0f, 0f);
-		GameObject top = Obj("TopBarContainer");
 		foreach (string bar in new[] { "VS_heroLifeBar", "VS_enemyLifeBar" })
 		{
-			VSLifeBarController life = Comp<VSLifeBarController>(bar, top);
-			life.bar = Obj("Bar", life.gameObject, typeof(SpriteRenderer)).transform;
+			VSLifeBarController life = Comp<VSLifeBarController>(bar);
+			life.bar = Obj("Bar", life.gameObject).transform;
 		}
 		// The fight texts, each with its wordings, and the end signs.
 		foreach (string popup in new[] { "CriticTextContainer", "MissTextContainer", "SuperAttackTextContainer" })
 		{
 			GameObject p = Obj(popup, null, typeof(RandomPopup));
-			for (int i = 1; i <= 2; i++) Obj("Text" + i, p, typeof(SpriteRenderer)).SetActive(false);
+			for (int i = 1; i <= 2; i++) Obj("Text" + i, p).SetActive(false);
 		}
 		GameObject end = Obj("EndImgContainer", null, typeof(Animator));
 		foreach (string sign in new[] { "WinImg", "LoseImg", "WinSign", "LoseSign" }) Obj(sign, end, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().enabled = false;
-		Obj("WinText/Text", null, typeof(SpriteRenderer)).SetActive(false);
-		Obj("WinText").AddComponent<WinTextController>();
-		Obj("vsSign", null, typeof(SpriteRenderer));
+		Obj("Text", Obj("WinText", null, typeof(WinTextController))).SetActive(false);
 		BackgroundMenuController volcano = Comp<BackgroundMenuController>("VolcanoMenu");
 		volcano.eruption = Comp<ParticleSystem>("Eruption", volcano.gameObject);
 
@@ -85,7 +73,7 @@ static partial class Scenes
 		{
 			Game game = Comp<Game>("Games/" + types[i]);
 			game.gameType = types[i];
-			game.indicator = Obj("Indicator", game.gameObject, typeof(SpriteRenderer)).transform;
+			game.indicator = Obj("Indicator", game.gameObject).transform;
 			vs.gamesArray[i] = game.gameObject;
 			game.gameObject.SetActive(false);
 		}

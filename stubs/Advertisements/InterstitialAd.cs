@@ -13,7 +13,7 @@ namespace GoogleMobileAds.Api
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
-		public string Message { get; set; }
+		public string Message { get; }
 	}
 
 	public class InterstitialAd

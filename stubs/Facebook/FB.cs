@@ -19,11 +19,6 @@ public static class FB
 		if (callback != null) callback(true);
 	}
 
-	public static void Logout()
-	{
-		IsLoggedIn = false;
-	}
-
 	public static void AppRequest(string message, Action<bool> callback)
 	{
 		if (callback != null) callback(true);

@@ -21,15 +21,11 @@ public class PurchasableItem
 	}
 }
 
+// No purchase completes here, so no event is ever made.
 public class PurchaseEvent
 {
-	public PurchasableItem PurchasedItem { get; private set; }
-	public string Receipt { get; private set; }
-
-	public PurchaseEvent(PurchasableItem item, string receipt)
-	{
-		PurchasedItem = item; Receipt = receipt;
-	}
+	public PurchasableItem PurchasedItem { get; }
+	public string Receipt { get; }
 }
 
 namespace Unibill.Impl

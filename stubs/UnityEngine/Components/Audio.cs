@@ -1,10 +1,7 @@
-// Stands in for UnityEngine.AudioSource and AudioClip: they keep what plays; nothing is heard.
+// Stands in for UnityEngine.AudioSource and AudioClip: the source keeps its settings and whether it plays; nothing is heard.
 namespace UnityEngine
 {
-	public class AudioClip : Object
-	{
-		public float length { get; set; }
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
@@ -15,12 +12,10 @@ namespace UnityEngine
 		// The playback position in seconds.
 		public float time { get; set; }
 		public bool isPlaying { get; private set; }
-		// The clip PlayOneShot played last.
-		public AudioClip LastOneShot { get; private set; }
 
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { LastOneShot = clip; }
+		public void PlayOneShot(AudioClip clip) { }
 	}
 }

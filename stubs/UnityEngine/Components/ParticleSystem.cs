@@ -3,18 +3,12 @@ namespace UnityEngine
 {
 	public class ParticleSystem : Component
 	{
-		public float duration { get; set; } = 5f;
-		public bool loop { get; set; }
+		public float duration { get; } = 5f;
 		public bool enableEmission { get; set; } = true;
 		public Color startColor { get; set; } = Color.white;
 
 		bool playing;
 		float playedAt, simulated;
-
-		float elapsed { get { return Time.time - playedAt + simulated; } }
-
-		// A system that does not loop stops after its duration.
-		public bool isPlaying { get { return playing && (loop || elapsed < duration); } }
 
 		public void Play()
 		{
@@ -23,11 +17,10 @@ namespace UnityEngine
 			simulated = 0f;
 		}
 
-		public void Stop() { playing = false; }
-
+		// A played system is alive for its duration (time Simulate skipped counts too).
 		public bool IsAlive(bool withChildren)
 		{
-			if (isPlaying)
+			if (playing && Time.time - playedAt + simulated < duration)
 				return true;
 			if (withChildren)
 				foreach (ParticleSystem child in GetComponentsInChildren<ParticleSystem>())

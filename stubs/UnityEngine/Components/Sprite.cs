@@ -1,12 +1,9 @@
-// Stands in for UnityEngine.Sprite and Texture2D: image assets reduced to their sizes.
+// Stands in for UnityEngine.Sprite and Texture2D: image assets; a sprite keeps its size and pivot, nothing is drawn.
 namespace UnityEngine
 {
 	public class Texture2D : Object
 	{
-		public int width { get; private set; }
-		public int height { get; private set; }
-
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public class Sprite : Object

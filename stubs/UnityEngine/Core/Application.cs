@@ -26,7 +26,7 @@ namespace UnityEngine
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
 	}
 
-	public sealed class SleepTimeout
+	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
 		public const int SystemSetting = -2;
@@ -34,25 +34,23 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		static float m_time, m_delta, m_real, m_realDelta, m_scale = 1f;
+		static float m_time, m_delta, m_realDelta, m_scale = 1f;
 		static int m_frame;
 
 		public static float time { get { return m_time; } }
 		public static float deltaTime { get { return m_delta; } }
 		public static float timeScale { get { return m_scale; } set { m_scale = value; } }
 		public static float unscaledDeltaTime { get { return m_realDelta; } }
-		public static float realtimeSinceStartup { get { return m_real; } }
 		public static int frameCount { get { return m_frame; } }
 
 		internal static void Advance(float step)
 		{
 			m_frame++;
 			m_realDelta = step;
-			m_real += step;
 			m_delta = step * m_scale;
 			m_time += m_delta;
 		}
 
-		internal static void Reset() { m_time = m_delta = m_real = m_realDelta = 0f; m_scale = 1f; m_frame = 0; }
+		internal static void Reset() { m_time = m_delta = m_realDelta = 0f; m_scale = 1f; m_frame = 0; }
 	}
 }

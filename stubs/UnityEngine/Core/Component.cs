@@ -1,12 +1,9 @@
 // Stands in for UnityEngine.Component, Behaviour and MonoBehaviour (coroutines, Invoke, messages).
-using System;
 using System.Collections;
 using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public class Component : Object
 	{
 		internal GameObject m_go;
@@ -19,21 +16,15 @@ namespace UnityEngine
 		internal virtual bool On { get { return true; } }
 
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
-		public Component GetComponent(string type) { return m_go.GetComponent(type); }
-		public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(); }
 
 		public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
+		public void SendMessage(string methodName, object value) { Engine.Message(m_go, methodName, value, true, true); }
 
 		// Unity 4 shortcuts
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
@@ -64,13 +55,11 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			MethodInfo m = Engine.Method(GetType(), methodName, 1);
-			if (m == null || value == null) m = Engine.Method(GetType(), methodName, 0) ?? m;
+			MethodInfo m = Engine.Method(GetType(), methodName, 0);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			IEnumerator e = Engine.Call(this, m, m.GetParameters().Length == 1 ? new object[] { value } : null) as IEnumerator;
+			IEnumerator e = Engine.Call(this, m, null) as IEnumerator;
 			return e == null ? null : Engine.StartRoutine(this, e, methodName);
 		}
 		public void StopCoroutine(string methodName)

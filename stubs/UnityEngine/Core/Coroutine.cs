@@ -1,34 +1,29 @@
-// Stands in for UnityEngine's yield instructions: Coroutine, WaitForSeconds, WaitForEndOfFrame, AsyncOperation, ResourceRequest.
+// Stands in for UnityEngine's yield instructions: Coroutine, WaitForSeconds, AsyncOperation, ResourceRequest.
 using System.Collections;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal string name;
-		internal bool done, atEndOfFrame;
+		internal bool done;
 		internal object wait;
 		internal float until;
 		internal int frame;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		internal int doneFrame = Time.frameCount + 1;
 		public bool isDone { get { return Time.frameCount >= doneFrame; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	public sealed class ResourceRequest : AsyncOperation

@@ -31,7 +31,7 @@ namespace UnityEngine
 
 		public static string DataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "data");
 		public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
-		public static float FrameStep = 1f / 30f;
+		const float FrameStep = 1f / 30f;
 		public static bool ThrowExceptions;
 		public static bool QuitRequested;
 		public static Action<string> OnSceneLoaded;
@@ -72,7 +72,7 @@ namespace UnityEngine
 
 		public static void LoadScene(string name) { if (CanLoad(name)) Switch(name); }
 
-		public static void Frame()
+		static void Frame()
 		{
 			Time.Advance(FrameStep);
 			Input.Advance();
@@ -82,9 +82,8 @@ namespace UnityEngine
 			Starts();
 			Phase("Update");
 			RunInvokes();
-			RunCoroutines(false);
+			RunCoroutines();
 			Phase("LateUpdate");
-			RunCoroutines(true);
 			while (doomed.Count > 0)
 			{
 				Object[] l = doomed.ToArray();
@@ -110,13 +109,6 @@ namespace UnityEngine
 
 		public static void Tap(Vector2 screenPoint) { Input.taps.Enqueue(screenPoint); }
 		public static void PressKey(KeyCode key) { Input.keyQueue.Add(key); }
-
-		// The app goes to the background (true) or comes back (false): OnApplicationPause(bool).
-		public static void Pause(bool paused)
-		{
-			foreach (Component c in behaviours.ToArray())
-				if (!c.destroyed && c.m_go.activeInHierarchy) Send(c, "OnApplicationPause", paused);
-		}
 
 		// ---- scenes
 		static bool CanLoad(string name)
@@ -265,7 +257,7 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines: the first step runs at once; yield null and WaitForSeconds resume after Update,
-		// WaitForEndOfFrame after LateUpdate; AsyncOperation and nested coroutines when they are done.
+		// AsyncOperation and nested coroutines when they are done.
 		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
 			if (routine == null) return null;
@@ -276,11 +268,11 @@ namespace UnityEngine
 			}
 			Coroutine c = new Coroutine { owner = owner, routine = routine, name = name };
 			coroutines.Add(c);
-			Step(c, false);
+			Step(c);
 			return c;
 		}
 
-		static void Step(Coroutine c, bool endOfFrame)
+		static void Step(Coroutine c)
 		{
 			bool more = false;
 			try { more = c.routine.MoveNext(); }
@@ -289,32 +281,30 @@ namespace UnityEngine
 			{
 				// a coroutine waiting on this one goes on at once, as in Unity
 				c.done = true;
-				foreach (Coroutine p in coroutines.ToArray()) if (!p.done && p.wait == c) Step(p, endOfFrame);
+				foreach (Coroutine p in coroutines.ToArray()) if (!p.done && p.wait == c) Step(p);
 				return;
 			}
 			object y = c.routine.Current;
 			c.frame = Time.frameCount;
-			c.atEndOfFrame = endOfFrame;
 			if (y is WaitForSeconds) c.until = Time.time + ((WaitForSeconds)y).seconds;
 			if (y is IEnumerator) y = StartRoutine(c.owner, (IEnumerator)y, null);
 			c.wait = y;
 		}
 
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				if (!c.done && c.owner.destroyed) c.done = true;
-				if (!c.done && Ready(c, endOfFrame)) Step(c, endOfFrame);
+				if (!c.done && Ready(c)) Step(c);
 			}
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		static bool Ready(Coroutine c, bool endOfFrame)
+		static bool Ready(Coroutine c)
 		{
 			object w = c.wait;
-			if (w is WaitForEndOfFrame) return endOfFrame && !(c.atEndOfFrame && c.frame == Time.frameCount);
-			if (endOfFrame || c.frame >= Time.frameCount) return false;
+			if (c.frame >= Time.frameCount) return false;
 			if (w is WaitForSeconds) return Time.time + 1e-5f >= c.until;
 			if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
 			if (w is Coroutine) return ((Coroutine)w).done;
@@ -345,7 +335,8 @@ namespace UnityEngine
 			if (m != null) Call(c, m, new object[] { arg });
 		}
 
-		internal static void Message(GameObject g, string name, object value, bool hasArg, SendMessageOptions options)
+		// SendMessage: a message no component takes is an error when required, as in Unity.
+		internal static void Message(GameObject g, string name, object value, bool hasArg, bool required)
 		{
 			bool got = false;
 			if (g.activeInHierarchy)
@@ -362,7 +353,7 @@ namespace UnityEngine
 					got = true;
 					Call(c, m, m.GetParameters().Length == 1 ? new object[] { value } : null);
 				}
-			if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
+			if (!got && required) Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
 		// Runs game code; an exception is printed (Unity logs it and keeps running) unless ThrowExceptions.

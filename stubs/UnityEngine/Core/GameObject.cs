@@ -26,7 +26,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_transform; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return m_active; } }
 		internal bool ActiveChain { get { return m_active && (m_transform.m_parent == null || m_transform.m_parent.gameObject.ActiveChain); } }
 		public bool activeInHierarchy { get { return !asset && ActiveChain; } }
 
@@ -67,15 +66,12 @@ namespace UnityEngine
 			foreach (Component c in components) if (c.GetType().Name == type) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() { List<T> r = new List<T>(); Collect(typeof(T), false, true, r); return r.ToArray(); }
 		public T GetComponentInChildren<T>()
 		{
-			List<T> r = new List<T>();
-			Collect(typeof(T), true, false, r);
-			return r.Count > 0 ? r[0] : default(T);
+			T[] r = GetComponentsInChildren<T>();
+			return r.Length > 0 ? r[0] : default(T);
 		}
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { List<T> r = new List<T>(); Collect(typeof(T), true, includeInactive, r); return r.ToArray(); }
+		public T[] GetComponentsInChildren<T>() { List<T> r = new List<T>(); Collect(r); return r.ToArray(); }
 		public T GetComponentInParent<T>()
 		{
 			for (Transform t = m_transform; t != null; t = t.m_parent)
@@ -87,26 +83,19 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		void Collect<T>(Type type, bool children, bool includeInactive, List<T> r)
+		// The active objects' components of type T, this object's first, then its children's.
+		void Collect<T>(List<T> r)
 		{
-			if (!includeInactive && !ActiveChain) return;
-			foreach (Component c in components) if (type.IsInstanceOfType(c)) r.Add((T)(object)c);
-			if (children) foreach (Transform t in m_transform.children) t.gameObject.Collect(type, true, includeInactive, r);
+			if (!ActiveChain) return;
+			foreach (Component c in components) if (c is T) r.Add((T)(object)c);
+			foreach (Transform t in m_transform.children) t.gameObject.Collect(r);
 		}
 
-		public void SendMessage(string methodName) { Engine.Message(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { Engine.Message(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Message(this, methodName, null, false, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Message(this, methodName, value, true, options); }
+		public void SendMessage(string methodName) { Engine.Message(this, methodName, null, false, true); }
 
 		// Unity 4 shortcuts
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
-		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{

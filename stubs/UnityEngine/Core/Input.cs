@@ -4,22 +4,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow
-	}
+	// The keys the game reads.
+	public enum KeyCode { Escape, Space, C, V, X, Z }
 
 	// A tap is a touch (and left mouse button) that begins in one frame and ends in the next.
 	public static class Input
@@ -57,7 +51,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return new Vector3(point.x, point.y, 0f); } }
 		public static bool GetMouseButton(int button) { return button == 0 && touching && phase == TouchPhase.Began; }
-		public static bool GetMouseButtonDown(int button) { return GetMouseButton(button); }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && touching && phase == TouchPhase.Ended; }
 
 		public static bool GetKey(KeyCode key) { return down.Contains(key); }

@@ -14,7 +14,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		static readonly string[] textTypes = { ".xml", ".json", ".txt", ".bytes", ".csv" };
+		static readonly string[] textTypes = { ".xml", ".json", ".txt" };
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
@@ -55,16 +55,14 @@ namespace UnityEngine
 			if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				GameObject g = Engine.CreatePrefab(name);
-				if (type == typeof(Object) || type == typeof(GameObject)) return g;
-				return type.IsAbstract ? g.GetComponent(type) : g.GetComponent(type) ?? g.AddComponent(type);
+				return type == typeof(Object) || type == typeof(GameObject) ? g : g.AddComponent(type);
 			}
-			if (type.IsAbstract) return null;
 			Object o = (Object)Activator.CreateInstance(type, true);
 			o.name = name;
 			return o;
 		}
 
-		// Registered prefabs under the folder (and its subfolders), then text files there.
+		// The registered prefabs and assets under the folder (and its subfolders).
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
 			List<T> r = new List<T>();
@@ -77,11 +75,6 @@ namespace UnityEngine
 					T o = Load(k, typeof(T)) as T;
 					if (o != null) r.Add(o);
 				}
-			string dir = Path.Combine(Engine.ResourcesPath, path);
-			if (typeof(T).IsAssignableFrom(typeof(TextAsset)) && Directory.Exists(dir))
-				foreach (string f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
-					if (Array.IndexOf(textTypes, Path.GetExtension(f).ToLowerInvariant()) >= 0)
-						r.Add((T)(Object)new TextAsset { name = Path.GetFileNameWithoutExtension(f), m_text = File.ReadAllText(f) });
 			return r.ToArray();
 		}
 

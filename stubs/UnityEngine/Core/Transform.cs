@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
+	public enum Space { Self }
 
 	public sealed class Transform : Component, IEnumerable
 	{
@@ -44,11 +44,7 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			if (relativeTo == Space.Self) m_rot = m_rot * Quaternion.Euler(eulerAngles);
-			else rotation = Quaternion.Euler(eulerAngles) * rotation;
-		}
+		public void Rotate(Vector3 eulerAngles, Space relativeTo) { m_rot = m_rot * Quaternion.Euler(eulerAngles); }
 
 		// Setting the parent keeps the world position, rotation and scale, as in Unity.
 		public Transform parent
@@ -74,7 +70,6 @@ namespace UnityEngine
 				Engine.ActiveChanged(gameObject, was);
 			}
 		}
-		internal Transform Root { get { return m_parent == null ? this : m_parent.Root; } }
 
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }

@@ -9,6 +9,5 @@ namespace UnityEngine
 		public int value;
 
 		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { LayerMask m; m.value = v; return m; }
 	}
 }

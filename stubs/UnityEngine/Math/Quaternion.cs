@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Quaternion: rotations (identity, AngleAxis, Euler, eulerAngles, products).
+// Stands in for UnityEngine.Quaternion: rotations (identity, AngleAxis, Euler, Inverse, eulerAngles, products).
 using System;
 
 namespace UnityEngine
@@ -48,7 +48,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
 			}
-			set { this = Euler(value); }
 		}
 
 		static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a; }
@@ -69,11 +68,5 @@ namespace UnityEngine
 				v.y + q.w * ty + q.z * tx - q.x * tz,
 				v.z + q.w * tz + q.x * ty - q.y * tx);
 		}
-
-		public static bool operator ==(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Quaternion && this == (Quaternion)o; }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 }

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Rect: a 2D rectangle.
+// Stands in for UnityEngine.Rect: a 2D rectangle, of which the game reads the size.
 using System;
 
 namespace UnityEngine
@@ -6,8 +6,8 @@ namespace UnityEngine
 	[Serializable]
 	public struct Rect
 	{
-		public float x, y, width, height;
+		public float width, height;
 
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect(float x, float y, float width, float height) { this.width = width; this.height = height; }
 	}
 }

@@ -54,7 +54,5 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public GameObject gameObject;
-		public Collider2D collider;
-		public Rigidbody2D rigidbody;
 	}
 }

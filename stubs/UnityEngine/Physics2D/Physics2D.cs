@@ -144,14 +144,9 @@ namespace UnityEngine
 			}
 			else
 			{
-				Tell(c.a, "OnCollision" + phase + "2D", Hit(c.b));
-				Tell(c.b, "OnCollision" + phase + "2D", Hit(c.a));
+				Tell(c.a, "OnCollision" + phase + "2D", new Collision2D { gameObject = c.b.gameObject });
+				Tell(c.b, "OnCollision" + phase + "2D", new Collision2D { gameObject = c.a.gameObject });
 			}
-		}
-
-		static Collision2D Hit(Collider2D other)
-		{
-			return new Collision2D { gameObject = other.gameObject, collider = other, rigidbody = other.Body() };
 		}
 
 		// Unity tells the collider's object and, when it differs, the object of its body.
@@ -166,7 +161,7 @@ namespace UnityEngine
 		static void Tell(GameObject go, string message, object arg)
 		{
 			if (go != null && go.activeInHierarchy)
-				go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+				Engine.Message(go, message, arg, true, false);
 		}
 	}
 }

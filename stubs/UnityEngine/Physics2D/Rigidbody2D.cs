@@ -1,7 +1,7 @@
 // Stands in for UnityEngine.Rigidbody2D: a body moved by Physics2D.Step with its velocity and gravity.
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Impulse }
 
 	public class Rigidbody2D : Component
 	{
@@ -11,9 +11,6 @@ namespace UnityEngine
 		public float gravityScale { get; set; } = 1f;
 		public float mass { get; set; } = 1f;
 
-		public void AddForce(Vector2 force, ForceMode2D mode)
-		{
-			velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.deltaTime);
-		}
+		public void AddForce(Vector2 force, ForceMode2D mode) { velocity += force / mass; }
 	}
 }
