@@ -5,12 +5,8 @@ using UnityEngine;
 /// </summary>
 public class BarScript : MonoBehaviour
 {
-	private float currentValue;
-
 	public float CurrentValue {
-		get { return currentValue; }
 		set {
-			currentValue = value;
 			Transform fill = transform.Find ("Fill");
 			fill.localScale = new Vector3 (Mathf.Clamp (value, 0, 100) / 100, fill.localScale.y, fill.localScale.z);
 		}

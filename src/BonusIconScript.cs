@@ -8,7 +8,6 @@ using System.Collections;
 /// </summary>
 public class BonusIconScript : MonoBehaviour
 {
-	private BonusCollectScript.Bonuses currentBonus;
 	private bool patternBonus;
 	private bool inPattern;
 
@@ -37,8 +36,8 @@ public class BonusIconScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Ends every bonus effect kept here; the booster's own coroutine does not survive a restart or
-	/// resurrection.
+	/// Hides the icons and ends the score booster, whose own coroutine in the runner is stopped by
+	/// a restart or resurrection.
 	/// </summary>
 	public void ResetBonus ()
 	{
@@ -49,16 +48,12 @@ public class BonusIconScript : MonoBehaviour
 	private IEnumerator EndAfter (float seconds)
 	{
 		yield return new WaitForSeconds (seconds);
-		if (currentBonus == BonusCollectScript.Bonuses.ScoreBooster) {
-			GameManagerScript.Instance.heroGameState.SetScoreBoosterActive (false);
-		}
 		HideIcons ();
 	}
 
 	private void ShowIcon (BonusCollectScript.Bonuses bonus)
 	{
 		HideIcons ();
-		currentBonus = bonus;
 		transform.Find (bonus.ToString ()).gameObject.SetActive (true);
 	}
 

@@ -2,25 +2,15 @@ using UnityEngine;
 
 /// <summary>
 /// Makes a sprite with a 2D collider act as a button of the scene's GUIController: a click sends
-/// this object's name to GUIController.Instance.ButtonClick. Press feedback is an optional pressed
-/// sprite and 90% of the resting scale.
+/// this object's name to GUIController.Instance.ButtonClick. A pressed button shows at 90% of its
+/// resting scale.
 /// </summary>
 public class ButtonClick : MonoBehaviour
 {
-	public Sprite OnSprite;
-	private Sprite offSprite;
-	private SpriteRenderer renderer_;
-	private bool onSpriteActive = false;
 	private Vector3 initialScale;
-	public bool scaleDown = true;
 
 	void Awake ()
 	{
-		renderer_ = GetComponent<SpriteRenderer> ();
-		if (renderer_ && OnSprite) {
-			onSpriteActive = true;
-			offSprite = renderer_.sprite;
-		}
 		initialScale = transform.localScale;
 	}
 
@@ -51,13 +41,7 @@ public class ButtonClick : MonoBehaviour
 			// With a mouse the click fires on release over the button.
 			OnClick ();
 		}
-
-		if (onSpriteActive) {
-			renderer_.sprite = pressed ? OnSprite : offSprite;
-		}
-		if (scaleDown) {
-			transform.localScale = pressed ? initialScale * 0.9f : initialScale;
-		}
+		transform.localScale = pressed ? initialScale * 0.9f : initialScale;
 	}
 
 	private bool IsOver (Vector3 screenPosition)

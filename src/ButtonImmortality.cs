@@ -11,19 +11,7 @@ public class ButtonImmortality : MonoBehaviour
 {
 	void Update ()
 	{
-		Vector2 point;
-		if (Input.touchSupported) {
-			if (Input.touchCount == 0 || Input.GetTouch (0).phase != TouchPhase.Began) {
-				return;
-			}
-			point = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
-		} else {
-			if (!Input.GetMouseButtonUp (0)) {
-				return;
-			}
-			point = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-		}
-		if (collider2D == Physics2D.OverlapPoint (point)) {
+		if (Finger.state == Finger.State.BEGAN && collider2D == Physics2D.OverlapPoint (Finger.realPosition)) {
 			TurnOnAura ();
 		}
 	}

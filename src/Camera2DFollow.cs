@@ -39,6 +39,11 @@ public class Camera2DFollow : MonoBehaviour
 	private Vector2 shakeAmount;
 	private Vector3 shakeOffset;
 
+	void Awake ()
+	{
+		baseSize = camera.orthographicSize;
+	}
+
 	void LateUpdate ()
 	{
 		Vector3 position = transform.position - shakeOffset;
@@ -108,22 +113,16 @@ public class Camera2DFollow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The size the camera had before its first zoom.
+	/// Back to the size the camera started with.
 	/// </summary>
 	public void SetBaseCameraSize ()
 	{
-		if (baseSize == 0) {
-			baseSize = camera.orthographicSize;
-		}
 		isZooming = false;
 		camera.orthographicSize = baseSize;
 	}
 
 	public void ZoomCamera (float size, bool smooth)
 	{
-		if (baseSize == 0) {
-			baseSize = camera.orthographicSize;
-		}
 		zoomSize = size;
 		isZooming = smooth;
 		if (!smooth) {

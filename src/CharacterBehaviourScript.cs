@@ -14,7 +14,6 @@ public class CharacterBehaviourScript : MonoBehaviour
 	public float fallDeathY = -10f;
 
 	private PlatformerCharacter2D character;
-	private Platformer2DUserControl userControl;
 	private RunnerGameController runnerGameController;
 	private float lastX;
 	private int endlessLevel = 1;
@@ -25,22 +24,14 @@ public class CharacterBehaviourScript : MonoBehaviour
 		get { return character ? character : (character = GetComponent<PlatformerCharacter2D> ()); }
 	}
 
-	private Platformer2DUserControl UserControl {
-		get { return userControl ? userControl : (userControl = GetComponent<Platformer2DUserControl> ()); }
-	}
-
-	private RunnerGameController RunnerGameController {
-		get {
-			if (!runnerGameController) {
-				runnerGameController = FindObjectOfType<RunnerGameController> ();
-			}
-			return runnerGameController;
-		}
-	}
-
 	void OnEnable ()
 	{
 		lastX = transform.position.x;
+	}
+
+	void Start ()
+	{
+		runnerGameController = FindObjectOfType<RunnerGameController> ();
 	}
 
 	void Update ()
@@ -60,13 +51,13 @@ public class CharacterBehaviourScript : MonoBehaviour
 		}
 
 		if (transform.position.y < fallDeathY) {
-			RunnerGameController.GameOver (1f);
+			runnerGameController.GameOver (1f);
 		} else if (Model.GAME_STATE == Model.GameStates.State_Endless &&
 		           endlessLevel != GameManagerScript.CurrentLevelNumber &&
 		           hero.currentState == HeroGameState.HeroStates.alive && Character.grounded) {
 			// The next endless level has started: the hero lands on it as the next dino.
 			endlessLevel = GameManagerScript.CurrentLevelNumber;
-			RunnerGameController.EnterEndlessPlatform ();
+			runnerGameController.EnterEndlessPlatform ();
 		}
 	}
 
@@ -94,8 +85,9 @@ public class CharacterBehaviourScript : MonoBehaviour
 	private void TouchObject (GameObject other)
 	{
 		HeroGameState hero = GameManagerScript.Instance.heroGameState;
+		// A won level is not spoiled on the run to its end.
 		if (hero.currentState == HeroGameState.HeroStates.dead || hero.currentState == HeroGameState.HeroStates.deadRun ||
-		    (other == lastTouched && Time.time - lastTouchTime < 0.5f)) {
+		    hero.currentState == HeroGameState.HeroStates.win || (other == lastTouched && Time.time - lastTouchTime < 0.5f)) {
 			return;
 		}
 
@@ -145,7 +137,7 @@ public class CharacterBehaviourScript : MonoBehaviour
 	public void Death ()
 	{
 		Character.Dead ();
-		UserControl.enabled = false;
+		GetComponent<Platformer2DUserControl> ().enabled = false;
 		Character.rigBody.velocity = new Vector2 (0, Character.rigBody.velocity.y);
 	}
 
@@ -201,7 +193,7 @@ public class CharacterBehaviourScript : MonoBehaviour
 		lastX = position.x;
 		lastTouched = null;
 		endlessLevel = GameManagerScript.CurrentLevelNumber;
-		UserControl.enabled = true;
+		GetComponent<Platformer2DUserControl> ().enabled = true;
 		Character.ResetState ();
 	}
 }

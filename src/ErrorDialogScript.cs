@@ -15,11 +15,8 @@ public class ErrorDialogScript : MonoBehaviour
 
 	void Update ()
 	{
-		if (Finger.state == Finger.State.BEGAN) {
-			Vector3 touchPosition = Finger.realPosition;
-			if (collider2D == Physics2D.OverlapPoint (new Vector2 (touchPosition.x, touchPosition.y))) {
-				Destroy (gameObject);
-			}
+		if (Finger.state == Finger.State.BEGAN && collider2D == Physics2D.OverlapPoint (Finger.realPosition)) {
+			Destroy (gameObject);
 		}
 	}
 }

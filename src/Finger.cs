@@ -43,23 +43,8 @@ public static class Finger
 		if (Input.touchSupported) {
 			if (Input.touchCount > 0) {
 				Touch touch = Input.GetTouch(0);
-				switch (touch.phase) {
-				case TouchPhase.Began:
-					_state = State.BEGAN;
-					break;
-				case TouchPhase.Moved:
-					_state = State.MOVED;
-					break;
-				case TouchPhase.Stationary:
-					_state = State.STATIONARY;
-					break;
-				case TouchPhase.Ended:
-					_state = State.ENDED;
-					break;
-				default:
-					_state = State.CANCELED;
-					break;
-				}
+				// State lists the touch phases in TouchPhase's order, after NONE.
+				_state = (State)(touch.phase + 1);
 				_realPosition = Camera.main.ScreenToWorldPoint(touch.position);
 			} else {
 				_state = State.NONE;

@@ -58,9 +58,9 @@ public class Game : MonoBehaviour
 		}
 		UpdateIndicator();
 
-		Vector2 tap;
-		if (GetTap(out tap))
+		if (Finger.state == Finger.State.BEGAN)
 		{
+			Vector2 tap = Finger.realPosition;
 			// A tap on another collider (a button) is not meant for the game.
 			Collider2D hit = Physics2D.OverlapPoint(tap);
 			if (hit != null && hit.gameObject != gameObject && hit.transform != indicator)
@@ -109,26 +109,6 @@ public class Game : MonoBehaviour
 				indicator.localScale = Vector3.one * accuracy;
 				break;
 		}
-	}
-
-	// A touch that began, or the mouse button released, this frame, in world space.
-	private bool GetTap(out Vector2 tap)
-	{
-		tap = Vector2.zero;
-		if (Input.touchSupported)
-		{
-			if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began)
-			{
-				tap = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-				return true;
-			}
-		}
-		else if (Input.GetMouseButtonUp(0))
-		{
-			tap = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			return true;
-		}
-		return false;
 	}
 
 	private void Finish(float result)

@@ -66,6 +66,7 @@ public class GameManagerScript : MonoBehaviour
 	{
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
+		isConnected = Application.internetReachability != NetworkReachability.NotReachable;
 
 		HeroGameState.HeroSerializer hero = (HeroGameState.HeroSerializer)Load(Constants.saveFileName);
 		heroGameState = hero != null ? hero.hero : new HeroGameState();
@@ -197,13 +198,12 @@ public class GameManagerScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The stand-in engine has no vibrator, so a vibration is a log line, given only when
-	/// vibrations are on.
+	/// Only when vibrations are on.
 	/// </summary>
 	public void Vibrate()
 	{
 		if (settings.VibrationsEnabled)
-			Debug.Log("Vibrate");
+			Handheld.Vibrate();
 	}
 	#endregion
 
@@ -278,7 +278,7 @@ public class GameManagerScript : MonoBehaviour
 	/// </summary>
 	private AudioClip GetClip(SoundNames name)
 	{
-		AudioClip clip = null;
+		AudioClip clip;
 		if (!soundsLoaded)
 			LoadSounds(Resources.Load<GameObject>("Audio/Sounds"));
 		sounds.TryGetValue(name, out clip);

@@ -5,19 +5,11 @@ using UnityEngine;
 /// </summary>
 public class MeatList : UIScrollView<StoreRow>
 {
-	private SingleStoreRow singleRowPrefab
-	{
-		get
-		{
-			return Resources.Load<SingleStoreRow>("Shop/StoreRow");
-		}
-	}
-
 	public void triggerShop()
 	{
 		foreach (PurchasableItem item in StoreData.MeatList)
 		{
-			SingleStoreRow singleRow = Instantiate(singleRowPrefab) as SingleStoreRow;
+			SingleStoreRow singleRow = Instantiate(Resources.Load<SingleStoreRow>("Shop/StoreRow")) as SingleStoreRow;
 			StoreData.GetItemDetalis(singleRow, item);
 			addItemToList(singleRow.gameObject);
 		}

@@ -9,10 +9,7 @@ public class RandomPopup : MonoBehaviour
 	public void Show()
 	{
 		Hide();
-		if (transform.childCount > 0)
-		{
-			transform.GetChild(Random.Range(0, transform.childCount)).gameObject.SetActive(true);
-		}
+		transform.GetChild(Random.Range(0, transform.childCount)).gameObject.SetActive(true);
 	}
 
 	public void Hide()

@@ -10,12 +10,9 @@ public class SkipScript : MonoBehaviour
 
 	void Update ()
 	{
-		if (!clicked && Finger.state == Finger.State.BEGAN) {
-			Vector3 touchPosition = Finger.realPosition;
-			if (collider2D == Physics2D.OverlapPoint (new Vector2 (touchPosition.x, touchPosition.y))) {
-				clicked = true;
-				FindObjectOfType<IntroController> ().playNextScene ();
-			}
+		if (!clicked && Finger.state == Finger.State.BEGAN && collider2D == Physics2D.OverlapPoint (Finger.realPosition)) {
+			clicked = true;
+			FindObjectOfType<IntroController> ().playNextScene ();
 		}
 	}
 }

@@ -18,7 +18,7 @@ public class TableSlider : MonoBehaviour
 		Vector3 touchPosition = Finger.realPosition;
 		switch (Finger.state) {
 		case Finger.State.BEGAN:
-			dragging = collider2D == Physics2D.OverlapPoint (new Vector2 (touchPosition.x, touchPosition.y));
+			dragging = collider2D == Physics2D.OverlapPoint (touchPosition);
 			lastY = touchPosition.y;
 			break;
 		case Finger.State.MOVED:

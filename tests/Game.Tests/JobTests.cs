@@ -175,6 +175,13 @@ public class JobTests : World
 	}
 
 	[Fact]
+	public void J15_the_menu_facebook_button_signs_in_and_records_the_login()
+	{
+		Play("click:Facebook", "wait:1");
+		Assert.True(Saved().isFBLoginPrizeRecived);
+	}
+
+	[Fact]
 	public void J16_a_second_start_gives_a_lot_and_the_slot_machine_spends_it_on_one_prize()
 	{
 		Play();

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Application, Screen, SleepTimeout and Time (a fixed frame step scaled by timeScale).
+// Stands in for UnityEngine.Application, NetworkReachability, Handheld (a vibration prints a line), Screen, SleepTimeout and Time (a fixed frame step scaled by timeScale).
 using System;
 using System.IO;
 
@@ -18,6 +18,15 @@ namespace UnityEngine
 		public static string persistentDataPath { get { Directory.CreateDirectory(Engine.DataPath); return Engine.DataPath; } }
 		public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
 		public static void Quit() { Console.WriteLine("[Quit]"); Engine.QuitRequested = true; }
+		// Online: the sign-in and sharing stand-ins answer without a network.
+		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+	}
+
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+
+	public static class Handheld
+	{
+		public static void Vibrate() { Console.WriteLine("[Vibrate]"); }
 	}
 
 	public static class Screen
