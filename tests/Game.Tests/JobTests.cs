@@ -57,6 +57,14 @@ public class JobTests : World
 	}
 
 	[Fact]
+	public void The_first_start_writes_a_fresh_save_and_plays_the_menu_music()
+	{
+		Play();
+		Assert.True(File.Exists(Path.Combine(Engine.DataPath, "save_state.gd")));
+		Assert.Contains(GameManagerScript.Instance.GetComponentsInChildren<AudioSource>(), source => source.isPlaying);
+	}
+
+	[Fact]
 	public void J1_level_1_starts_through_the_intro_and_the_hero_runs_a_locked_level_does_not_start()
 	{
 		string log = Play("click:Play", "click:Stage_1", "click:Level_1_2", "click:Level_1_1", "wait:16", "click:Standard", "wait:4");
