@@ -26,8 +26,24 @@ static partial class Scenes
 		volcano.eruption = Comp<ParticleSystem>("Eruption", volcano.gameObject);
 		volcano.blowInterval = 8f;
 		menu.DinoContainer = Obj("DinoContainer", null, typeof(MainMenuDinoController), typeof(Animator));
-		Obj("AchievementsObject/Popup").SetActive(false);
-		Obj("PromotionObject/Popup").SetActive(false);
+		// The smoothing time of the start and settings menus' slides, in seconds.
+		menu.slideSpeed = 0.2f;
+		GameObject achievements = Obj("AchievementsObject/Popup");
+		Button("btnOk", achievements);
+		achievements.SetActive(false);
+		// The promotion popup: the pack's name, its old and new price, and the items the pack shows.
+		GameObject promotion = Obj("PromotionObject/Popup");
+		Obj("TitleMain1", promotion, typeof(TypogenicText));
+		Obj("Canvas/OldPrice", promotion, typeof(Text));
+		Obj("Canvas/NewPrice", promotion, typeof(Text));
+		foreach (string item in new[] { "meat", "immortality", "power", "life" })
+		{
+			Obj("packItems/" + item + "/Text", promotion, typeof(Text));
+			Obj("packItems/" + item, promotion).SetActive(false);
+		}
+		Button("btnBuyPromotion", promotion);
+		Button("close_button", promotion);
+		promotion.SetActive(false);
 		PointsPanel(gui);
 
 		Comp<ScreenRelativePosition>("MenuStart", gui).verticalMargin = 5f;
@@ -37,10 +53,12 @@ static partial class Scenes
 			"Btns/Buttons/Cave", "Btns/Buttons/Store", "Btns/Buttons/Score", "Btns/Social/Facebook", "AdsButton/getFree",
 			"MediaButtons/m_IntroButton", "MediaButtons/m_OutroButton", "MediaButtons/m_TutorialsButton", "MediaButtons/m_TutorialsVsButton" })
 			Button(b, gui);
+		// The menu shows the media buttons from MediaButton, and one stage's nine levels at a time.
+		Obj("MediaButtons", gui).SetActive(false);
 
 		GameObject play = Obj("MenuPlay", gui, typeof(WorldsWidgetScript), typeof(LevelsWidgetScript));
 		for (int n = 1; n <= 5; n++) Button("StagesLayout/Stage_" + n, play);
-		for (int n = 1; n <= 45; n++) Button("LevelsLayout/Level_" + ((n - 1) / 9 + 1) + "_" + n, play);
+		for (int n = 1; n <= 45; n++) Button("LevelsLayout/Level_" + ((n - 1) / 9 + 1) + "_" + n, play).SetActive(false);
 		foreach (string mode in new[] { "StoryMode", "EndlessMode" })
 			Obj("Canvas/Text", Button("SwitchModeButtons/" + mode, play), typeof(Text));
 		Button("SwitchModeButtons/PlayEndless", play);
@@ -59,10 +77,13 @@ static partial class Scenes
 		foreach (string t in new[] { "Points/GuiText/PointsAmount", "SlotMachine/GuiText/TimeLeft", "SlotMachine/GuiText/losCount",
 			"BuyMeatsDialog/BuyMeat3kText", "BuyMeatsDialog/BuyMeat12kText", "BuyMeatsDialog/BuyMeat200kText" })
 			Obj(t, g, typeof(Text));
+		// PointsAmount plays noMoney when a purchase lacks meat.
+		Obj("Points/GuiText/PointsAmount", g, typeof(Animator));
 		Obj("SlotMachine/kolko", g, typeof(SpriteRenderer));
 		Obj("loading", g, typeof(LoadingIndicator));
 		GuiButton("Points/Plus", g, g, "pointsClicked");
 		GuiButton("SlotMachine/eggPic", g, g, "slotMachineClicked").AddComponent<Animation>();
+		foreach (string m in new[] { "BuyMeat3k", "BuyMeat12k", "BuyMeat200k", "closeMeatDialog", "goToShop" }) GuiButton("BuyMeatsDialog/" + m, g, g, m);
 		return points;
 	}
 
