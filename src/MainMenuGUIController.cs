@@ -975,11 +975,13 @@ public class MainMenuGUIController : GUIController
 
 				GameObject achievementPopup = GameObject.Find ("AchievementsObject").transform.GetChild (0).gameObject;
 				achievementPopup.SetActive (false);
+				currentState = guiStates.startMenu;
 			}else if(name.Equals("btnBuyPromotion")){
 				buyPromotionItem();
 			}else if(name.Equals("close_button")){
 				GameObject promotionPopup = GameObject.Find ("PromotionObject").transform.GetChild (0).gameObject;
 				promotionPopup.SetActive (false);
+				currentState = guiStates.startMenu;
 			}else if(name.Equals("RateUsNo")){
 				screenFader.clearFade();
 				Destroy(RateDialog);

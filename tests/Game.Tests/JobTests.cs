@@ -175,6 +175,16 @@ public class JobTests : World
 	}
 
 	[Fact]
+	public void J14_the_promotion_popup_of_the_fifth_start_closes_back_to_the_start_menu()
+	{
+		WinLevels(5);
+		for (int start = 2; start < 5; start++) Play();
+		// The popup opens half a second in; once it is closed, Settings opens again.
+		Play("wait:1", "click:close_button", "click:Settings", "wait:1", "click:ChooseControls");
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<ControlsSwitchDialog>());
+	}
+
+	[Fact]
 	public void J15_a_social_row_opens_its_page_and_credits_100_meat()
 	{
 		string log = Play("click:Store", "wait:3", "click:socialButton", "wait:1", "click:buy_on", "wait:1");
