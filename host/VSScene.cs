@@ -45,6 +45,8 @@ static partial class Scenes
 		Button("ButtonPause", gui);
 		Button("BtnVSPower", gui);
 		Obj("VSPower", null, typeof(VSPowerController));
+		// The top bar's place is at the top of the view; it waits above it until the fight.
+		Obj("TopBarContainer", null, typeof(TopBarController)).transform.position = new Vector3(0f, 4f, 0f);
 
 		GameObject fight = Obj("FightContainer");
 		Obj("HeroContainer", fight, typeof(Animator)).transform.localPosition = new Vector3(-4f, 0f, 0f);

@@ -9,7 +9,7 @@ public static class VSModel
 	public static float LIFE_ENEMY = 100f;
 
 	// Both sides' damage is built from the hero's power; effectiveness above 1 favours the hero.
-	public static float ATTACK_POWER_HERO = 20f;
+	public static float ATTACK_POWER_HERO = 10f;
 	public static float ATTACK_EFFECTIVNESS_HERO = 1.2f;
 
 	public static float DEF_HERO = 2f;
