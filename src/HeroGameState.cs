@@ -12,7 +12,7 @@ using System.Runtime.Serialization;
 public class HeroGameState
 {
 	/// <summary>
-	/// Starts with 3 life points and nine collection slots, none of them owned. A
+	/// Starts with 3 life points, ads allowed and nine collection slots, none of them owned. A
 	/// lastCollectionObjectUnlocked of -1 means nothing has been unlocked yet.
 	/// </summary>
 	public HeroGameState()
@@ -24,6 +24,7 @@ public class HeroGameState
 		setNewDinoUnlocked(false);
 		lastCollectionObjectUnlocked = -1;
 		showRateDialog = true;
+		isAdvertisementAllowed = true;
 	}
 
 	/// <summary>

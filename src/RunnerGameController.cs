@@ -610,6 +610,7 @@ public class RunnerGameController : GUIController
 		if (!GameManagerScript.IsResumedOrRessurect) {
 			GameManagerScript.Instance.EventRestartGame ();
 			winLevelEndTime = 0;
+			showAdmob = false;
 
 			if (GameManagerScript.Instance.heroGameState.isAdvertisementAllowed)
 			{

@@ -63,8 +63,8 @@ public class SocialList : UIScrollView<SingleStoreRow> {
             tmp.itemDescription = x.Text;
 			tmp.itemButton = x.ButtonText;
 			
-            // Received takes the flag as given. For invites it is true while fewer than 10 friends
-            // have been invited, while the other tasks pass the saved flag directly.
+            // Received takes the flag as given. For invites it is true once 10 friends have been
+            // invited, while the other tasks pass the saved flag directly.
             tmp.Received = x.Received;
 
             // The row's button runs the task's action. Adding with += appends to any handler the
@@ -83,7 +83,7 @@ public class SocialList : UIScrollView<SingleStoreRow> {
     void Awake() {
         fb = FindObjectOfType<FacebookManager>();
 		Debug.Log( GameManagerScript.Instance.heroGameState.likeDinoFBPage );
-        data.Add(new SocialData(500, "Invite 10 friends", "Invite", new Action(inviteFriend), GameManagerScript.Instance.heroGameState.friendsInvited < 10));
+        data.Add(new SocialData(500, "Invite 10 friends", "Invite", new Action(inviteFriend), GameManagerScript.Instance.heroGameState.friendsInvited >= 10));
         data.Add(new SocialData(100, "Like Dino the Beast on Facebook", "Like", new Action(likeDino), GameManagerScript.Instance.heroGameState.likeDinoFBPage));
         data.Add(new SocialData(100, "Like TORVOTOR on Facebook", "Like", new Action(likeTorvotor), GameManagerScript.Instance.heroGameState.likeTorvotorFBPage));
         data.Add(new SocialData(100, "Visit TORVOTOR webpage", "Visit", new Action(visitTorvotor), GameManagerScript.Instance.heroGameState.visitTorvotorPage));

@@ -47,17 +47,12 @@ public class StoreController : GUIController
 		handler();
 	}
 
-	/// <summary>
-	/// ViewAdPressed hid the tabs, so a skipped or failed ad brings back the last tab too.
-	/// </summary>
 	public override void RewardAdsFailed ()
 	{
-		StartCoroutine(RewardAdsSuccessCoroutine());
 	}
 
 	public override void RewardAdsSkipped ()
 	{
-		StartCoroutine(RewardAdsSuccessCoroutine());
 	}
 
 

@@ -16,9 +16,10 @@ public class JobTests : World
 
 	public JobTests()
 	{
-		// As in a new app process: no reward-ad cooldown or ad result left by an earlier test.
+		// As in a new app process: no reward-ad cooldown, ad result or sign-in left by an earlier test.
 		typeof(RewardAds).GetField("nextAdShowTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, default(DateTime));
 		Advertisement.NextResult = ShowResult.Finished;
+		foreach (string state in new[] { "IsInitialized", "IsLoggedIn" }) typeof(FB).GetProperty(state).SetValue(null, false);
 	}
 
 	// One app run: `Host ARGS --data DIR`; returns what it printed. Every click must find its button.
@@ -167,6 +168,18 @@ public class JobTests : World
 	}
 
 	[Fact]
+	public void J13_the_interstitial_comes_only_with_a_start_at_an_allowed_ad_count()
+	{
+		GameManagerScript game = StartGame();
+		for (int i = 0; i < 7; i++) game.heroGameState.increaseAdCounter();
+		game.SaveHero();
+		// Count 7 requests one; the restart at count 8 neither requests nor shows one at its game over.
+		string log = Play(Run(Level1, "wait:1", "click:ButtonPause", "click:RepeatLevel", "wait:20", "click:BtnResDialogContinue", "wait:1"));
+		Assert.Single(log.Split('\n'), l => l.Contains("HandleInterstitialLoaded"));
+		Assert.DoesNotContain("HandleInterstitialOpened", log);
+	}
+
+	[Fact]
 	public void J14_the_rate_popup_after_level_3_can_be_turned_off_for_good()
 	{
 		WinLevels(2);
@@ -177,9 +190,23 @@ public class JobTests : World
 	[Fact]
 	public void J15_a_social_row_opens_its_page_and_credits_100_meat()
 	{
-		string log = Play("click:Store", "wait:3", "click:socialButton", "wait:1", "click:buy_on", "wait:1");
+		// The first row is the invite's; the second, a page to like.
+		string log = Play("click:Store", "wait:3", "click:socialButton", "wait:1", "click:buy_on", "wait:1", "click:buy_on", "wait:1");
 		Assert.Contains("[OpenURL] fb://page/", log);
 		Assert.Equal(100, Saved().currentMeatsCollected);
+	}
+
+	[Fact]
+	public void J15_the_invite_row_counts_only_sent_invites_and_ten_earn_500_meat()
+	{
+		// Each visit taps the invite once: sign-in, log-in, invite, as far as the service has got.
+		string[] invite = { "click:Store", "wait:3", "click:socialButton", "wait:1", "click:buy_on", "wait:1", "click:backButton", "wait:3" };
+		Play(invite.Concat(invite).Concat(invite).ToArray());
+		Assert.Equal((0, 0), (Saved().friendsInvited, Saved().currentMeatsCollected));
+		FB.SetRequestSentForTest(true);
+		try { Play(Enumerable.Repeat(invite, 10).SelectMany(a => a).ToArray()); }
+		finally { FB.SetRequestSentForTest(false); }
+		Assert.Equal((10, 500), (Saved().friendsInvited, Saved().currentMeatsCollected));
 	}
 
 	[Fact]
