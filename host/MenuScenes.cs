@@ -160,19 +160,22 @@ static partial class Scenes
 	}
 }
 
-// Stands in for a cutscene's animation clip: its events call the named methods on this object at
-// their times from the start, as Unity's animation events do.
+// Stands in for an animation clip: its events call the named methods on this object at their times
+// from the start, as Unity's animation events do. The clip plays from its start each time its object
+// is shown, in scaled time or, for an animator that updates in unscaled time, in real time.
 class ClipEvents : MonoBehaviour
 {
 	public float[] times;
 	public string[] events;
+	public bool unscaled;
 	int next;
-	float start;
+	float played;
 
-	void Start() { start = Time.time; }
+	void OnEnable() { next = 0; played = 0f; }
 
 	void Update()
 	{
-		while (next < events.Length && Time.time - start >= times[next]) SendMessage(events[next++]);
+		played += unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
+		while (next < events.Length && played >= times[next]) SendMessage(events[next++]);
 	}
 }

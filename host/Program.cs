@@ -34,29 +34,10 @@ static class Program
 		foreach (string action in actions)
 		{
 			if (Engine.QuitRequested) break;
-			Console.WriteLine("[Host] " + action);
-			string verb = action.Substring(0, action.IndexOf(':')), arg = action.Substring(verb.Length + 1);
-			switch (verb)
+			if (!Act(action))
 			{
-				case "wait":
-					Engine.RunSeconds(float.Parse(arg, CultureInfo.InvariantCulture));
-					break;
-				case "click":
-					Collider2D button = Find(arg);
-					if (button == null) Console.WriteLine("[Host] no active button named " + arg);
-					else Tap(ToScreen(button.bounds.center));
-					break;
-				case "tap":
-					string[] xy = arg.Split(',');
-					Tap(new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
-					break;
-				case "key":
-					Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
-					Engine.RunSeconds(0.1f);
-					break;
-				default:
-					Console.WriteLine("[Host] unknown action " + action);
-					return 2;
+				Console.WriteLine("[Host] unknown action " + action);
+				return 2;
 			}
 		}
 
@@ -64,6 +45,35 @@ static class Program
 		Console.WriteLine("[End] scene " + Application.loadedLevelName + ", meats " + (hero == null ? 0 : hero.currentMeatsCollected)
 			+ ", score " + (hero == null ? 0 : hero.totalScore) + ", levels finished " + (hero == null ? 0 : hero.levelsFinished));
 		return 0;
+	}
+
+	// One action of the command line on the running game; false when there is no such action.
+	static bool Act(string action)
+	{
+		Console.WriteLine("[Host] " + action);
+		string verb = action.Substring(0, action.IndexOf(':')), arg = action.Substring(verb.Length + 1);
+		switch (verb)
+		{
+			case "wait":
+				Engine.RunSeconds(float.Parse(arg, CultureInfo.InvariantCulture));
+				break;
+			case "click":
+				Collider2D button = Find(arg);
+				if (button == null) Console.WriteLine("[Host] no active button named " + arg);
+				else Tap(ToScreen(button.bounds.center));
+				break;
+			case "tap":
+				string[] xy = arg.Split(',');
+				Tap(new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
+				break;
+			case "key":
+				Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+				Engine.RunSeconds(0.1f);
+				break;
+			default:
+				return false;
+		}
+		return true;
 	}
 
 	// A tap goes down in one frame and up in the next; a few frames follow for what it starts.

@@ -15,21 +15,12 @@ static partial class Scenes
 	// The pooled pieces (ObjectPool's startup pools; patterns name them). EnemyRunnerController takes
 	// pool 5 as its blood effect.
 	static List<GameObject> pieces;
+	static GameObject[] lowRow, highRow;
 
 	static void RegisterRunner()
 	{
 		pieces = new List<GameObject>();
-		GameObject left = Piece("PlatformLeftBlock", null), middle = Piece("PlatformMiddleBlock", null), right = Piece("PlatformRightBlock", null);
-		foreach (GameObject g in new[] { left, middle, right })
-			Obj("Sprite", g, typeof(SpriteRenderer));
-		foreach (GameObject g in new[] { left, right })
-		{
-			PlatformEdgeScript e = g.AddComponent<PlatformEdgeScript>();
-			e.left = g == left;
-			e.spriteRenderer = g.GetComponentInChildren<SpriteRenderer>();
-			e.SpriteTransform = e.spriteRenderer.transform;
-			for (int i = 0; i < e.Sprites.Length; i++) e.Sprites[i] = new Sprite { name = g.name + i };
-		}
+		PlatformPieces("");
 		Trigger(Piece("Meat", "BoneCollect"), 0.4f);
 		Trigger(Piece("Stone", "Stone"), 0.8f);
 		foreach (string fx in new[] { "Blood", "EatEnemyEffect", "ToughSkinFX" })
@@ -41,6 +32,7 @@ static partial class Scenes
 		GameObject dino = Piece("SmallDino", "Enemy", typeof(EnemyRunnerController), typeof(Animator), typeof(Rigidbody2D), typeof(CircleCollider2D));
 		dino.GetComponent<Rigidbody2D>().gravityScale = 4f;
 		dino.GetComponent<CircleCollider2D>().center = new Vector2(0f, 0.5f);
+		Serialized(dino.GetComponent<EnemyRunnerController>(), "whatIsGround", GroundMask);
 		GameObject ornament = Piece("Ornament", null, typeof(OrnamentRandomizerScript), typeof(SpawnInitScript));
 		Trigger(Piece("Collection", "Collection"), 0.5f);
 		foreach (BonusCollectScript.Bonuses b in Enum.GetValues(typeof(BonusCollectScript.Bonuses)))
@@ -55,6 +47,10 @@ static partial class Scenes
 			vs.enemyType = id;
 			vs.isBoss = id % 2 == 0 || id == 11;
 		}
+		// The rows' pieces, solid by themselves: the lower row's collider as SpawnerManager's
+		// downPlatformCenter / downPlatformSize, the upper row's as its otherPlatformCenter / otherPlatformSize.
+		lowRow = RowPieces("Low", new Vector2(0f, 2.8f), 1.5f);
+		highRow = RowPieces("High", new Vector2(0f, 3.1f), 0.9f);
 
 		GameObject[] patterns = {
 			Pattern("PatternMeat", 10, 0, "Meat", "Meat", "Meat", "Meat", "Meat"),
@@ -74,6 +70,7 @@ static partial class Scenes
 		chaser.AddComponent<Animator>();
 		chaser.AddComponent<Rigidbody2D>().gravityScale = 4f;
 		chaser.AddComponent<CircleCollider2D>().center = new Vector2(0f, 0.5f);
+		Serialized(chaser.GetComponent<EnemyChasingController>(), "whatIsGround", GroundMask);
 		Obj("Dust", chaser, typeof(ParticleSystem));
 
 		// Levels 0..45: a stage is 9 levels with its hero, its VS enemy and, on its last level, its
@@ -192,7 +189,12 @@ static partial class Scenes
 		GameObject res = Dialog(gui, "ResurrectionDialog", "BtnResDialogContinue", "BtnResDialogExtraLife", "BtnResDialogResurrection", "BtnResDialogGetFree");
 		res.AddComponent<ResurrectionDialogScript>();
 		Obj("heart/CountText", res, typeof(TypogenicText));
-		Obj("clock", res, typeof(ResurrectionClock), typeof(Animator));
+		// The clock's clip (1 s at the animator speed 0.2 its script sets) runs on unscaled time, as the
+		// game is paused under the dialog; its end event lets the dialog run out.
+		ClipEvents clock = Obj("clock", res, typeof(ResurrectionClock), typeof(Animator), typeof(ClipEvents)).GetComponent<ClipEvents>();
+		clock.times = new[] { 5f };
+		clock.events = new[] { "AnimatorEndTime" };
+		clock.unscaled = true;
 		Obj("BtnResDialogExtraLife", res, typeof(Animator));
 		Obj("BtnResDialogResurrection", res, typeof(Animator));
 	}
@@ -231,6 +233,42 @@ static partial class Scenes
 		foreach (Type t in components) g.AddComponent(t);
 		pieces.Add(g);
 		return g;
+	}
+
+	// A platform's left edge, middle tile and right edge, on the ground layer; the edges pick their
+	// sprite variant.
+	static GameObject[] PlatformPieces(string row)
+	{
+		GameObject[] p = { Piece("PlatformLeftBlock" + row, null), Piece("PlatformMiddleBlock" + row, null), Piece("PlatformRightBlock" + row, null) };
+		foreach (GameObject g in p)
+		{
+			g.layer = Ground;
+			Obj("Sprite", g, typeof(SpriteRenderer));
+		}
+		foreach (GameObject g in new[] { p[0], p[2] })
+		{
+			PlatformEdgeScript e = g.AddComponent<PlatformEdgeScript>();
+			e.left = g == p[0];
+			e.spriteRenderer = g.GetComponentInChildren<SpriteRenderer>();
+			e.SpriteTransform = e.spriteRenderer.transform;
+			for (int i = 0; i < e.Sprites.Length; i++) e.Sprites[i] = new Sprite { name = g.name + i };
+		}
+		return p;
+	}
+
+	// A row's pieces, each with a collider one piece wide. It sits on a child, so that the one
+	// collider the spawner adds to a piece (a starting or ending platform) is the one its recycler removes.
+	static GameObject[] RowPieces(string row, Vector2 center, float height)
+	{
+		GameObject[] p = PlatformPieces(row);
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject floor = Obj("Floor", p[i], typeof(BoxCollider2D));
+			floor.layer = Ground;
+			floor.GetComponent<BoxCollider2D>().size = new Vector2(i == 1 ? Tile : Edge, height);
+			floor.GetComponent<BoxCollider2D>().center = center;
+		}
+		return p;
 	}
 
 	static GameObject Trigger(GameObject g, float radius)
@@ -293,9 +331,10 @@ static partial class Scenes
 		{
 			PlatformSpawnerScript row = Comp<PlatformSpawnerScript>(i == 0 ? "LowRow" : "HighRow", g);
 			row.transform.localPosition = new Vector3(0f, i == 0 ? LowRow : HighRow, 0f);
-			row.leftElement = pieces[0];
-			row.middleElement = pieces[1];
-			row.rightElement = pieces[2];
+			GameObject[] own = i == 0 ? lowRow : highRow;
+			row.leftElement = own[0];
+			row.middleElement = own[1];
+			row.rightElement = own[2];
 			row.spawnerManager = s;
 			random.platforms[i] = row;
 		}
@@ -308,6 +347,7 @@ static partial class Scenes
 	{
 		GameObject h = Prefab(path, typeof(Rigidbody2D), typeof(BoxCollider2D), character, typeof(Platformer2DUserControl), typeof(CharacterBehaviourScript));
 		h.tag = "Hero";
+		Serialized((PlatformerCharacter2D)h.GetComponent(character), "whatIsGround", GroundMask);
 		Rigidbody2D body = h.GetComponent<Rigidbody2D>();
 		body.mass = 5f;
 		body.gravityScale = 4f;
@@ -321,15 +361,15 @@ static partial class Scenes
 		return h;
 	}
 
-	// The visible dino: animator, floor collider (its foot at the origin) and the ground check ahead of
-	// it, clear of the hero's own colliders, with the dust effects.
+	// The visible dino: animator, floor collider (its foot at the origin) and the ground check at its
+	// foot, with the dust effects.
 	static GameObject HeroBody(GameObject g)
 	{
 		g.AddComponent<SpriteRenderer>();
 		g.AddComponent<Animator>();
 		g.AddComponent<CircleCollider2D>().center = new Vector2(0f, 0.5f);
 		GameObject check = Obj("GroundCheck", g);
-		check.transform.localPosition = new Vector3(1.2f, 0.2f, 0f);
+		check.transform.localPosition = new Vector3(0f, 0.2f, 0f);
 		Obj("RunDustEffect", check, typeof(ParticleSystem));
 		Obj("DoubleJumpPoofFx", check, typeof(ParticleSystem));
 		return g;

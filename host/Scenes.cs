@@ -1,5 +1,6 @@
 // The host's building blocks: scene objects, buttons and prefabs, declared the way a scene file holds them.
 using System;
+using System.Reflection;
 using UnityEngine;
 
 static partial class Scenes
@@ -9,10 +10,17 @@ static partial class Scenes
 	static int slot, prefabSlot;
 	static bool inScene;
 
+	// The layers, as the project sets them: the GUI on Unity's UI layer, the platforms on a ground
+	// layer that the characters' ground checks look for; the GUI collides with nothing in the world.
+	const int UI = 5, Ground = 8;
+	static readonly LayerMask GroundMask = new LayerMask { value = 1 << Ground };
+
 	// Every scene and the prefabs the code loads; Program calls it after Engine.Reset.
 	public static void RegisterAll()
 	{
 		slot = prefabSlot = 0;
+		Physics2D.IgnoreLayerCollision(UI, 0);
+		Physics2D.IgnoreLayerCollision(UI, Ground);
 		RegisterCommon();
 		RegisterMenu();
 		RegisterRunner();
@@ -63,16 +71,24 @@ static partial class Scenes
 		return c != null ? c : g.AddComponent<T>();
 	}
 
-	// A button: a sprite with a box collider at the next free grid place (in front, z -1, inside a
-	// prefab, so a dialog covers the scene), read by its click component (ButtonClick by default).
+	// A button: a sprite with a box collider on the UI layer at the next free grid place (in front,
+	// z -1, inside a prefab, so a dialog covers the scene), read by its click component (ButtonClick
+	// by default).
 	// A scene's builder makes scene buttons; any other time the buttons are a prefab's.
 	public static GameObject Button(string path, GameObject parent = null, Type click = null)
 	{
 		GameObject g = Obj(path, parent, typeof(SpriteRenderer), typeof(BoxCollider2D), click ?? typeof(ButtonClick));
+		g.layer = UI;
 		g.GetComponent<BoxCollider2D>().size = new Vector2(0.9f, 0.9f);
 		int s = inScene ? slot++ : 143 - prefabSlot++ % 144;
 		g.transform.position = new Vector3(-7.5f + s % 16, 4f - s / 16 % 9, inScene ? 0f : -1f);
 		return g;
+	}
+
+	// A serialized field that T keeps private, set as the scene or prefab file sets it.
+	static void Serialized<T>(T component, string field, object value)
+	{
+		typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
 	}
 
 	// An asset that Resources.Load(path) returns, holding the given components.

@@ -36,6 +36,17 @@ public class JobTests : World
 
 	static string[] Run(string[] start, params string[] more) { return start.Concat(more).ToArray(); }
 
+	// More of the same app run, after the test's own step (as Play, every click must find its button).
+	static void Then(params string[] actions)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try { foreach (string a in actions) host.GetMethod("Act", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { a }); }
+		finally { Console.SetOut(console); }
+		Assert.DoesNotContain("[Host] no active button", output.ToString());
+	}
+
 	// The hero in the save, read as the host reads it.
 	static HeroGameState Saved() { return (HeroGameState)host.GetMethod("SavedHero", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null); }
 
@@ -86,9 +97,12 @@ public class JobTests : World
 	}
 
 	[Fact]
-	public void J3_endless_mode_saves_the_best_distance_at_game_over()
+	public void J3_endless_mode_saves_the_best_distance_at_game_over_when_the_revive_dialog_runs_out()
 	{
-		Play("click:Play", "click:EndlessMode", "click:PlayEndless", "wait:3", "click:Standard", "wait:25", "click:BtnResDialogContinue", "wait:2");
+		Play("click:Play", "click:EndlessMode", "click:PlayEndless", "wait:3", "click:Standard", "wait:5");
+		// Lava ends the run; its dialog is left alone.
+		Hero.GetHit("LavaStone");
+		Then("wait:8");
 		Assert.Equal(Model.GameStates.State_Endless, Model.GAME_STATE);
 		Assert.True(Hero.currentDistance > 0f);
 		Assert.Equal(Hero.currentDistance, Saved().bestEndlessDistance);
@@ -133,7 +147,9 @@ public class JobTests : World
 	[Fact]
 	public void J7_the_free_ad_revives_the_hero_whatever_the_ad_reports()
 	{
-		Play(Run(Level1, "wait:20", "click:BtnResDialogGetFree", "wait:1", "--ad", "Skipped"));
+		Play(Run(Level1, "wait:2", "--ad", "Skipped"));
+		Hero.GetHit("LavaStone");
+		Then("wait:3", "click:BtnResDialogGetFree", "wait:1");
 		Assert.Equal((HeroGameState.HeroStates.alive, Hero.initialLifePoints), (Hero.currentState, Hero.currentLifePoints));
 		Assert.Equal(1, GameManagerScript.Instance.resurrectAdsCounter);
 	}

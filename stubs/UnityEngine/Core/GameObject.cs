@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.GameObject: components, active state, tags, Find (a missing name gets a blank placeholder).
+// Stands in for UnityEngine.GameObject: components, active state, tags, layers, Find (a missing name gets a blank placeholder).
 using System;
 using System.Collections.Generic;
 
@@ -10,6 +10,7 @@ namespace UnityEngine
 		internal bool m_active = true, asset, keep;
 		readonly Transform m_transform;
 		public string tag = "Untagged";
+		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)

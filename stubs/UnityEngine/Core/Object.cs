@@ -102,6 +102,7 @@ namespace UnityEngine
 		{
 			GameObject g = new GameObject(src.name);
 			g.tag = src.tag;
+			g.layer = src.layer;
 			g.m_active = src.m_active;
 			map[src] = g;
 			map[src.transform] = g.transform;

@@ -1,5 +1,6 @@
-// Stands in for UnityEngine.Physics2D: overlap queries, and the per-frame step that moves bodies,
-// lands falling bodies on solid colliders and sends trigger and collision messages.
+// Stands in for UnityEngine.Physics2D: overlap queries by layer mask, and the per-frame step that moves
+// bodies, lands falling bodies on solid colliders and sends trigger and collision messages, for the
+// layer pairs that collide.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,17 +12,26 @@ namespace UnityEngine
 		class Contact { public Collider2D a, b; public bool trigger; }
 		static List<Contact> contacts = new List<Contact>();
 
-		public static Collider2D OverlapPoint(Vector2 point) { return Overlap(point, 0f); }
+		// The layer pairs whose colliders pass through each other (the project's collision matrix).
+		static readonly bool[,] ignored = new bool[32, 32];
 
-		// The game sets no layers, so every collider counts whatever the mask.
-		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) { return Overlap(point, radius); }
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
+		}
 
-		// Like Unity, the hit with the lowest z wins.
-		static Collider2D Overlap(Vector2 p, float r)
+		static bool Collide(Collider2D a, Collider2D b) { return !ignored[a.gameObject.layer, b.gameObject.layer]; }
+
+		public static Collider2D OverlapPoint(Vector2 point) { return Overlap(point, 0f, ~0); }
+
+		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) { return Overlap(point, radius, layerMask); }
+
+		// Only colliders on the mask's layers count; like Unity, the hit with the lowest z wins.
+		static Collider2D Overlap(Vector2 p, float r, int layerMask)
 		{
 			Collider2D best = null;
 			foreach (Collider2D c in Live())
-				if (Touches(c, p, r) && (best == null || c.transform.position.z < best.transform.position.z))
+				if ((layerMask & 1 << c.gameObject.layer) != 0 && Touches(c, p, r) && (best == null || c.transform.position.z < best.transform.position.z))
 					best = c;
 			return best;
 		}
@@ -87,7 +97,7 @@ namespace UnityEngine
 				{
 					Rigidbody2D p = bodies[i], q = bodies[j];
 					bool moving = (p != null && !p.isKinematic) || (q != null && !q.isKinematic);
-					if (moving && p != q && Overlaps(all[i], all[j]))
+					if (moving && p != q && Collide(all[i], all[j]) && Overlaps(all[i], all[j]))
 						now.Add(new Contact { a = all[i], b = all[j], trigger = all[i].isTrigger || all[j].isTrigger });
 				}
 			List<Contact> before = contacts;
@@ -118,7 +128,7 @@ namespace UnityEngine
 				Bounds a = own.bounds;
 				foreach (Collider2D other in all)
 				{
-					if (other.isTrigger || other.Body() == body)
+					if (other.isTrigger || other.Body() == body || !Collide(own, other))
 						continue;
 					Bounds b = other.bounds;
 					float top = b.max.y;
