@@ -37,7 +37,7 @@ public class JobTests : World
 	static string[] Run(string[] start, params string[] more) { return start.Concat(more).ToArray(); }
 
 	// More of the same app run, after the test's own step (as Play, every click must find its button).
-	static void Then(params string[] actions)
+	static string Then(params string[] actions)
 	{
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
@@ -45,6 +45,7 @@ public class JobTests : World
 		try { foreach (string a in actions) host.GetMethod("Act", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { a }); }
 		finally { Console.SetOut(console); }
 		Assert.DoesNotContain("[Host] no active button", output.ToString());
+		return output.ToString();
 	}
 
 	// The hero in the save, read as the host reads it.
@@ -190,7 +191,9 @@ public class JobTests : World
 		for (int i = 0; i < 7; i++) game.heroGameState.increaseAdCounter();
 		game.SaveHero();
 		// Count 7 requests one; the restart at count 8 neither requests nor shows one at its game over.
-		string log = Play(Run(Level1, "wait:1", "click:ButtonPause", "click:RepeatLevel", "wait:20", "click:BtnResDialogContinue", "wait:1"));
+		string log = Play(Run(Level1, "wait:1", "click:ButtonPause", "click:RepeatLevel", "wait:2"));
+		Hero.GetHit("LavaStone");
+		log += Then("wait:3", "click:BtnResDialogContinue", "wait:1");
 		Assert.Single(log.Split('\n'), l => l.Contains("HandleInterstitialLoaded"));
 		Assert.DoesNotContain("HandleInterstitialOpened", log);
 	}

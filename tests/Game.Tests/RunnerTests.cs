@@ -1,5 +1,6 @@
 // The hero's rules where they reach the runner (RunnerScene): a full bar wins the level, a deadly
-// hit ends the run, a charged tough skin (charged by the runner) absorbs a hit.
+// hit ends the run, a charged tough skin (charged by the runner) absorbs a hit, the hero stands on
+// the plain platforms and passes through the GUI.
 using UnityEngine;
 using DinoRunner;
 using Xunit;
@@ -60,5 +61,30 @@ public class RunnerTests : World
 		Assert.Equal(3, hero.currentLifePoints);
 		hero.GetHit("Stone");
 		Assert.Equal(2, hero.currentLifePoints);
+	}
+
+	// The hero set down just above an object, for a few frames.
+	static PlatformerCharacter2D SetDown(float x, float top)
+	{
+		PlatformerCharacter2D hero = Object.FindObjectOfType<PlatformerCharacter2D>();
+		Transform foot = hero.GetComponentInChildren<CircleCollider2D>().transform;
+		hero.transform.position += new Vector3(x - foot.position.x, top + 0.1f - foot.position.y, 0f);
+		hero.rigBody.velocity = Vector2.zero;
+		Engine.RunSeconds(0.1f);
+		return hero;
+	}
+
+	[Fact]
+	public void The_hero_stands_on_a_plain_platform_and_falls_through_the_GUI()
+	{
+		Play();
+		Engine.RunSeconds(1f);
+		// A plain platform piece (a pooled one, solid, one piece wide): the hero's ground check finds it.
+		Bounds piece = System.Array.Find(Object.FindObjectsOfType<BoxCollider2D>(), c => !c.isTrigger && c.bounds.size.x < 2f && c.GetComponentInParent<RecyclerScript>() != null).bounds;
+		Assert.True(SetDown(piece.min.x, piece.max.y).grounded);
+		Bounds pause = GameObject.Find("ButtonPause").GetComponent<Collider2D>().bounds;
+		PlatformerCharacter2D hero = SetDown(pause.center.x, pause.max.y);
+		Assert.False(hero.grounded);
+		Assert.True(hero.transform.position.y < pause.max.y);
 	}
 }
