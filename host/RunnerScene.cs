@@ -74,7 +74,8 @@ static partial class Scenes
 		Obj("Dust", chaser, typeof(ParticleSystem));
 
 		// Levels 0..45: a stage is 9 levels with its hero, its VS enemy and, on its last level, its
-		// boss; the 5th level of a stage is a chase (won in a boss fight), the 7th an escape.
+		// boss; the 5th level of a stage is a chase (won in a boss fight, its only VS fight: a fight
+		// sets the run bar back), the 7th an escape.
 		GameObject crouch = RunnerTutorial("TutorialCrouch", false), slow = RunnerTutorial("TutorialSlowMotion", true);
 		for (int n = 0; n <= 45; n++)
 		{
@@ -85,6 +86,8 @@ static partial class Scenes
 			s.HeroState = stage + 1;
 			s.day = stage % 2 == 0;
 			s.chasingEnemy = state == Model.GameStates.State_Standard ? null : chaser;
+			if (state == Model.GameStates.State_Chase)
+				s.patternsEnemiesArray = new GameObject[0];
 			if ((n > 0 && n % 9 == 0) || state == Model.GameStates.State_Chase)
 				s.finalBoss = Pattern("Boss" + n, 10, 0, "VSEnemy" + (n == 45 ? 11 : stage * 2 + 2));
 			s.bonusPrefab = bonus;
@@ -322,8 +325,6 @@ static partial class Scenes
 		s.initialGameState = state;
 		s.patternsArray = patterns;
 		s.patternsEnemiesArray = new[] { Pattern("Enemy" + enemy, 10, 0, "Meat", "VSEnemy" + enemy) };
-		s.minEnemiesDistance = 100f;
-		s.maxEnemiesDistance = 150f;
 		RandomObjectsSpawner random = g.GetComponent<RandomObjectsSpawner>();
 		random.SpawnerObjectsArray = new List<SpawnerScript> { new SpawnerScript { type = SpawnerScript.SpawnType.Ornaments, gameObject = ornament } };
 		random.platforms = new PlatformSpawnerScript[2];

@@ -24,7 +24,8 @@ public class PowerUpClick : MonoBehaviour
 	{
 		if (changePerSecond != 0) {
 			currentValue = Mathf.Clamp (currentValue + changePerSecond * Time.deltaTime, 0, maxValue);
-			if (currentValue == 0 || currentValue == maxValue) {
+			// It stops at the end it moves to; a frame without game time leaves it where it was.
+			if (currentValue == (changePerSecond > 0 ? maxValue : 0)) {
 				changePerSecond = 0;
 			}
 		}

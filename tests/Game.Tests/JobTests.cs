@@ -156,12 +156,15 @@ public class JobTests : World
 	}
 
 	[Fact]
-	public void J8_after_level_3_a_new_start_offers_the_power_ups_and_uses_one_of_the_three_double_jumps()
+	public void J8_after_level_9_a_new_start_offers_the_power_ups_uses_one_of_each_and_charges_slow_motion()
 	{
-		WinLevels(3);
+		WinLevels(9);
 		Play("click:Play", "click:Stage_1", "click:Level_1_4", "wait:3", "click:Standard", "wait:1", "click:backFromPowerUps", "wait:1");
-		Assert.Equal((HeroGameState.PowerUpState.limited, 2), (Hero.doubleJumpState, Hero.doubleJumpCount));
-		Assert.True(UnityEngine.Object.FindObjectOfType<RunnerGameController>().doubleJumpPowerUp.gameObject.activeInHierarchy);
+		Assert.Equal((HeroGameState.PowerUpState.limited, 2, 2, 2), (Hero.doubleJumpState, Hero.doubleJumpCount, Hero.toughSkinCount, Hero.timeSlowCount));
+		RunnerGameController runner = UnityEngine.Object.FindObjectOfType<RunnerGameController>();
+		Assert.True(runner.doubleJumpPowerUp.gameObject.activeInHierarchy);
+		// Slow motion charges from the closing of the offer, which froze the game.
+		Assert.InRange(runner.timeSlowPowerUp.currentValue, 1f, 99f);
 	}
 
 	[Fact]
