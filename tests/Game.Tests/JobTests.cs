@@ -23,33 +23,32 @@ public class JobTests : World
 	}
 
 	// One app run: `Host ARGS --data DIR`; returns what it printed. Every click must find its button.
-	static string Play(params string[] args)
-	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try { host.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, BindingFlags.DoNotWrapExceptions, null, new object[] { args.Concat(new[] { "--data", Engine.DataPath }).ToArray() }, null); }
-		finally { Console.SetOut(console); }
-		Assert.DoesNotContain("[Host] no active button", output.ToString());
-		return output.ToString();
-	}
+	static string Play(params string[] args) { return Printed(() => Call("Main", (object)args.Concat(new[] { "--data", Engine.DataPath }).ToArray())); }
 
 	static string[] Run(string[] start, params string[] more) { return start.Concat(more).ToArray(); }
 
 	// More of the same app run, after the test's own step (as Play, every click must find its button).
-	static string Then(params string[] actions)
+	static string Then(params string[] actions) { return Printed(() => { foreach (string a in actions) Call("Act", a); }); }
+
+	static object Call(string method, params object[] args)
+	{
+		return host.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, BindingFlags.DoNotWrapExceptions, null, args, null);
+	}
+
+	// What the host printed while it ran; none of its clicks missed its button.
+	static string Printed(Action run)
 	{
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
-		try { foreach (string a in actions) host.GetMethod("Act", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { a }); }
+		try { run(); }
 		finally { Console.SetOut(console); }
 		Assert.DoesNotContain("[Host] no active button", output.ToString());
 		return output.ToString();
 	}
 
 	// The hero in the save, read as the host reads it.
-	static HeroGameState Saved() { return (HeroGameState)host.GetMethod("SavedHero", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null); }
+	static HeroGameState Saved() { return (HeroGameState)Call("SavedHero"); }
 
 	static HeroGameState Hero { get { return GameManagerScript.Instance.heroGameState; } }
 
