@@ -21,7 +21,10 @@ static partial class Scenes
 	{
 		pieces = new List<GameObject>();
 		PlatformPieces("");
-		Trigger(Piece("Meat", "BoneCollect"), 0.4f);
+		// Meat has the kinematic body that lets the magnet's body-less trigger meet it.
+		GameObject meat = Trigger(Piece("Meat", "BoneCollect", typeof(Rigidbody2D)), 0.4f);
+		meat.GetComponent<Rigidbody2D>().isKinematic = true;
+		meat.layer = Pickups;
 		Trigger(Piece("Stone", "Stone"), 0.8f);
 		foreach (string fx in new[] { "Blood", "EatEnemyEffect", "ToughSkinFX" })
 		{
@@ -31,6 +34,7 @@ static partial class Scenes
 		}
 		GameObject dino = Piece("SmallDino", "Enemy", typeof(EnemyRunnerController), typeof(Animator), typeof(Rigidbody2D), typeof(CircleCollider2D));
 		dino.GetComponent<Rigidbody2D>().gravityScale = 4f;
+		dino.layer = Enemies;
 		dino.GetComponent<CircleCollider2D>().center = new Vector2(0f, 0.5f);
 		Serialized(dino.GetComponent<EnemyRunnerController>(), "whatIsGround", GroundMask);
 		GameObject ornament = Piece("Ornament", null, typeof(OrnamentRandomizerScript), typeof(SpawnInitScript));
@@ -38,14 +42,29 @@ static partial class Scenes
 		foreach (BonusCollectScript.Bonuses b in Enum.GetValues(typeof(BonusCollectScript.Bonuses)))
 			Trigger(Piece("Bonus" + b, null, typeof(BonusCollectScript)), 0.5f).GetComponent<BonusCollectScript>().bonus = b;
 		foreach (PatternsTrigger.TriggersPatternTypes t in Enum.GetValues(typeof(PatternsTrigger.TriggersPatternTypes)))
-			Trigger(Piece(t + "Trigger", null, typeof(PatternsTrigger)), 3f).GetComponent<PatternsTrigger>().type = t;
+		{
+			GameObject trigger = Trigger(Piece(t + "Trigger", null, typeof(PatternsTrigger)), 3f);
+			trigger.GetComponent<PatternsTrigger>().type = t;
+			trigger.layer = Triggers;
+		}
 		// The VS enemies met in the levels: odd ids in the stages' enemy patterns, even ids and 11 (the
-		// final boss) as the stages' bosses.
+		// final boss) as the stages' bosses. A boss stands from the ground higher than the hero jumps.
 		for (int id = 1; id <= 11; id++)
 		{
-			VSCollisionTrigger vs = Trigger(Piece("VSEnemy" + id, "Enemy", typeof(VSCollisionTrigger)), 1.5f).GetComponent<VSCollisionTrigger>();
+			GameObject enemy = Piece("VSEnemy" + id, "Enemy", typeof(VSCollisionTrigger));
+			enemy.layer = Triggers;
+			VSCollisionTrigger vs = enemy.GetComponent<VSCollisionTrigger>();
 			vs.enemyType = id;
 			vs.isBoss = id % 2 == 0 || id == 11;
+			if (!vs.isBoss)
+				Trigger(enemy, 1.5f);
+			else
+			{
+				BoxCollider2D box = enemy.AddComponent<BoxCollider2D>();
+				box.isTrigger = true;
+				box.size = new Vector2(3f, 20f);
+				box.center = new Vector2(0f, 9.3f);
+			}
 		}
 		// The rows' pieces, solid by themselves: the lower row's collider as SpawnerManager's
 		// downPlatformCenter / downPlatformSize, the upper row's as its otherPlatformCenter / otherPlatformSize.
@@ -66,6 +85,7 @@ static partial class Scenes
 		GameObject bonus = Pattern("PatternCollection", 8, 0, "Meat", "Collection", "Meat");
 
 		GameObject chaser = Engine.CreatePrefab("ChasingDino");
+		chaser.layer = Enemies;
 		chaser.AddComponent<EnemyChasingController>();
 		chaser.AddComponent<Animator>();
 		chaser.AddComponent<Rigidbody2D>().gravityScale = 4f;

@@ -12,7 +12,8 @@ static partial class Scenes
 
 	// The layers, as the project sets them: the GUI on Unity's UI layer, the platforms on a ground
 	// layer that the characters' ground checks look for; the GUI collides with nothing in the world.
-	const int UI = 5, Ground = 8;
+	// Meat, which the magnet pulls, and the enemies are on layers that pass the pattern and VS triggers.
+	const int UI = 5, Ground = 8, Pickups = 9, Triggers = 10, Enemies = 11;
 	static readonly LayerMask GroundMask = new LayerMask { value = 1 << Ground };
 
 	// Every scene and the prefabs the code loads; Program calls it after Engine.Reset.
@@ -21,6 +22,8 @@ static partial class Scenes
 		slot = prefabSlot = 0;
 		Physics2D.IgnoreLayerCollision(UI, 0);
 		Physics2D.IgnoreLayerCollision(UI, Ground);
+		Physics2D.IgnoreLayerCollision(Pickups, Triggers);
+		Physics2D.IgnoreLayerCollision(Enemies, Triggers);
 		RegisterCommon();
 		RegisterMenu();
 		RegisterRunner();

@@ -38,10 +38,12 @@ public class Camera2DFollow : MonoBehaviour
 	private float shakeTime;
 	private Vector2 shakeAmount;
 	private Vector3 shakeOffset;
+	private float depth;
 
 	void Awake ()
 	{
 		baseSize = camera.orthographicSize;
+		depth = transform.position.z;
 	}
 
 	void LateUpdate ()
@@ -51,6 +53,8 @@ public class Camera2DFollow : MonoBehaviour
 			offset = Mathf.MoveTowards (offset, targetOffset, offsetSpeed * Time.deltaTime);
 			position.x = target.position.x + offset;
 		}
+		// The camera keeps its own depth, whatever a caller sets, so the GUI in front of it stays in front.
+		position.z = depth;
 
 		// Zooming runs on unscaled time: it is used while the game is frozen.
 		if (isZooming) {

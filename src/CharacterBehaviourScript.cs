@@ -46,10 +46,7 @@ public class CharacterBehaviourScript : MonoBehaviour
 		if (distance > 0) {
 			hero.AddDistance (distance, Character.rigBody.velocity.x);
 		}
-		if (hero.currentState == HeroGameState.HeroStates.win) {
-			return;
-		}
-
+		// A fall ends the run at any state but dead, a full bar included: a revived hero meets the boss again.
 		if (transform.position.y < fallDeathY) {
 			runnerGameController.GameOver (1f);
 		} else if (Model.GAME_STATE == Model.GameStates.State_Endless &&

@@ -155,6 +155,19 @@ public class JobTests : World
 	}
 
 	[Fact]
+	public void J7_an_extra_life_revives_the_hero_at_each_death()
+	{
+		Play(Run(Level1, "wait:2"));
+		Hero.AddSlotExtraLife(2);
+		for (int death = 1; death <= 2; death++)
+		{
+			Hero.GetHit("LavaStone");
+			Then("wait:3", "click:BtnResDialogExtraLife", "wait:1");
+			Assert.Equal((HeroGameState.HeroStates.alive, 2 - death), (Hero.currentState, Hero.extraLifeCount));
+		}
+	}
+
+	[Fact]
 	public void J8_after_level_9_a_new_start_offers_the_power_ups_uses_one_of_each_and_charges_slow_motion()
 	{
 		WinLevels(9);
@@ -164,6 +177,21 @@ public class JobTests : World
 		Assert.True(runner.doubleJumpPowerUp.gameObject.activeInHierarchy);
 		// Slow motion charges from the closing of the offer, which froze the game.
 		Assert.InRange(runner.timeSlowPowerUp.currentValue, 1f, 99f);
+	}
+
+	[Fact]
+	public void J9_the_magnet_pulls_meat_out_of_reach_to_the_hero_on_its_row()
+	{
+		Play(Run(Level1, "wait:2"));
+		UnityEngine.Object.FindObjectOfType<RunnerGameController>().EatBonus(BonusCollectScript.Bonuses.Magnet);
+		Transform hero = UnityEngine.Object.FindObjectOfType<CharacterBehaviourScript>().transform;
+		GameObject meat = GameObject.FindGameObjectsWithTag("BoneCollect")[0];
+		meat.transform.position = hero.position + new Vector3(3f, 5f, 0f);
+		float row = hero.position.y;
+		int meats = Hero.levelMeatsCollected;
+		Then("wait:1");
+		Assert.False(meat.activeInHierarchy);
+		Assert.Equal((meats + 1, row), (Hero.levelMeatsCollected, hero.position.y));
 	}
 
 	[Fact]

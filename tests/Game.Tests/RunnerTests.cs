@@ -1,5 +1,5 @@
 // The hero's rules where they reach the runner (RunnerScene): a full bar wins the level, a deadly
-// hit ends the run, a charged tough skin (charged by the runner) absorbs a hit, the hero stands on
+// hit or a fall ends the run, a charged tough skin (charged by the runner) absorbs a hit, the hero stands on
 // the plain platforms and passes through the GUI.
 using UnityEngine;
 using DinoRunner;
@@ -50,6 +50,18 @@ public class RunnerTests : World
 		Assert.Equal(0, hero.currentLifePoints);
 		Assert.Equal(HeroGameState.HeroStates.dead, hero.currentState);
 		Assert.Equal(1f, hero.levelDeaths);
+	}
+
+	// On a boss level the full bar sends the boss; a fall before it still ends the run.
+	[Fact]
+	public void A_fall_after_the_bar_is_full_ends_the_run()
+	{
+		HeroGameState hero = Play(9);
+		while (hero.currentState != HeroGameState.HeroStates.win) hero.GetHit("BoneCollect");
+		CharacterBehaviourScript runner = Object.FindObjectOfType<CharacterBehaviourScript>();
+		runner.transform.position = new Vector3(runner.transform.position.x, runner.fallDeathY - 1f, 0f);
+		Engine.RunSeconds(0.1f);
+		Assert.Equal(HeroGameState.HeroStates.dead, hero.currentState);
 	}
 
 	[Fact]

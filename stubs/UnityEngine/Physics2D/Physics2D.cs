@@ -86,7 +86,7 @@ namespace UnityEngine
 					Land(body, move.y, all);
 			}
 
-			// Pairs touch when at least one side has a body that physics moves.
+			// Pairs touch when at least one side has a body that physics moves; a trigger pair when either side has a body.
 			all = Live();
 			List<Rigidbody2D> bodies = new List<Rigidbody2D>();
 			foreach (Collider2D c in all)
@@ -96,9 +96,10 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Rigidbody2D p = bodies[i], q = bodies[j];
-					bool moving = (p != null && !p.isKinematic) || (q != null && !q.isKinematic);
+					bool trigger = all[i].isTrigger || all[j].isTrigger;
+					bool moving = (p != null && !p.isKinematic) || (q != null && !q.isKinematic) || (trigger && (p != null || q != null));
 					if (moving && p != q && Collide(all[i], all[j]) && Overlaps(all[i], all[j]))
-						now.Add(new Contact { a = all[i], b = all[j], trigger = all[i].isTrigger || all[j].isTrigger });
+						now.Add(new Contact { a = all[i], b = all[j], trigger = trigger });
 				}
 			List<Contact> before = contacts;
 			contacts = now;
