@@ -50,10 +50,10 @@ static partial class Scenes
 		string[] tabs = { "storeButton", "meatButton", "socialButton", "adButton", "restoreButton", "backButton" };
 		string[] methods = { "StorePressed", "MeatPressed", "SocialPressed", "ViewAdPressed", "RestorePressed", "BackPressed" };
 		for (int i = 0; i < tabs.Length; i++) GuiButton(tabs[i], gui, gui, methods[i]);
-		// The three lists slide in and out by their animators; here they lie side by side.
+		// The three lists slide in and out by their animators; here they lie side by side, behind the points panel.
 		Type[] lists = { typeof(StoreList), typeof(MeatList), typeof(SocialList) };
 		for (int i = 0; i < 3; i++)
-			Obj(lists[i].Name, null, lists[i], typeof(Animator)).transform.position = new Vector3(20f * i, 2f, 0f);
+			Obj(lists[i].Name, null, lists[i], typeof(Animator)).transform.position = new Vector3(20f * i, 2f, 1f);
 		PointsPanel();
 	}
 }

@@ -620,6 +620,7 @@ public class MainMenuGUIController : GUIController
     public void succes(PurchaseEvent e)
     {
         GameObject.Find("PromotionObject").transform.GetChild(0).gameObject.SetActive(false);
+        currentState = guiStates.startMenu;
         GameManagerScript gm = GameManagerScript.Instance;
         // The reward is chosen by the itemId field set when the promotion popup was filled, not by
         // the item in the purchase event, so a purchase made from elsewhere is credited with
@@ -665,12 +666,14 @@ public class MainMenuGUIController : GUIController
     public void canceled(PurchasableItem item)
     {
         GameObject.Find("PromotionObject").transform.GetChild(0).gameObject.SetActive(false);
+        currentState = guiStates.startMenu;
     }
 
 
     public void failed(PurchasableItem item)
     {
         GameObject.Find("PromotionObject").transform.GetChild(0).gameObject.SetActive(false);
+        currentState = guiStates.startMenu;
     }
 
     bool isPromotionItem(string itemId)

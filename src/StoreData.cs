@@ -139,10 +139,10 @@ public static class StoreData
             case "dino.shop.disable_adds":
                 singleRow.itemCount = 0;
                 singleRow.itemType = BUY_ITEM.ADVERTISEMENT;
-                singleRow.itemPriceMeat = "0";
                 // Shown as bought once ads are turned off in the hero state, which Restore or a
                 // purchase sets.
                 singleRow.itemBought = !GameManagerScript.Instance.heroGameState.isAdvertisementAllowed;
+                singleRow.itemPriceMeat = "0";
                 break;
             case "dino.shop.indestructibility":
                 // These counts must match the amounts that Done grants for the same id, or the row

@@ -145,6 +145,23 @@ public class JobTests : World
 	}
 
 	[Fact]
+	public void J6_the_shop_points_panel_opens_the_meat_tab_and_the_slot_machine()
+	{
+		Play("click:Store", "wait:3", "click:Plus", "wait:1");
+		Assert.True(GameObject.Find("MeatList").GetComponent<Animator>().GetBool("show"));
+		Then("click:eggPic", "wait:3");
+		Assert.Equal("SlotMachine", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J6_the_disable_ads_row_sells_only_for_money()
+	{
+		Play("click:Store", "wait:3");
+		Transform row = UnityEngine.Object.FindObjectsOfType<SingleStoreRow>().Single(r => r.payID == "dino.shop.disable_adds").transform;
+		Assert.Equal((true, false), (row.Find("Canvas/buy_dolars").gameObject.activeInHierarchy, row.Find("Canvas/buy_meats").gameObject.activeInHierarchy));
+	}
+
+	[Fact]
 	public void J7_the_free_ad_revives_the_hero_whatever_the_ad_reports()
 	{
 		Play(Run(Level1, "wait:2", "--ad", "Skipped"));
@@ -236,13 +253,16 @@ public class JobTests : World
 		Assert.False(Saved().showRateDialog);
 	}
 
-	[Fact]
-	public void J14_the_promotion_popup_of_the_fifth_start_closes_back_to_the_start_menu()
+	// Closed, or by a purchase (unpaid).
+	[Theory]
+	[InlineData("close_button")]
+	[InlineData("btnBuyPromotion")]
+	public void J14_the_promotion_popup_of_the_fifth_start_closes_back_to_the_start_menu(string button)
 	{
 		WinLevels(5);
 		for (int start = 2; start < 5; start++) Play();
 		// The popup opens half a second in; once it is closed, Settings opens again.
-		Play("wait:1", "click:close_button", "click:Settings", "wait:1", "click:ChooseControls");
+		Play("wait:1", "click:" + button, "click:Settings", "wait:1", "click:ChooseControls");
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<ControlsSwitchDialog>());
 	}
 
