@@ -86,7 +86,8 @@ namespace UnityEngine
 					Land(body, move.y, all);
 			}
 
-			// Pairs touch when at least one side has a body that physics moves; a trigger pair when either side has a body.
+			// A trigger pair touches when either side has a body; any other pair when at least one side has a
+			// body that physics moves.
 			all = Live();
 			List<Rigidbody2D> bodies = new List<Rigidbody2D>();
 			foreach (Collider2D c in all)
@@ -97,8 +98,8 @@ namespace UnityEngine
 				{
 					Rigidbody2D p = bodies[i], q = bodies[j];
 					bool trigger = all[i].isTrigger || all[j].isTrigger;
-					bool moving = (p != null && !p.isKinematic) || (q != null && !q.isKinematic) || (trigger && (p != null || q != null));
-					if (moving && p != q && Collide(all[i], all[j]) && Overlaps(all[i], all[j]))
+					bool meet = trigger ? p != null || q != null : (p != null && !p.isKinematic) || (q != null && !q.isKinematic);
+					if (meet && p != q && Collide(all[i], all[j]) && Overlaps(all[i], all[j]))
 						now.Add(new Contact { a = all[i], b = all[j], trigger = trigger });
 				}
 			List<Contact> before = contacts;
