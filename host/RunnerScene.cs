@@ -56,15 +56,15 @@ static partial class Scenes
 			VSCollisionTrigger vs = enemy.GetComponent<VSCollisionTrigger>();
 			vs.enemyType = id;
 			vs.isBoss = id % 2 == 0 || id == 11;
-			if (!vs.isBoss)
-				Trigger(enemy, 1.5f);
-			else
+			if (vs.isBoss)
 			{
 				BoxCollider2D box = enemy.AddComponent<BoxCollider2D>();
 				box.isTrigger = true;
 				box.size = new Vector2(3f, 20f);
 				box.center = new Vector2(0f, 9.3f);
 			}
+			else
+				Trigger(enemy, 1.5f);
 		}
 		// The rows' pieces, solid by themselves: the lower row's collider as SpawnerManager's
 		// downPlatformCenter / downPlatformSize, the upper row's as its otherPlatformCenter / otherPlatformSize.
