@@ -19,6 +19,7 @@ public class CharacterBehaviourScript : MonoBehaviour
 	private int endlessLevel = 1;
 	private GameObject lastTouched;
 	private float lastTouchTime;
+	private bool levelWon;
 
 	private PlatformerCharacter2D Character {
 		get { return character ? character : (character = GetComponent<PlatformerCharacter2D> ()); }
@@ -46,8 +47,9 @@ public class CharacterBehaviourScript : MonoBehaviour
 		if (distance > 0) {
 			hero.AddDistance (distance, Character.rigBody.velocity.x);
 		}
-		// A fall ends the run at any state but dead, a full bar included: a revived hero meets the boss again.
-		if (transform.position.y < fallDeathY) {
+		// A fall ends the run at any state but dead, a full bar included (a revived hero meets the
+		// boss again), until the level's win is recorded.
+		if (transform.position.y < fallDeathY && !levelWon) {
 			runnerGameController.GameOver (1f);
 		} else if (Model.GAME_STATE == Model.GameStates.State_Endless &&
 		           endlessLevel != GameManagerScript.CurrentLevelNumber &&
@@ -144,6 +146,14 @@ public class CharacterBehaviourScript : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The level's win is recorded: the hero runs on to the win dialog, whatever it meets.
+	/// </summary>
+	public void Win ()
+	{
+		levelWon = true;
+	}
+
+	/// <summary>
 	/// The chasing enemy has caught the dead hero.
 	/// </summary>
 	public void chaseKillAnim ()
@@ -189,6 +199,7 @@ public class CharacterBehaviourScript : MonoBehaviour
 		Character.rigBody.velocity = Vector2.zero;
 		lastX = position.x;
 		lastTouched = null;
+		levelWon = false;
 		endlessLevel = GameManagerScript.CurrentLevelNumber;
 		GetComponent<Platformer2DUserControl> ().enabled = true;
 		Character.ResetState ();

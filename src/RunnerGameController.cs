@@ -1160,6 +1160,7 @@ public class RunnerGameController : GUIController
 		} else {
 			camera2dFollowScript.SetFollowTarget (Camera2DFollow.FollowTarget.NONE);
 			ScoreInfo score = heroGameState.Win (LevelTime ());
+			characterBehaviourScript.Win ();
 			userControl.TurnOff ();
 			if (score.IsAnyReward ()) {
 				winLevelReward = Instantiate (Resources.Load<WinLevelReward> ("WinLevelReward")) as WinLevelReward;

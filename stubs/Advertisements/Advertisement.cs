@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Advertisements (Unity Ads): always supported and ready; Show reports the result the host sets.
+// Stands in for UnityEngine.Advertisements (Unity Ads): always supported, ready from the frame after the first Initialize; Show reports the result the host sets.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -19,9 +19,12 @@ namespace UnityEngine.Advertisements
 
 		public static bool isSupported { get { return true; } }
 
-		public static void Initialize(string appId, bool testMode) { }
+		/// Null until the first Initialize, then false until the service has initialised on the next frame.
+		internal static bool? ready;
 
-		public static bool isReady(string zoneId = null) { return true; }
+		public static void Initialize(string appId, bool testMode) { if (ready == null) { ready = false; NextFrame.Run(() => ready = true); } }
+
+		public static bool isReady(string zoneId = null) { return ready == true; }
 
 		/// The result comes on the next frame, when the ad has closed.
 		public static void Show(string zoneId = null, ShowOptions options = null)

@@ -231,6 +231,17 @@ public class JobTests : World
 		Assert.Equal(prizes, Prizes(Saved()));
 	}
 
+	// The ad service gets ready after the menu's first frame: its checks make one ads tutorial, which one tap closes.
+	[Fact]
+	public void J11_a_new_player_s_first_menu_shows_one_ads_tutorial_and_its_close_removes_it()
+	{
+		Func<int> tutorials = () => UnityEngine.Object.FindObjectsOfType<Collider2D>().Count(c => c.name == "CloseAdsButtonTutorial" && c.gameObject.activeInHierarchy);
+		Play("wait:3");
+		Assert.Equal(1, tutorials());
+		Then("click:CloseAdsButtonTutorial");
+		Assert.Equal(0, tutorials());
+	}
+
 	[Fact]
 	public void J13_the_interstitial_comes_only_with_a_start_at_an_allowed_ad_count()
 	{

@@ -64,6 +64,21 @@ public class RunnerTests : World
 		Assert.Equal(HeroGameState.HeroStates.dead, hero.currentState);
 	}
 
+	// Once a story level's win is recorded, the hero may fall past the end platform: the win dialog still comes.
+	[Fact]
+	public void A_fall_after_the_win_is_recorded_leaves_the_level_won()
+	{
+		HeroGameState hero = Play();
+		for (int i = 0; i < 20; i++) hero.GetHit("BoneCollect");
+		for (int i = 0; i < 100 && hero.levelsFinished == 0; i++) Engine.RunSeconds(0.2f);
+		CharacterBehaviourScript runner = Object.FindObjectOfType<CharacterBehaviourScript>();
+		runner.transform.position = new Vector3(runner.transform.position.x, runner.fallDeathY - 1f, 0f);
+		Engine.RunSeconds(5f);
+		Assert.Equal(HeroGameState.HeroStates.win, hero.currentState);
+		Assert.NotNull(GameObject.Find("WinDialog"));
+		Assert.Null(GameObject.Find("ResurrectionDialog"));
+	}
+
 	[Fact]
 	public void A_charged_tough_skin_absorbs_one_hit()
 	{

@@ -46,7 +46,7 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); loaded.Clear();
 			prefabs.Clear(); scenes.Clear(); sceneOrder.Clear(); pending.Clear();
 			defer = 0; sceneName = ""; nextScene = null; nextOp = null; QuitRequested = false;
-			Time.Reset(); Input.Reset(); PlayerPrefs.data = null;
+			Time.Reset(); Input.Reset(); PlayerPrefs.data = null; Advertisements.Advertisement.ready = null;
 		}
 
 		public static void RegisterScene(string name, Action build)

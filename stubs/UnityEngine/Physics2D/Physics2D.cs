@@ -110,7 +110,9 @@ namespace UnityEngine
 				Contact old = before.Find(o => (o.a == c.a && o.b == c.b) || (o.a == c.b && o.b == c.a));
 				if (old != null)
 					before.Remove(old);
-				Send(c, old == null ? "Enter" : "Stay");
+				// A collider whose object an earlier message of this step deactivated gets no more messages but its exit.
+				if (c.a.gameObject.activeInHierarchy && c.b.gameObject.activeInHierarchy)
+					Send(c, old == null ? "Enter" : "Stay");
 			}
 			foreach (Contact c in before)
 				if (c.a != null && c.b != null)
