@@ -52,14 +52,20 @@ public class RunnerTests : World
 		Assert.Equal(1f, hero.levelDeaths);
 	}
 
+	// The hero put just below the height at which a fall is lost.
+	static void Fall()
+	{
+		CharacterBehaviourScript runner = Object.FindObjectOfType<CharacterBehaviourScript>();
+		runner.transform.position = new Vector3(runner.transform.position.x, runner.fallDeathY - 1f, 0f);
+	}
+
 	// On a boss level the full bar sends the boss; a fall before it still ends the run.
 	[Fact]
 	public void A_fall_after_the_bar_is_full_ends_the_run()
 	{
 		HeroGameState hero = Play(9);
 		while (hero.currentState != HeroGameState.HeroStates.win) hero.GetHit("BoneCollect");
-		CharacterBehaviourScript runner = Object.FindObjectOfType<CharacterBehaviourScript>();
-		runner.transform.position = new Vector3(runner.transform.position.x, runner.fallDeathY - 1f, 0f);
+		Fall();
 		Engine.RunSeconds(0.1f);
 		Assert.Equal(HeroGameState.HeroStates.dead, hero.currentState);
 	}
@@ -71,8 +77,7 @@ public class RunnerTests : World
 		HeroGameState hero = Play();
 		for (int i = 0; i < 20; i++) hero.GetHit("BoneCollect");
 		for (int i = 0; i < 100 && hero.levelsFinished == 0; i++) Engine.RunSeconds(0.2f);
-		CharacterBehaviourScript runner = Object.FindObjectOfType<CharacterBehaviourScript>();
-		runner.transform.position = new Vector3(runner.transform.position.x, runner.fallDeathY - 1f, 0f);
+		Fall();
 		Engine.RunSeconds(5f);
 		Assert.Equal(HeroGameState.HeroStates.win, hero.currentState);
 		Assert.NotNull(GameObject.Find("WinDialog"));
