@@ -1144,9 +1144,8 @@ public class GameVSController : GUIController
                 buttonPause.SetActive(false);
                 currentGUIState = guiStates.winMenu;
 
-                // Win is recorded here and again in EndCutscene. Only one of the two runs for a
-                // given level.
-                ScoreInfo scoreInfo = Hero.Win(levelTime, !(GameManagerScript.BOSS_VS == 0));
+                // Win is recorded here only; EndCutscene shows its score after the cutscene.
+                scoreInfo = Hero.Win(levelTime, !(GameManagerScript.BOSS_VS == 0));
 
                 if (scoreInfo.IsAnyReward())
                 {
@@ -1392,11 +1391,12 @@ public class GameVSController : GUIController
         }
     }
 
+    private ScoreInfo scoreInfo;
+
     public void EndCutscene()
     {
         float levelTime = RunnerGameController.LevelWinTime(true);
         HeroGameState Hero = GameManagerScript.Instance.heroGameState;
-        ScoreInfo scoreInfo = Hero.Win(levelTime, !(GameManagerScript.BOSS_VS == 0));
 
         winDialog.SetActive(true);
         winDialog.GetComponentInChildren<ScoreDialogScript>().ShowScore

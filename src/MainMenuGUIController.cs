@@ -1547,6 +1547,7 @@ public class MainMenuGUIController : GUIController
 	
 	private void enableAdsButton()
 	{
+		ads.CheckIsMenuAdsReady ();
 	}
 	
 	#region Level loading unity callback
@@ -1624,9 +1625,9 @@ public class MainMenuGUIController : GUIController
 
    public void ShowTutorialGetFree()
 	{
-		// The tutorial prefab is created only until it has been dismissed once; every dismissal
-		// path sets isAdsButtonTutorialShow and saves it.
-		if(!GameManagerScript.Instance.settings.isAdsButtonTutorialShow)
+		// The tutorial prefab is created, one at a time, only until it has been dismissed once;
+		// every dismissal path sets isAdsButtonTutorialShow and saves it.
+		if(!GameManagerScript.Instance.settings.isAdsButtonTutorialShow && adsButtonTutorial == null)
 		{
 			adsButtonTutorial = (GameObject)Instantiate(Resources.Load("TutorialsPrefab/AdsButtonTutorial"));
 		}

@@ -15,6 +15,7 @@ public class TutorialsSceneManager : GUIController
 
 	private int current;
 	private GameObject tutorial;
+	private string openedBy;
 
 	void Awake ()
 	{
@@ -28,6 +29,8 @@ public class TutorialsSceneManager : GUIController
 
 	void Start ()
 	{
+		// Read before a goToNextScene from here overwrites it with this scene.
+		openedBy = GameManagerScript.Instance.previouslyLoadedScene;
 		ShowTutorial (0);
 	}
 
@@ -60,9 +63,7 @@ public class TutorialsSceneManager : GUIController
 
 	private void GoBack ()
 	{
-		// Read before goToNextScene overwrites it with this scene.
-		string scene = GameManagerScript.Instance.previouslyLoadedScene;
-		FindObjectOfType<ScreenFaderController> ().goToNextScene (scene);
+		FindObjectOfType<ScreenFaderController> ().goToNextScene (openedBy);
 	}
 
 	// The tutorials scene shows no ads.

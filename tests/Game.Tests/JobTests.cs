@@ -121,6 +121,22 @@ public class JobTests : World
 		Assert.Equal("RunnerScene", Application.loadedLevelName);
 	}
 
+	// Level 9's boss win plays the comic first; the dialog after it shows the one win.
+	[Fact]
+	public void J4_a_ninth_level_s_boss_win_is_recorded_once_with_the_comic()
+	{
+		WinLevels(8);
+		Hero.AddSlotSuperAttack(1);
+		GameManagerScript.Instance.SaveHero();
+		GameManagerScript.CurrentLevelNumber = 9;
+		GameManagerScript.BOSS_VS = 1;
+		Play("VSScene", "wait:1", "click:CloseButtonTutorial", "click:CloseButtonTutorial", "click:CloseButtonTutorial",
+			"click:CloseButtonTutorial", "click:CloseButtonTutorial", "click:BtnVSPower", "wait:17");
+		float won = Hero.currentScore;
+		Then("click:SkipBtnContainer", "wait:3");
+		Assert.Equal((won, won, 1), (Hero.currentScore, GameManagerScript.Instance.gameLevels.gameLevelsArray[8].bestScore, Saved().bossesKilled));
+	}
+
 	[Fact]
 	public void J5_the_cave_sells_an_ability_level_for_meat_and_Escape_returns_to_the_menu()
 	{
@@ -131,6 +147,14 @@ public class JobTests : World
 		// first Escape closes the list, the second leaves the cave.
 		Play("click:Cave", "wait:3", "click:abilities_btn", "wait:1", "tap:856,360", "wait:1", "key:Escape", "key:Escape", "wait:3");
 		Assert.Equal((1, 800), (Saved().magnetLevel, Saved().currentMeatsCollected));
+		Assert.Equal("MainMenuScene", Application.loadedLevelName);
+	}
+
+	// However many taps the fade lets through, the tutorials scene goes back to the menu.
+	[Fact]
+	public void J11_a_second_Back_in_the_tutorials_scene_still_returns_to_the_menu()
+	{
+		Play("click:MediaButton", "click:m_TutorialsButton", "wait:2", "click:Back", "click:Back", "wait:3");
 		Assert.Equal("MainMenuScene", Application.loadedLevelName);
 	}
 
@@ -240,6 +264,28 @@ public class JobTests : World
 		Assert.Equal(1, tutorials());
 		Then("click:CloseAdsButtonTutorial");
 		Assert.Equal(0, tutorials());
+	}
+
+	// Settings → Back shows it again, but a watched ad hides it until the 5 minute cooldown ends.
+	[Fact]
+	public void J13_the_menu_s_free_meat_button_comes_back_after_Settings_and_after_the_ad_cooldown()
+	{
+		string[] settings = { "click:Settings", "wait:2", "click:ButtonBack", "wait:3" };
+		Play(new[] { "wait:3", "click:CloseAdsButtonTutorial" }.Concat(settings).ToArray());
+		Assert.NotNull(GameObject.Find("getFree"));
+		Then(new[] { "click:getFree", "wait:2" }.Concat(settings).ToArray());
+		Assert.Null(GameObject.Find("getFree"));
+		Then("wait:300");
+		Assert.NotNull(GameObject.Find("getFree"));
+	}
+
+	// Moving between stages under the tutorial checks the ad again; the tutorial stays one.
+	[Fact]
+	public void J11_the_ads_tutorial_stays_one_while_the_player_moves_between_stages()
+	{
+		WinLevels(9);
+		Play("wait:3", "click:Play", "wait:2", "click:Stage_1", "wait:2", "click:nextStageButton", "wait:2", "click:prevStageButton", "wait:2");
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<Collider2D>(), c => c.name == "CloseAdsButtonTutorial");
 	}
 
 	[Fact]
