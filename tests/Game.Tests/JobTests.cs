@@ -13,6 +13,9 @@ public class JobTests : World
 {
 	static readonly Type host = Type.GetType("Program, Host", true);
 	static readonly string[] Level1 = { "click:Play", "click:Stage_1", "click:Level_1_1", "wait:16", "click:Standard" };
+	// The VS scene on its own: four VS tutorials, then the VS power one, then the VS power (one in the save) that wins the fight.
+	static readonly string[] PowerFight = { "VSScene", "wait:1", "click:CloseButtonTutorial", "click:CloseButtonTutorial", "click:CloseButtonTutorial",
+		"click:CloseButtonTutorial", "click:CloseButtonTutorial", "click:BtnVSPower" };
 
 	public JobTests()
 	{
@@ -114,9 +117,7 @@ public class JobTests : World
 		GameManagerScript game = StartGame();
 		game.heroGameState.AddSlotSuperAttack(1);
 		game.SaveHero();
-		// Four VS tutorials, then the VS power one.
-		Play("VSScene", "wait:1", "click:CloseButtonTutorial", "click:CloseButtonTutorial", "click:CloseButtonTutorial",
-			"click:CloseButtonTutorial", "click:CloseButtonTutorial", "click:BtnVSPower", "wait:12");
+		Play(Run(PowerFight, "wait:12"));
 		Assert.Equal((1, 0), (Saved().vsEnemiesKilled, Saved().superAttackCount));
 		Assert.Equal("RunnerScene", Application.loadedLevelName);
 	}
@@ -130,8 +131,7 @@ public class JobTests : World
 		GameManagerScript.Instance.SaveHero();
 		GameManagerScript.CurrentLevelNumber = 9;
 		GameManagerScript.BOSS_VS = 1;
-		Play("VSScene", "wait:1", "click:CloseButtonTutorial", "click:CloseButtonTutorial", "click:CloseButtonTutorial",
-			"click:CloseButtonTutorial", "click:CloseButtonTutorial", "click:BtnVSPower", "wait:17");
+		Play(Run(PowerFight, "wait:17"));
 		float won = Hero.currentScore;
 		Then("click:SkipBtnContainer", "wait:3");
 		Assert.Equal((won, won, 1), (Hero.currentScore, GameManagerScript.Instance.gameLevels.gameLevelsArray[8].bestScore, Saved().bossesKilled));
