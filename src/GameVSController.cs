@@ -986,7 +986,7 @@ public class GameVSController : GUIController
             {
                 resurrectionDialog.SetActive(false);
                 currentGUIState = guiStates.gameOverMenu;
-                GameOverAction();
+                ShowGameOverDialog();
             }
             else if (name.Equals("BtnResDialogExtraLife"))
             {

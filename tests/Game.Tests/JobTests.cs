@@ -122,6 +122,17 @@ public class JobTests : World
 		Assert.Equal("RunnerScene", Application.loadedLevelName);
 	}
 
+	// A fight lost (the hero's life gone before a round) and Continue in the revive dialog: the death is saved.
+	[Fact]
+	public void J4_a_lost_VS_fight_s_Continue_records_the_death_and_shows_the_game_over()
+	{
+		Play("VSScene", "wait:1", "click:CloseButtonTutorial", "click:CloseButtonTutorial", "click:CloseButtonTutorial", "click:CloseButtonTutorial", "wait:4");
+		VSModel.LIFE_HERO = 0f;
+		Then("tap:640,360", "wait:4", "click:BtnResDialogContinue", "wait:4");
+		Assert.Equal(1, Saved().totalDeaths);
+		Assert.NotNull(GameObject.Find("GameOverDialog"));
+	}
+
 	// Level 9's boss win plays the comic first; the dialog after it shows the one win.
 	[Fact]
 	public void J4_a_ninth_level_s_boss_win_is_recorded_once_with_the_comic()
