@@ -333,7 +333,7 @@ public class RunnerGameController : GUIController
 			!afterAwake &&
 				!pauseStatus && 
 				Time.timeScale <= 0.1f &&
-				!powerUpBuyDialogController.gameObject.activeInHierarchy) {
+				!PowerUpDialogController().gameObject.activeInHierarchy) {
 			PauseGame ();
 		}
 		
@@ -1548,7 +1548,7 @@ public class RunnerGameController : GUIController
 	/// </summary>
 	public override void RewardAdsSkipped()
 	{
-		if (powerUpBuyDialogController.isActiveAndEnabled)
+		if (PowerUpDialogController().isActiveAndEnabled)
 		{
 			Time.timeScale = 0.0f;
 		}
@@ -1561,7 +1561,7 @@ public class RunnerGameController : GUIController
 
 	public override void RewardAdsFailed()
 	{
-		if (powerUpBuyDialogController.isActiveAndEnabled)
+		if (PowerUpDialogController().isActiveAndEnabled)
 		{
 			Time.timeScale = 0.0f;
 		}
@@ -1574,7 +1574,7 @@ public class RunnerGameController : GUIController
 
 	public override void RewardAdsSuccess()
 	{
-		if (powerUpBuyDialogController.isActiveAndEnabled)
+		if (PowerUpDialogController().isActiveAndEnabled)
 		{
 			Time.timeScale = 0.0f;
 		}
