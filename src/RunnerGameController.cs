@@ -1247,9 +1247,8 @@ public class RunnerGameController : GUIController
 				// - startTime - vsTime: the run time up to the moment the VS scene started.
 				winLevelEndTime = LevelTime() - Time.time + vsStartTime;
 			} else {
-				// vsTime is subtracted a second time here on top of its subtraction inside
-				// LevelTime().
-				winLevelEndTime = LevelTime () - vsTime;
+				// LevelTime() already leaves out the time spent in VS scenes.
+				winLevelEndTime = LevelTime ();
 			}
 		}
 		return winLevelEndTime;

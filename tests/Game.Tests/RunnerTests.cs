@@ -19,6 +19,24 @@ public class RunnerTests : World
 		return hero;
 	}
 
+	// A VS enemy met on the way, its fight's scene, then the level again as a won fight returns to it: the win
+	// dialog's time is the level's time, with the fight's seconds left out once.
+	[Fact]
+	public void A_level_won_after_a_VS_fight_shows_the_level_time_without_the_fight()
+	{
+		HeroGameState hero = Play();
+		ObjectPool.findPrefabByName("VSEnemy1").Spawn(Object.FindObjectOfType<CharacterBehaviourScript>().transform.position);
+		Engine.RunSeconds(3f);
+		Assert.Equal("VSScene", Application.loadedLevelName);
+		Engine.RunSeconds(10f);
+		Engine.LoadScene("RunnerScene");
+		Engine.RunSeconds(0.5f);
+		for (int i = 0; i < 20; i++) hero.GetHit("BoneCollect");
+		Engine.RunSeconds(12f);
+		Assert.NotNull(GameObject.Find("WinDialog"));
+		Assert.Equal(RunnerGameController.LevelTime(), RunnerGameController.LevelWinTime(), 2);
+	}
+
 	// Bones fill the rage bar (level 1, standard) or the run bar (level 7, escape); the reward is the
 	// level's bonus and 500 for a perfect level.
 	[Theory]

@@ -29,7 +29,7 @@ public abstract class World : IDisposable
 		Model.GAME_STATE = Model.GameStates.State_Standard;
 		Constants.BONE_COLLECT_VALUE = 5f;
 		GameManagerScript.CurrentLevelNumber = 1;
-		GameManagerScript.BOSS_VS = 0;
+		GameManagerScript.BOSS_VS = GameManagerScript.CURRENT_VS_ENEMY = 0;
 		RunnerGameController.startTime = 0f;
 		RunnerGameController.vsTime = 0f;
 		Restart();
