@@ -231,6 +231,16 @@ public class JobTests : World
 		Assert.InRange(runner.timeSlowPowerUp.currentValue, 1f, 99f);
 	}
 
+	// The store answers unpaid: the offer comes back, not the revive dialog.
+	[Fact]
+	public void J8_an_unpaid_power_up_purchase_in_the_offer_reopens_the_offer()
+	{
+		WinLevels(9);
+		Play("click:Play", "click:Stage_1", "click:Level_1_4", "wait:3", "click:Standard", "wait:1", "click:BuyForMoney", "wait:1");
+		Assert.NotNull(GameObject.Find("PowerUpBuyDialoginGame"));
+		Assert.Null(GameObject.Find("ResurrectionDialog"));
+	}
+
 	[Fact]
 	public void J9_the_magnet_pulls_meat_out_of_reach_to_the_hero_on_its_row()
 	{
