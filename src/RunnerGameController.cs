@@ -327,12 +327,12 @@ public class RunnerGameController : GUIController
 	void OnApplicationPause (bool pauseStatus)
 	{
 		// Pauses only on return from the background (pauseStatus false), when the hero is alive,
-		// time is already nearly stopped and the power-up store is not open. The first call after
-		// Awake is skipped.
+		// time is running (no dialog has frozen it) and the power-up store is not open. The first
+		// call after Awake is skipped.
 		if (GameManagerScript.Instance.heroGameState.currentState == HeroGameState.HeroStates.alive &&
 			!afterAwake &&
 				!pauseStatus && 
-				Time.timeScale <= 0.1f &&
+				Time.timeScale > 0.1f &&
 				!PowerUpDialogController().gameObject.activeInHierarchy) {
 			PauseGame ();
 		}
