@@ -1610,6 +1610,9 @@ public class RunnerGameController : GUIController
 	{		
 		string adUnitId = interesitialId;
 		
+		// The previous restart's interstitial is released before a new one is made.
+		if (interstitial != null)
+			interstitial.Destroy();
 		interstitial = new InterstitialAd(adUnitId);
 
 		// Called when an ad request has successfully loaded.

@@ -38,5 +38,8 @@ namespace GoogleMobileAds.Api
 			if (AdClosing != null) AdClosing(this, EventArgs.Empty);
 			if (AdClosed != null) AdClosed(this, EventArgs.Empty);
 		}
+
+		/// Releases the native ad: nothing is held here.
+		public void Destroy() { }
 	}
 }
