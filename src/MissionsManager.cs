@@ -426,7 +426,7 @@ public class MissionsManager : MonoBehaviour {
         // not replace this list, so changing it inside the loop would break enumeration.
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.meat && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.meat && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += increaseValue;
                 if (item.ProgressValue >= item.TargetValue )

@@ -128,4 +128,25 @@ public class MissionsTests : World
 		Assert.Equal(300f, mission.ProgressValue);
 		Assert.Equal(Mission.MissionStates.active, mission.MissionState);
 	}
+
+	// Every level-1 target is taken at the second restart, so the first mission comes back beside
+	// another meat mission.
+	[Fact]
+	public void A_finished_meat_mission_pays_once_while_another_meat_mission_is_active()
+	{
+		UseMissions("1 1 meat singleRun 5", "2 1 winVS none 1", "3 1 score none 100", "4 2 meat none 50");
+		GameManagerScript gm = StartMenu();
+		MissionsData model = Missions(gm);
+		HeroGameState hero = gm.heroGameState;
+		for (int i = 0; i < 5; i++) hero.collectMeats();
+		gm.EventRestartGame();
+		hero.AddVsEnemiesKilled();
+		gm.EventRestartGame();
+		Assert.Equal(new[] { 3, 4, 1 }, ActiveIds(model));
+
+		int meats = hero.currentMeatsCollected;
+		for (int i = 0; i < 6; i++) hero.collectMeats();
+		Assert.Equal(Mission.MissionStates.finished, ById(model, 1).MissionState);
+		Assert.Equal(meats + 6 + 100, hero.currentMeatsCollected);
+	}
 }
