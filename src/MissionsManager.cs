@@ -301,11 +301,10 @@ public class MissionsManager : MonoBehaviour {
 
         switch (item.MissionTarget) {
             case Mission.MissionTargets.distance:
+                // Every distance mission takes the baseline. UpdateDistance subtracts it so the
+                // distance run before activation is not counted.
+                item.ProgressStartValue = GameManagerScript.Instance.heroGameState.totalDistance;
                 if (!this.listensForDistanceChange){
-                    // The baseline is taken only by the first distance mission to subscribe.
-                    // UpdateDistance subtracts it so the distance run before activation is not
-                    // counted.
-                    item.ProgressStartValue = GameManagerScript.Instance.heroGameState.totalDistance;
                     StartCoroutine("CoroutineDistance");
                     this.listensForDistanceChange = true;
                 }
@@ -445,7 +444,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.distance && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.distance && item.MissionState == Mission.MissionStates.active)
             {
                 // Adds the distance run since the last tick, then moves the baseline to the total.
                 item.ProgressValue += value - item.ProgressStartValue;//jeżeli bieg sie przerwie w polowie dystansu, to pokrywa ta zmiena roznice zaczynajac bieg od początku
@@ -800,8 +799,10 @@ public class MissionsManager : MonoBehaviour {
     IEnumerator CoroutineDistance()
     {
         yield return new WaitForSeconds(2);
-        UpdateDistance(GameManagerScript.Instance.heroGameState.totalDistance);
+        // Rescheduled first, so a finish in UpdateDistance that rebuilds the events stops it and
+        // leaves only the loop that AddEvent starts.
         if (listensForDistanceChange) StartCoroutine("CoroutineDistance");
+        UpdateDistance(GameManagerScript.Instance.heroGameState.totalDistance);
     }
 
     /// <summary>

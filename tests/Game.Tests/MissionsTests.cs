@@ -149,4 +149,34 @@ public class MissionsTests : World
 		Assert.Equal(Mission.MissionStates.finished, ById(model, 1).MissionState);
 		Assert.Equal(meats + 6 + 100, hero.currentMeatsCollected);
 	}
+
+	// Mission 1 finishes and mission 4 takes the distance slot; with every level-1 target taken,
+	// mission 1 comes back beside it after the second restart.
+	[Fact]
+	public void Two_distance_missions_count_the_distance_run_since_each_became_active()
+	{
+		UseMissions("1 1 distance singleRun 100", "2 1 meat none 50", "3 1 winVS none 1", "4 2 distance none 1000");
+		GameManagerScript gm = StartMenu();
+		MissionsData model = Missions(gm);
+		HeroGameState hero = gm.heroGameState;
+		hero.AddDistance(100f, 0f);
+		Engine.RunSeconds(2.1f);
+		gm.EventRestartGame();
+		hero.AddDistance(200f, 0f);
+		Engine.RunSeconds(2.1f);
+		hero.AddVsEnemiesKilled();
+		gm.EventRestartGame();
+		Assert.Equal(new[] { 2, 4, 1 }, ActiveIds(model));
+
+		hero.AddDistance(60f, 0f);
+		Engine.RunSeconds(2.1f);
+		Assert.Equal(60f, ById(model, 1).ProgressValue);
+		hero.AddDistance(60f, 0f);
+		Engine.RunSeconds(2.1f);
+		Assert.Equal(Mission.MissionStates.finished, ById(model, 1).MissionState);
+		int meats = hero.currentMeatsCollected;
+		Engine.RunSeconds(4.1f);
+		Assert.Equal(meats, hero.currentMeatsCollected);
+		Assert.Equal(320f, ById(model, 4).ProgressValue);
+	}
 }
