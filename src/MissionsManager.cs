@@ -464,7 +464,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.eatSmallDino && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.eatSmallDino && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue+=1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -482,7 +482,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.extraLife && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.extraLife && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -500,7 +500,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.indestructibility && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.indestructibility && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -518,7 +518,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.powerupFearlessKiller && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.powerupFearlessKiller && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -536,7 +536,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.powerupMeatMagnet && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.powerupMeatMagnet && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -554,7 +554,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.powerUps && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.powerUps && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -572,7 +572,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.powerUpScoreBooster && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.powerUpScoreBooster && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -590,7 +590,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.powerUpUnbeatableSprinter && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.powerUpUnbeatableSprinter && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -609,7 +609,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.runTime && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.runTime && item.MissionState == Mission.MissionStates.active)
             {
                 // Assigned rather than summed: run-time progress is the current level time, so it
                 // falls back after each new run.
@@ -626,7 +626,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.FinishCondition == Mission.MissionFinishConditions.givenTime && item.MissionState != Mission.MissionStates.failed)
+            if (item.FinishCondition == Mission.MissionFinishConditions.givenTime && item.MissionState == Mission.MissionStates.active)
             {
                 // Fails once level time passes MissionTime. Only the state changes here, and
                 // progress is cleared on restart.
@@ -646,7 +646,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.score && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.score && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue+=value;
                 if (item.ProgressValue >= item.TargetValue)
@@ -664,7 +664,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.slotMachine && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.slotMachine && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -684,7 +684,7 @@ public class MissionsManager : MonoBehaviour {
         print("UpdateSpendMeat "+ increaseValue);
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.spendMeat && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.spendMeat && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += increaseValue;
                 if (item.ProgressValue >= item.TargetValue)
@@ -702,7 +702,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.superPowerVS && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.superPowerVS && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -720,7 +720,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.winVS && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.winVS && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -738,7 +738,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.death && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.death && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue+=1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -759,7 +759,7 @@ public class MissionsManager : MonoBehaviour {
         {
             // Counts meat only while the magnet is active; the same event feeds MeatCollect
             // regardless of the magnet.
-            if (item.MissionTarget == Mission.MissionTargets.meatByMagnet && item.MissionState != Mission.MissionStates.failed && GameManagerScript.Instance.heroGameState.isMagnetActive)
+            if (item.MissionTarget == Mission.MissionTargets.meatByMagnet && item.MissionState == Mission.MissionStates.active && GameManagerScript.Instance.heroGameState.isMagnetActive)
             {
                 item.ProgressValue += increaseValue;
                 if (item.ProgressValue >= item.TargetValue)
@@ -778,7 +778,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.FinishCondition == Mission.MissionFinishConditions.noCollision && item.MissionState != Mission.MissionStates.failed)
+            if (item.FinishCondition == Mission.MissionFinishConditions.noCollision && item.MissionState == Mission.MissionStates.active)
             {
                 item.MissionState = Mission.MissionStates.failed;
             }

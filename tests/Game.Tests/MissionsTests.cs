@@ -115,6 +115,23 @@ public class MissionsTests : World
 		Assert.Equal(0f, mission.ProgressValue);
 	}
 
+	// The other mission of the same finish condition keeps the time limit or collision check running.
+	[Theory]
+	[InlineData("givenTime")]
+	[InlineData("noCollision")]
+	public void A_finished_mission_stays_finished_when_the_time_limit_passes_or_the_hero_is_hit(string condition)
+	{
+		UseMissions("1 1 meat " + condition + " 1 3", "2 1 score " + condition + " 100 10", "3 1 distance none 500");
+		GameManagerScript gm = StartMenu();
+		MissionsData model = Missions(gm);
+		HeroGameState hero = gm.heroGameState;
+		hero.ResetLevel();
+		hero.collectMeats();
+		Engine.RunSeconds(4f);
+		hero.GetHit("Stone");
+		Assert.Equal(Mission.MissionStates.finished, ById(model, 1).MissionState);
+	}
+
 	[Fact]
 	public void Distance_missions_count_the_distance_run()
 	{
