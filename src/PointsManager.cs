@@ -326,7 +326,7 @@ public class PointsManager : MonoBehaviour
 
         GameManagerScript.Instance.heroGameState.beginTime = 0;
         var now = System.DateTime.Now;
-        GameManagerScript.Instance.heroGameState.beginTime += (long)now.Day * 86400;
+        GameManagerScript.Instance.heroGameState.beginTime += now.Date.Ticks / System.TimeSpan.TicksPerSecond;
         GameManagerScript.Instance.heroGameState.beginTime += (long)now.Hour * 60 * 60;
         GameManagerScript.Instance.heroGameState.beginTime += (long)now.Minute * 60;
         GameManagerScript.Instance.heroGameState.beginTime += (long)now.Second;
@@ -444,7 +444,7 @@ public class PointsManager : MonoBehaviour
         {
             long nowSeconds = 0;
             var now = System.DateTime.Now;
-            nowSeconds += (long)now.Day * 86400;
+            nowSeconds += now.Date.Ticks / System.TimeSpan.TicksPerSecond;
             nowSeconds += (long)now.Hour * 60 * 60;
             nowSeconds += (long)now.Minute * 60;
             nowSeconds += (long)now.Second;
