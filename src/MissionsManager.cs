@@ -301,11 +301,10 @@ public class MissionsManager : MonoBehaviour {
 
         switch (item.MissionTarget) {
             case Mission.MissionTargets.distance:
+                // Every distance mission takes the baseline. UpdateDistance subtracts it so the
+                // distance run before activation is not counted.
+                item.ProgressStartValue = GameManagerScript.Instance.heroGameState.totalDistance;
                 if (!this.listensForDistanceChange){
-                    // The baseline is taken only by the first distance mission to subscribe.
-                    // UpdateDistance subtracts it so the distance run before activation is not
-                    // counted.
-                    item.ProgressStartValue = GameManagerScript.Instance.heroGameState.totalDistance;
                     StartCoroutine("CoroutineDistance");
                     this.listensForDistanceChange = true;
                 }
@@ -426,7 +425,7 @@ public class MissionsManager : MonoBehaviour {
         // not replace this list, so changing it inside the loop would break enumeration.
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.meat && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.meat && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += increaseValue;
                 if (item.ProgressValue >= item.TargetValue )
@@ -445,7 +444,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.distance && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.distance && item.MissionState == Mission.MissionStates.active)
             {
                 // Adds the distance run since the last tick, then moves the baseline to the total.
                 item.ProgressValue += value - item.ProgressStartValue;//jeżeli bieg sie przerwie w polowie dystansu, to pokrywa ta zmiena roznice zaczynajac bieg od początku
@@ -465,7 +464,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.eatSmallDino && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.eatSmallDino && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue+=1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -483,7 +482,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.extraLife && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.extraLife && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -501,7 +500,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.indestructibility && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.indestructibility && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -519,7 +518,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.powerupFearlessKiller && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.powerupFearlessKiller && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -537,7 +536,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.powerupMeatMagnet && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.powerupMeatMagnet && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -555,7 +554,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.powerUps && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.powerUps && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -573,7 +572,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.powerUpScoreBooster && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.powerUpScoreBooster && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -591,7 +590,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.powerUpUnbeatableSprinter && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.powerUpUnbeatableSprinter && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -610,7 +609,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.runTime && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.runTime && item.MissionState == Mission.MissionStates.active)
             {
                 // Assigned rather than summed: run-time progress is the current level time, so it
                 // falls back after each new run.
@@ -627,7 +626,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.FinishCondition == Mission.MissionFinishConditions.givenTime && item.MissionState != Mission.MissionStates.failed)
+            if (item.FinishCondition == Mission.MissionFinishConditions.givenTime && item.MissionState == Mission.MissionStates.active)
             {
                 // Fails once level time passes MissionTime. Only the state changes here, and
                 // progress is cleared on restart.
@@ -647,7 +646,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.score && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.score && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue+=value;
                 if (item.ProgressValue >= item.TargetValue)
@@ -665,7 +664,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.slotMachine && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.slotMachine && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -685,7 +684,7 @@ public class MissionsManager : MonoBehaviour {
         print("UpdateSpendMeat "+ increaseValue);
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.spendMeat && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.spendMeat && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += increaseValue;
                 if (item.ProgressValue >= item.TargetValue)
@@ -703,7 +702,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.superPowerVS && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.superPowerVS && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -721,7 +720,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.winVS && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.winVS && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue += 1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -739,7 +738,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.MissionTarget == Mission.MissionTargets.death && item.MissionState != Mission.MissionStates.failed)
+            if (item.MissionTarget == Mission.MissionTargets.death && item.MissionState == Mission.MissionStates.active)
             {
                 item.ProgressValue+=1;
                 if (item.ProgressValue >= item.TargetValue)
@@ -760,7 +759,7 @@ public class MissionsManager : MonoBehaviour {
         {
             // Counts meat only while the magnet is active; the same event feeds MeatCollect
             // regardless of the magnet.
-            if (item.MissionTarget == Mission.MissionTargets.meatByMagnet && item.MissionState != Mission.MissionStates.failed && GameManagerScript.Instance.heroGameState.isMagnetActive)
+            if (item.MissionTarget == Mission.MissionTargets.meatByMagnet && item.MissionState == Mission.MissionStates.active && GameManagerScript.Instance.heroGameState.isMagnetActive)
             {
                 item.ProgressValue += increaseValue;
                 if (item.ProgressValue >= item.TargetValue)
@@ -779,7 +778,7 @@ public class MissionsManager : MonoBehaviour {
     {
         foreach (Mission item in activeMissions)
         {
-            if (item.FinishCondition == Mission.MissionFinishConditions.noCollision && item.MissionState != Mission.MissionStates.failed)
+            if (item.FinishCondition == Mission.MissionFinishConditions.noCollision && item.MissionState == Mission.MissionStates.active)
             {
                 item.MissionState = Mission.MissionStates.failed;
             }
@@ -800,8 +799,10 @@ public class MissionsManager : MonoBehaviour {
     IEnumerator CoroutineDistance()
     {
         yield return new WaitForSeconds(2);
-        UpdateDistance(GameManagerScript.Instance.heroGameState.totalDistance);
+        // Rescheduled first, so a finish in UpdateDistance that rebuilds the events stops it and
+        // leaves only the loop that AddEvent starts.
         if (listensForDistanceChange) StartCoroutine("CoroutineDistance");
+        UpdateDistance(GameManagerScript.Instance.heroGameState.totalDistance);
     }
 
     /// <summary>

@@ -115,6 +115,23 @@ public class MissionsTests : World
 		Assert.Equal(0f, mission.ProgressValue);
 	}
 
+	// The other mission of the same finish condition keeps the time limit or collision check running.
+	[Theory]
+	[InlineData("givenTime")]
+	[InlineData("noCollision")]
+	public void A_finished_mission_stays_finished_when_the_time_limit_passes_or_the_hero_is_hit(string condition)
+	{
+		UseMissions("1 1 meat " + condition + " 1 3", "2 1 score " + condition + " 100 10", "3 1 distance none 500");
+		GameManagerScript gm = StartMenu();
+		MissionsData model = Missions(gm);
+		HeroGameState hero = gm.heroGameState;
+		hero.ResetLevel();
+		hero.collectMeats();
+		Engine.RunSeconds(4f);
+		hero.GetHit("Stone");
+		Assert.Equal(Mission.MissionStates.finished, ById(model, 1).MissionState);
+	}
+
 	[Fact]
 	public void Distance_missions_count_the_distance_run()
 	{
@@ -127,5 +144,56 @@ public class MissionsTests : World
 		Engine.RunSeconds(2f);
 		Assert.Equal(300f, mission.ProgressValue);
 		Assert.Equal(Mission.MissionStates.active, mission.MissionState);
+	}
+
+	// Every level-1 target is taken at the second restart, so the first mission comes back beside
+	// another meat mission.
+	[Fact]
+	public void A_finished_meat_mission_pays_once_while_another_meat_mission_is_active()
+	{
+		UseMissions("1 1 meat singleRun 5", "2 1 winVS none 1", "3 1 score none 100", "4 2 meat none 50");
+		GameManagerScript gm = StartMenu();
+		MissionsData model = Missions(gm);
+		HeroGameState hero = gm.heroGameState;
+		for (int i = 0; i < 5; i++) hero.collectMeats();
+		gm.EventRestartGame();
+		hero.AddVsEnemiesKilled();
+		gm.EventRestartGame();
+		Assert.Equal(new[] { 3, 4, 1 }, ActiveIds(model));
+
+		int meats = hero.currentMeatsCollected;
+		for (int i = 0; i < 6; i++) hero.collectMeats();
+		Assert.Equal(Mission.MissionStates.finished, ById(model, 1).MissionState);
+		Assert.Equal(meats + 6 + 100, hero.currentMeatsCollected);
+	}
+
+	// Mission 1 finishes and mission 4 takes the distance slot; with every level-1 target taken,
+	// mission 1 comes back beside it after the second restart.
+	[Fact]
+	public void Two_distance_missions_count_the_distance_run_since_each_became_active()
+	{
+		UseMissions("1 1 distance singleRun 100", "2 1 meat none 50", "3 1 winVS none 1", "4 2 distance none 1000");
+		GameManagerScript gm = StartMenu();
+		MissionsData model = Missions(gm);
+		HeroGameState hero = gm.heroGameState;
+		hero.AddDistance(100f, 0f);
+		Engine.RunSeconds(2.1f);
+		gm.EventRestartGame();
+		hero.AddDistance(200f, 0f);
+		Engine.RunSeconds(2.1f);
+		hero.AddVsEnemiesKilled();
+		gm.EventRestartGame();
+		Assert.Equal(new[] { 2, 4, 1 }, ActiveIds(model));
+
+		hero.AddDistance(60f, 0f);
+		Engine.RunSeconds(2.1f);
+		Assert.Equal(60f, ById(model, 1).ProgressValue);
+		hero.AddDistance(60f, 0f);
+		Engine.RunSeconds(2.1f);
+		Assert.Equal(Mission.MissionStates.finished, ById(model, 1).MissionState);
+		int meats = hero.currentMeatsCollected;
+		Engine.RunSeconds(4.1f);
+		Assert.Equal(meats, hero.currentMeatsCollected);
+		Assert.Equal(320f, ById(model, 4).ProgressValue);
 	}
 }
