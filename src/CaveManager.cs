@@ -363,9 +363,9 @@ public class CaveManager : MonoBehaviour
 
 
 		//First item in list is power multipack
-		powerupsListIsBought[1] = GameManagerScript.Instance.heroGameState.toughSkinState == HeroGameState.PowerUpState.unlimited;
-		powerupsListIsBought[2] = GameManagerScript.Instance.heroGameState.timeSlowState == HeroGameState.PowerUpState.unlimited;
-		powerupsListIsBought[3] = GameManagerScript.Instance.heroGameState.doubleJumpState == HeroGameState.PowerUpState.unlimited;
+		powerupsListIsBought[1] = GameManagerScript.Instance.heroGameState.doubleJumpState == HeroGameState.PowerUpState.unlimited;
+		powerupsListIsBought[2] = GameManagerScript.Instance.heroGameState.toughSkinState == HeroGameState.PowerUpState.unlimited;
+		powerupsListIsBought[3] = GameManagerScript.Instance.heroGameState.timeSlowState == HeroGameState.PowerUpState.unlimited;
 		if(powerupsListIsBought[1] && powerupsListIsBought[2] && powerupsListIsBought[3])
 			powerupsListIsBought[0] = true;
 

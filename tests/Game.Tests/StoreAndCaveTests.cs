@@ -46,6 +46,21 @@ public class StoreAndCaveTests : World
 		Assert.Equal((doubleJump, toughSkin, slowMotion), (h.doubleJumpState, h.toughSkinState, h.timeSlowState));
 	}
 
+	// Rows by powerupIndex: multipack, double jump, tough skin, slow motion; a bought row hides its buy buttons.
+	[Theory]
+	[InlineData("dino.cave.powerups.double_jump", 1)]
+	[InlineData("dino.cave.powerups.tough_skin", 2)]
+	[InlineData("dino.cave.powerups.slow_motion", 3)]
+	public void The_cave_shows_a_bought_power_up_in_its_own_row(string id, int row)
+	{
+		StartGame();
+		StoreData.Done(id);
+		Engine.LoadScene("CaveScene");
+		Engine.RunSeconds(1f);
+		Assert.Equal(Enumerable.Range(0, 4).Select(i => i == row),
+			Object.FindObjectsOfType<RowScrollViewPowerups>().OrderBy(r => r.powerupIndex).Select(r => !r.transform.FindChild("buyMeat").gameObject.activeInHierarchy));
+	}
+
 	[Theory]
 	[InlineData("dino.abilites.meatmagnet.lvl1", 1, 0, 0, 0, 0)]
 	[InlineData("dino.abilites.scorebooster.lvl4", 0, 1, 0, 0, 0)]
