@@ -99,7 +99,7 @@ public class SocialList : UIScrollView<SingleStoreRow> {
 
     /// <summary>
     /// Each tap moves one step forward: first initialise Facebook, then log in, then invite. The
-    /// user has to tap again for each step.
+    /// user has to tap again for each step, so the row is received only once 10 friends are invited.
     /// </summary>
     private void inviteFriend() {
         if (!FB.IsInitialized) {
@@ -109,6 +109,7 @@ public class SocialList : UIScrollView<SingleStoreRow> {
         } else {
             fb.inviteFriends();
         }
+        items[0].GetComponent<SocialRow>().Received = GameManagerScript.Instance.heroGameState.friendsInvited >= 10;
     }
     private void likeDino() {
         Application.OpenURL("fb://page/1000000000000001");

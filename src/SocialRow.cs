@@ -49,7 +49,8 @@ public class SocialRow : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The row is marked received before the action runs, even if that action only starts a login.
+	/// The row is marked received before the action runs; an invite step that does not finish the
+	/// task marks it back.
 	/// </summary>
 	public void buttonTriger()
 	{

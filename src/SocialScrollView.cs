@@ -112,17 +112,19 @@ public class SocialScrollView : UIScrollView<SocialRow> {
 	
 	/// <summary>
 	/// Each tap advances one step: init, then login, then invite. The row is removed only on the
-	/// last step, and no prize is granted here.
+	/// last step, and keeps its button until then; no prize is granted here.
 	/// </summary>
 	void inviteFriend()
 	{
 		if (!FB.IsInitialized)
 		{
 			fb.FacebookInit();
+			list[0].Received = false;
 		}
 		else if (!FB.IsLoggedIn)
 		{
 			fb.logUser();
+			list[0].Received = false;
 		}
 		else
 		{

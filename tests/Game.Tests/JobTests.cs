@@ -326,8 +326,8 @@ public class JobTests : World
 	[Fact]
 	public void J15_a_social_row_opens_its_page_and_credits_100_meat()
 	{
-		// The first row is the invite's; the second, a page to like.
-		string log = Play("click:Store", "wait:3", "click:socialButton", "wait:1", "click:buy_on", "wait:1", "click:buy_on", "wait:1");
+		// The first row is the invite's (its button stays for the next step); the second, at 3844,145, a page to like.
+		string log = Play("click:Store", "wait:3", "click:socialButton", "wait:1", "click:buy_on", "wait:1", "tap:3844,145", "wait:1");
 		Assert.Contains("[OpenURL] fb://page/", log);
 		Assert.Equal(100, Saved().currentMeatsCollected);
 	}
@@ -335,12 +335,12 @@ public class JobTests : World
 	[Fact]
 	public void J15_the_invite_row_counts_only_sent_invites_and_ten_earn_500_meat()
 	{
-		// Each visit taps the invite once: sign-in, log-in, invite, as far as the service has got.
-		string[] invite = { "click:Store", "wait:3", "click:socialButton", "wait:1", "click:buy_on", "wait:1", "click:backButton", "wait:3" };
-		Play(invite.Concat(invite).Concat(invite).ToArray());
+		// One visit taps the invite through sign-in, log-in and an invite, then ten sent invites; the row keeps its button till then.
+		string[] open = { "click:Store", "wait:3", "click:socialButton", "wait:1" }, invite = { "click:buy_on", "wait:1" };
+		Play(open.Concat(invite).Concat(invite).Concat(invite).ToArray());
 		Assert.Equal((0, 0), (Saved().friendsInvited, Saved().currentMeatsCollected));
 		FB.SetRequestSentForTest(true);
-		try { Play(Enumerable.Repeat(invite, 10).SelectMany(a => a).ToArray()); }
+		try { Play(open.Concat(Enumerable.Repeat(invite, 10).SelectMany(a => a)).ToArray()); }
 		finally { FB.SetRequestSentForTest(false); }
 		Assert.Equal((10, 500), (Saved().friendsInvited, Saved().currentMeatsCollected));
 	}
