@@ -27,15 +27,8 @@ public class CollectionObject : MonoBehaviour
 
 
     public enum CollectionState {LOCKED, UNLOCKED};
-    public CollectionState currentState;
-    /// <summary>
-    /// Start runs after CaveManager's Awake has set state, so resetting here can replace the loaded
-    /// state with LOCKED while leaving the locked or unlocked look unchanged.
-    /// </summary>
-    void Start()
-    {
-        currentState = CollectionState.LOCKED;
-    }
+    // Locked until CaveManager's Awake sets the saved state.
+    public CollectionState currentState = CollectionState.LOCKED;
 
 
     public CollectionState state

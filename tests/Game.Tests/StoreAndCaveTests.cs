@@ -61,6 +61,15 @@ public class StoreAndCaveTests : World
 			Object.FindObjectsOfType<RowScrollViewPowerups>().OrderBy(r => r.powerupIndex).Select(r => !r.transform.FindChild("buyMeat").gameObject.activeInHierarchy));
 	}
 
+	[Fact]
+	public void The_cave_keeps_a_caught_collection_object_unlocked()
+	{
+		StartGame().heroGameState.catchCollectionObject(DinoRunner.Constants.collectionObjects.COLLECTION_FANG);
+		Engine.LoadScene("CaveScene");
+		Engine.RunSeconds(1f);
+		Assert.Equal(new[] { 3 }, Enumerable.Range(0, 9).Where(i => CaveManager.collectionObjects[i].state == CollectionObject.CollectionState.UNLOCKED));
+	}
+
 	[Theory]
 	[InlineData("dino.abilites.meatmagnet.lvl1", 1, 0, 0, 0, 0)]
 	[InlineData("dino.abilites.scorebooster.lvl4", 0, 1, 0, 0, 0)]
