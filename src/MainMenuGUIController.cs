@@ -315,7 +315,7 @@ public class MainMenuGUIController : GUIController
 
         // Social buttons are shown only when no stage is reopened and media is not open.
         // setActiveSocialButtons also hides them whenever a Facebook user is logged in.
-        if (GameManagerScript.Instance.isMediaOpened == false && whatStage == stagesEnum.none)
+        if (currentState != guiStates.mediaForm && whatStage == stagesEnum.none)
         {
 
 			if(FB.IsLoggedIn){

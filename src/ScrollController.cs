@@ -109,8 +109,8 @@ public class ScrollController : MonoBehaviour {
 						}
 					}
 					
-					// when touch moved or stay stationary
-					if(Finger.state ==Finger.State.MOVED || Finger.state ==Finger.State.STATIONARY){
+					// when touch moved or stay stationary, after a begin on this collider
+					if(wasTouched && (Finger.state ==Finger.State.MOVED || Finger.state ==Finger.State.STATIONARY)){
 						slideEndedPosition = Finger.realPosition;
 						lastY = Finger.realPosition.y;
 						lastX = Finger.realPosition.x;
@@ -236,9 +236,10 @@ public class ScrollController : MonoBehaviour {
 					}
 					
 				}else if(Finger.state == Finger.State.ENDED && actualListOn != null && wasTouched){
-					// A release outside the collider after a touch that began inside still springs
-					// the list back.
-					StartCoroutine(bounce()); wasTouched = false;
+					// A release outside the collider after a touch that began inside flings the list
+					// as a release inside does; MoveList springs it back only if an edge is exposed.
+					moveSpeed = (startPos.y - Finger.realPosition.y)/Mathf.Abs(startTime - Time.time);
+					StartCoroutine(MoveList (canMove)); wasTouched = false;
 				}
 			}
 		}

@@ -203,14 +203,14 @@ public class UIScrollView<T> : MonoBehaviour {
         _items.Add (item);
     }
     /// <summary>
-    /// Adds a new BoxCollider2D on each call. GetComponent then returns the first collider on the
-    /// object, which may not be the one just added.
+    /// Adds the BoxCollider2D on the first call; a rebuild resizes that same collider.
     /// </summary>
     protected void createScrollCollider(){
         
         
         float boxHeght = boxColliderHeight;
-        gameObject.AddComponent<BoxCollider2D> ();
+        if (gameObject.GetComponent<BoxCollider2D> () == null)
+            gameObject.AddComponent<BoxCollider2D> ();
         gameObject.GetComponent<BoxCollider2D> ().size = new Vector2( 8, boxHeght );
         // The centre sits half the height down, plus 2 units. Example: a height of 10 gives a
         // centre y of -3.
