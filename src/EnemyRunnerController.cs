@@ -136,9 +136,9 @@ public class EnemyRunnerController : MonoBehaviour
 
         pos = new Vector2(this.transform.position.x - 1,
             this.transform.position.y + 2);
-        eatEnemyFx = ObjectPoolExtensions.Spawn(eatEnemyFx, pos);
+        var eatFx = ObjectPoolExtensions.Spawn(eatEnemyFx, pos);
         // Parenting both effects to the camera keeps them on screen as the view scrolls.
-        eatEnemyFx.transform.parent = Camera.main.transform;
+        eatFx.transform.parent = Camera.main.transform;
 
         // Each eaten dinosaur gives 20 meat.
         GameManagerScript.Instance.heroGameState.collectMeats(20);

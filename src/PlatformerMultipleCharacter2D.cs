@@ -41,6 +41,8 @@ public class PlatformerMultipleCharacter2D : PlatformerCharacter2D
         floorCollider = _Character.GetComponent<CircleCollider2D>();
 
         //We start the auto roar
+        StopCoroutine("AutoRoar");
+        StopCoroutine("Blink");
         StartCoroutine("AutoRoar");
 
         StartCoroutine("Blink");

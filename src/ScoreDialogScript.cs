@@ -53,7 +53,7 @@ public class ScoreDialogScript : MonoBehaviour {
 	public void ShowScore(float score, float time, float thighsCount, int teeths = 1) {
 		// Teeth are limited to 0..3, which matches the three tooth sprites that are lit.
 		teethsCount = Mathf.Clamp(teeths, 0, 3);
-		targetScore = Mathf.Max(10f, score);
+		targetScore = score;
 		targetTime = time;
 		targetThighsCount = thighsCount;
 		

@@ -1,6 +1,9 @@
 // The hero's rules where they reach the runner (RunnerScene): a full bar wins the level, a deadly
 // hit or a fall ends the run, a charged tough skin (charged by the runner) absorbs a hit, the hero stands on
-// the plain platforms and passes through the GUI.
+// the plain platforms and passes through the GUI; the game-over dialog shows the run's score, an eaten small dino
+// shows pooled effects, and a new dino state restarts the roar and blink cycles.
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using DinoRunner;
 using Xunit;
@@ -50,6 +53,9 @@ public class RunnerTests : World
 		Assert.Equal(0, hero.currentLifePoints);
 		Assert.Equal(HeroGameState.HeroStates.dead, hero.currentState);
 		Assert.Equal(1f, hero.levelDeaths);
+		// The revive dialog goes on to the game-over dialog, which counts up to the run's score of 0.
+		Engine.RunSeconds(8f);
+		Assert.Equal("Score 0", GameObject.Find("GameOverDialog").GetComponent<ScoreDialogScript>().scoreText.Text);
 	}
 
 	// The hero put just below the height at which a fall is lost.
@@ -82,6 +88,35 @@ public class RunnerTests : World
 		Assert.Equal(HeroGameState.HeroStates.win, hero.currentState);
 		Assert.NotNull(GameObject.Find("WinDialog"));
 		Assert.Null(GameObject.Find("ResurrectionDialog"));
+	}
+
+	// A pooled small dino eaten, recycled, re-enabled and eaten again: each eat shows an eat effect
+	// from the pool.
+	[Fact]
+	public void A_small_dino_eaten_twice_takes_both_eat_effects_from_the_pool()
+	{
+		Play();
+		GameObject prefab = ObjectPool.findPrefabByName("SmallDino");
+		MethodInfo eat = typeof(EnemyRunnerController).GetMethod("GetHit", BindingFlags.NonPublic | BindingFlags.Instance);
+		GameObject dino = prefab.Spawn(Vector3.zero);
+		eat.Invoke(dino.GetComponent<EnemyRunnerController>(), null);
+		dino.Recycle();
+		eat.Invoke(prefab.Spawn(Vector3.zero).GetComponent<EnemyRunnerController>(), null);
+		Assert.Equal(2, Camera.main.GetComponentsInChildren<RecyclerScript>().Count(r => r.name == "EatEnemyEffect(Clone)"));
+	}
+
+	// A new dino state (endless mode) runs one roar and one blink cycle, from the change on: the old
+	// state's blink, due 5 s after the start, no longer comes.
+	[Fact]
+	public void A_new_dino_state_restarts_the_roar_and_blink_cycles()
+	{
+		Play();
+		Engine.RunSeconds(2f);
+		PlatformerMultipleCharacter2D character = Object.FindObjectOfType<PlatformerMultipleCharacter2D>();
+		character.LoadHeroState(2);
+		Engine.RunSeconds(3f);
+		Assert.Equal(HeroGameState.HeroStates.alive, GameManagerScript.Instance.heroGameState.currentState);
+		Assert.False(character.transform.Find("CurrentCharacter").GetComponent<Animator>().GetBool("Blink"));
 	}
 
 	[Fact]
