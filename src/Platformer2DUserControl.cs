@@ -152,13 +152,19 @@ public class Platformer2DUserControl : MonoBehaviour
         {
             if (touchPosition.x > screenWidth - clickablebuttonWidthPixels) //Only if the Finger is in the Striking Area
             {
-                attack = true;
-                buttons[3].setTouched();
+                if (buttonMode == SpawnerManager.activeButtonsModes.all)
+                {
+                    attack = true;
+                    buttons[3].setTouched();
+                }
             }
             else if (touchPosition.x > screenWidth - 2 * clickablebuttonWidthPixels) //Only If Finger is in the Slowing Area
             {
-                moveSpeed = 0.5f;
-                buttons[2].setTouched();
+                if (buttonMode <= SpawnerManager.activeButtonsModes.three)
+                {
+                    moveSpeed = 0.5f;
+                    buttons[2].setTouched();
+                }
             }
             else
             {
@@ -173,6 +179,10 @@ public class Platformer2DUserControl : MonoBehaviour
     }
     private void DownActions(Touch touch)
     {
+        // The touch zones follow the same button modes as the keys.
+        if (buttonMode > SpawnerManager.activeButtonsModes.two)
+            return;
+
         if (touch.phase == TouchPhase.Began)
         {
             touchDuration = 0;
@@ -231,13 +241,19 @@ public class Platformer2DUserControl : MonoBehaviour
             }
             else if (touchPosition.x > screenWidth - clickablebuttonWidthPixels) //Only if the Finger is in the Striking Area
             {
-                attack = true;
-                buttons[3].setTouched();
+                if (buttonMode == SpawnerManager.activeButtonsModes.all)
+                {
+                    attack = true;
+                    buttons[3].setTouched();
+                }
             }
             else if (touchPosition.x > screenWidth - 2 * clickablebuttonWidthPixels) //Only If Finger is in the Slowing Area
             {
-                moveSpeed = 0.5f;
-                buttons[2].setTouched();
+                if (buttonMode <= SpawnerManager.activeButtonsModes.three)
+                {
+                    moveSpeed = 0.5f;
+                    buttons[2].setTouched();
+                }
             }
         }
     }

@@ -1,7 +1,8 @@
 // The hero's rules where they reach the runner (RunnerScene): a full bar wins the level, a deadly
 // hit or a fall ends the run, a charged tough skin (charged by the runner) absorbs a hit, the hero stands on
 // the plain platforms and passes through the GUI; the game-over dialog shows the run's score, an eaten small dino
-// shows pooled effects, and a new dino state restarts the roar and blink cycles.
+// shows pooled effects, a new dino state restarts the roar and blink cycles, and the touch zones follow the
+// level's button mode.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -117,6 +118,24 @@ public class RunnerTests : World
 		Engine.RunSeconds(3f);
 		Assert.Equal(HeroGameState.HeroStates.alive, GameManagerScript.Instance.heroGameState.currentState);
 		Assert.False(character.transform.Find("CurrentCharacter").GetComponent<Animator>().GetBool("Blink"));
+	}
+
+	// A level's button mode limits the touch zones as it limits the keys: the attack zone (right edge)
+	// attacks in mode all only.
+	[Theory]
+	[InlineData(SpawnerManager.activeButtonsModes.all, true)]
+	[InlineData(SpawnerManager.activeButtonsModes.three, false)]
+	public void The_attack_zone_follows_the_levels_button_mode(SpawnerManager.activeButtonsModes mode, bool attacks)
+	{
+		Play();
+		Object.FindObjectOfType<SpawnerManager>().activeButtonsMode = mode;
+		Platformer2DUserControl control = Object.FindObjectOfType<Platformer2DUserControl>();
+		control.enabled = false;
+		control.enabled = true;
+		Engine.RunSeconds(0.1f);
+		Engine.Tap(new Vector2(1250f, 360f));
+		Engine.RunSeconds(0.1f);
+		Assert.Equal(attacks, control.transform.Find("CurrentCharacter").GetComponent<Animator>().GetBool("Attack"));
 	}
 
 	[Fact]
