@@ -16,6 +16,7 @@ public class PterodactylBackground : MonoBehaviour
 	private float lastCameraX;
 	private Transform cameraTransform;
 	private float x_move;
+	private float baseSpeed;
 
 
     // Use this for initialization
@@ -24,21 +25,21 @@ public class PterodactylBackground : MonoBehaviour
 		cameraTransform = Camera.main.transform;
 		GetComponent<Animator> ().speed = animationSpeed;
 		lastCameraX = cameraTransform.position.x;
+		baseSpeed = speed;
 	}
 	
 	// Update is called once per frame
 	void Update ()
 	{
-		// Camera movement to the right moves it left, scaled by speed, so it trails the camera.
-		x_move = lastCameraX - cameraTransform.position.x;
+		// Camera movement to the right moves it right, scaled by speed, so it overtakes the camera.
+		x_move = cameraTransform.position.x - lastCameraX;
 		x_move *= speed;
 		transform.position += Vector3.right * x_move;
 		lastCameraX = cameraTransform.position.x;
 		if (transform.localPosition.x >= tileWidth)
 		{
-			// The speed factor compounds on every respawn, so over time it drifts without any
-			// bound.
-			speed *= Random.Range (0.8f, 1.2f);
+			// Each respawn picks a speed within 20% of the configured one.
+			speed = baseSpeed * Random.Range (0.8f, 1.2f);
 			// The respawn x lies between -3.5 and -0.5 tile widths, about -71.7 to -10.2 units.
 			float newPos = Random.Range (-3.5f * tileWidth, -0.5f * tileWidth);
 			float newScale = Random.Range (minScale, maxScale);

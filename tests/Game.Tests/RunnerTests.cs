@@ -1,8 +1,8 @@
 // The hero's rules where they reach the runner (RunnerScene): a full bar wins the level, a deadly
 // hit or a fall ends the run, a charged tough skin (charged by the runner) absorbs a hit, the hero stands on
 // the plain platforms and passes through the GUI; the game-over dialog shows the run's score, an eaten small dino
-// shows pooled effects, a new dino state restarts the roar and blink cycles, and the touch zones follow the
-// level's button mode.
+// shows pooled effects, a new dino state restarts the roar and blink cycles, the touch zones follow the
+// level's button mode, and a background pterodactyl crosses the screen and respawns.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -136,6 +136,21 @@ public class RunnerTests : World
 		Engine.Tap(new Vector2(1250f, 360f));
 		Engine.RunSeconds(0.1f);
 		Assert.Equal(attacks, control.transform.Find("CurrentCharacter").GetComponent<Animator>().GetBool("Attack"));
+	}
+
+	// A background pterodactyl under the camera crosses the screen as the hero runs, and comes back
+	// from behind with a new size.
+	[Fact]
+	public void A_background_pterodactyl_crosses_the_screen_and_respawns()
+	{
+		Play();
+		GameObject bird = new GameObject("Pterodactyl");
+		bird.transform.parent = Camera.main.transform;
+		bird.transform.localScale = new Vector3(2f, 2f, 1f);
+		bird.AddComponent<Animator>();
+		bird.AddComponent<PterodactylBackground>();
+		Engine.RunSeconds(3f);
+		Assert.True(bird.transform.localScale.x <= 1.3f);
 	}
 
 	[Fact]
