@@ -137,6 +137,9 @@ public class TutorialButtonClick : MonoBehaviour
             Sprite barSprite = Sprite.Create(barTexture, barRect,
                 new Vector2(0.5f, 0f), pixelsToUnits);
 
+            // The previous cropped sprite is destroyed; the original bar sprite is kept.
+            if (this.barRenderer.sprite != this.barSprite)
+                Destroy(this.barRenderer.sprite);
             this.barRenderer.sprite = barSprite;
         }
     }

@@ -21,8 +21,8 @@ public class TutorialButtonTouch : MonoBehaviour
 
         Vector3 rp = Finger.realPosition;
         var vector2FingerPosition = new Vector2(rp.x, rp.y);
-        // Only reacts while the finger is over this collider; lifting the finger elsewhere skips
-        // endCrouch and keeps the on sprite.
+        // Reacts while the finger is over this collider; a crouch begun here also ends when the
+        // finger is lifted elsewhere.
         if (collider2D == Physics2D.OverlapPoint(vector2FingerPosition))
         {
             switch (Finger.state)
@@ -44,6 +44,11 @@ public class TutorialButtonTouch : MonoBehaviour
                     break;
             }
 
+        }
+        else if (Finger.state == Finger.State.ENDED && tutorialScript.dino.GetBool("Crouch"))
+        {
+            tutorialScript.endCrouch();
+            spriteRenderer.sprite = offSprite;
         }
     }
 }
