@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Meat magnet power-up: follows the hero and pulls pieces tagged BoneCollect while its time lasts.
@@ -21,12 +22,14 @@ public class MagnetScript : MonoBehaviour
 	float forceMultiplier = 12;
 	private Transform target;
 	float timeLeft = 0;
+	private Dictionary<Transform, IEnumerator> pulls = new Dictionary<Transform, IEnumerator>();
 
 	private void OnTriggerEnter2D(Collider2D other)
 	{
         if (other.tag.Equals("BoneCollect"))
         {
-            StartCoroutine(Magnet(other.transform));
+            pulls[other.transform] = Magnet(other.transform);
+            StartCoroutine(pulls[other.transform]);
         }
 	}
 
@@ -34,8 +37,9 @@ public class MagnetScript : MonoBehaviour
     {
         if (other.tag.Equals("BoneCollect"))
         {
-            // This passes a new enumerator instance, not the one started on enter.
-            StopCoroutine(Magnet(other.transform));
+            // Stops the pull started on enter for this piece.
+            if (pulls.ContainsKey(other.transform))
+                StopCoroutine(pulls[other.transform]);
         }
     }
 
@@ -87,11 +91,11 @@ public class MagnetScript : MonoBehaviour
 		collider2d.isTrigger = true;
 		collider2d.radius = forceRadius;
 		
-		// Calling this again restarts the timer instead of adding to it.
-		StopAllCoroutines();
+		// Calling this again restarts the timer instead of adding to it; the pulls go on.
+		StopCoroutine("ZasysaczMiesa");
 		
 		// The duration is 6 seconds plus the level, so level 2 gives 8 s.
 		timeLeft = 6 + level;
-		StartCoroutine(ZasysaczMiesa());
+		StartCoroutine("ZasysaczMiesa");
 	}
 }

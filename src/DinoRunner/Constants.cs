@@ -155,8 +155,9 @@ namespace DinoRunner
 		
 		// STRINGS TO TIME:S
 		public static string TimeToString(float time){
-			// Minutes are floored and seconds are rounded to two digits. For example, 125.4 gives
-			// "2:05".
+			// The time is rounded to whole seconds, then minutes are floored and seconds take two
+			// digits. For example, 125.4 gives "2:05" and 59.6 gives "1:00".
+			time = Mathf.Round(time);
 			return string.Format("{0:0}:{1:00}", Mathf.Floor(time/bonusSecondsCount), time % bonusSecondsCount);
 		}
 		
