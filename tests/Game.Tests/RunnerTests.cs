@@ -1,6 +1,10 @@
 // The hero's rules where they reach the runner (RunnerScene): a full bar wins the level, a deadly
 // hit or a fall ends the run, a charged tough skin (charged by the runner) absorbs a hit, the hero stands on
-// the plain platforms and passes through the GUI.
+// the plain platforms and passes through the GUI; the game-over dialog shows the run's score, an eaten small dino
+// shows pooled effects, a new dino state restarts the roar and blink cycles, the touch zones follow the
+// level's button mode, and a background pterodactyl crosses the screen and respawns.
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using DinoRunner;
 using Xunit;
@@ -68,6 +72,9 @@ public class RunnerTests : World
 		Assert.Equal(0, hero.currentLifePoints);
 		Assert.Equal(HeroGameState.HeroStates.dead, hero.currentState);
 		Assert.Equal(1f, hero.levelDeaths);
+		// The revive dialog goes on to the game-over dialog, which counts up to the run's score of 0.
+		Engine.RunSeconds(8f);
+		Assert.Equal("Score 0", GameObject.Find("GameOverDialog").GetComponent<ScoreDialogScript>().scoreText.Text);
 	}
 
 	// The hero put just below the height at which a fall is lost.
@@ -100,6 +107,68 @@ public class RunnerTests : World
 		Assert.Equal(HeroGameState.HeroStates.win, hero.currentState);
 		Assert.NotNull(GameObject.Find("WinDialog"));
 		Assert.Null(GameObject.Find("ResurrectionDialog"));
+	}
+
+	// A pooled small dino eaten, recycled, re-enabled and eaten again: each eat shows an eat effect
+	// from the pool.
+	[Fact]
+	public void A_small_dino_eaten_twice_takes_both_eat_effects_from_the_pool()
+	{
+		Play();
+		GameObject prefab = ObjectPool.findPrefabByName("SmallDino");
+		MethodInfo eat = typeof(EnemyRunnerController).GetMethod("GetHit", BindingFlags.NonPublic | BindingFlags.Instance);
+		GameObject dino = prefab.Spawn(Vector3.zero);
+		eat.Invoke(dino.GetComponent<EnemyRunnerController>(), null);
+		dino.Recycle();
+		eat.Invoke(prefab.Spawn(Vector3.zero).GetComponent<EnemyRunnerController>(), null);
+		Assert.Equal(2, Camera.main.GetComponentsInChildren<RecyclerScript>().Count(r => r.name == "EatEnemyEffect(Clone)"));
+	}
+
+	// A new dino state (endless mode) runs one roar and one blink cycle, from the change on: the old
+	// state's blink, due 5 s after the start, no longer comes.
+	[Fact]
+	public void A_new_dino_state_restarts_the_roar_and_blink_cycles()
+	{
+		Play();
+		Engine.RunSeconds(2f);
+		PlatformerMultipleCharacter2D character = Object.FindObjectOfType<PlatformerMultipleCharacter2D>();
+		character.LoadHeroState(2);
+		Engine.RunSeconds(3f);
+		Assert.Equal(HeroGameState.HeroStates.alive, GameManagerScript.Instance.heroGameState.currentState);
+		Assert.False(character.transform.Find("CurrentCharacter").GetComponent<Animator>().GetBool("Blink"));
+	}
+
+	// A level's button mode limits the touch zones as it limits the keys: the attack zone (right edge)
+	// attacks in mode all only.
+	[Theory]
+	[InlineData(SpawnerManager.activeButtonsModes.all, true)]
+	[InlineData(SpawnerManager.activeButtonsModes.three, false)]
+	public void The_attack_zone_follows_the_levels_button_mode(SpawnerManager.activeButtonsModes mode, bool attacks)
+	{
+		Play();
+		Object.FindObjectOfType<SpawnerManager>().activeButtonsMode = mode;
+		Platformer2DUserControl control = Object.FindObjectOfType<Platformer2DUserControl>();
+		control.enabled = false;
+		control.enabled = true;
+		Engine.RunSeconds(0.1f);
+		Engine.Tap(new Vector2(1250f, 360f));
+		Engine.RunSeconds(0.1f);
+		Assert.Equal(attacks, control.transform.Find("CurrentCharacter").GetComponent<Animator>().GetBool("Attack"));
+	}
+
+	// A background pterodactyl under the camera crosses the screen as the hero runs, and comes back
+	// from behind with a new size.
+	[Fact]
+	public void A_background_pterodactyl_crosses_the_screen_and_respawns()
+	{
+		Play();
+		GameObject bird = new GameObject("Pterodactyl");
+		bird.transform.parent = Camera.main.transform;
+		bird.transform.localScale = new Vector3(2f, 2f, 1f);
+		bird.AddComponent<Animator>();
+		bird.AddComponent<PterodactylBackground>();
+		Engine.RunSeconds(3f);
+		Assert.True(bird.transform.localScale.x <= 1.3f);
 	}
 
 	[Fact]
