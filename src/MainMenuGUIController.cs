@@ -55,8 +55,8 @@ public class MainMenuGUIController : GUIController
     /// </summary>
 	private float inMenuSettingsMargin;
 	//current velocity is used to running over current time
-	private float currentVelocity;
-	private float currentVelocity2;
+	private float startMenuVelocity;
+	private float settingsMenuVelocity;
 
 	private Dictionary<string,GameObject> levels;
 
@@ -247,8 +247,6 @@ public class MainMenuGUIController : GUIController
         {
             purchaseData.RestoreTransactions();
         }
-        int clipLvl = GameManagerScript.Instance.heroGameState.magnetLevel;
-        int Points = GameManagerScript.Instance.heroGameState.currentMeatsCollected;
         ads.iconObject.SetActive(false);
         MenuSettings.gameObject.SetActive(false);
 	    ExitDialog.gameObject.SetActive(false);
@@ -325,8 +323,7 @@ public class MainMenuGUIController : GUIController
 			}
 
         }
-		EnoughMeatsToBuy emtb = new EnoughMeatsToBuy ();
-		if (emtb.checkForAll ()) {
+		if (new EnoughMeatsToBuy ().checkForAll ()) {
 			attention_1.SetActive(true);
 			attention_2.SetActive(true);
 		} else {
@@ -509,10 +506,9 @@ public class MainMenuGUIController : GUIController
 			// succes both depend on it; if no entry matches, itemId keeps its earlier value.
 			foreach (PurchasableItem item in PromotionData.PromotionsList) {
 				if (item.Id.Equals (localItemId)) {
-					PurchasableItem localItem = item;
 					itemId = item.Id;
-					title.Text = localItem.name;
-					newPrice.text = localItem.localizedPriceString;
+					title.Text = item.name;
+					newPrice.text = item.localizedPriceString;
 					oldPrice.text = "test";
 
 					GameObject meat = parentObject.transform.FindChild ("packItems").transform.FindChild ("meat").gameObject;
@@ -522,7 +518,7 @@ public class MainMenuGUIController : GUIController
 					// The old price is the regular consumable item sharing the promotion's display
 					// name. If no item matches, the "test" placeholder set above stays on screen.
 					foreach (PurchasableItem itemOld in Unibiller.AllConsumablePurchasableItems) {
-						if (localItem.name.Equals (itemOld.name)) {
+						if (item.name.Equals (itemOld.name)) {
 							oldPrice.text = itemOld.localizedPriceString;
 							break;
 						}
@@ -1188,14 +1184,14 @@ public class MainMenuGUIController : GUIController
 	
 	private void SetActiveModeButton(GameObject button, bool active)
 	{
-		Text buttonText = button.transform.Find ("Canvas/Text").gameObject.GetComponent<Text>() as Text;
+		Text buttonText = button.transform.Find ("Canvas/Text").gameObject.GetComponent<Text>();
 		ButtonClick clickAction = button.GetComponent<ButtonClick> ();
 		// The selected mode button rests at 1.2 scale with full alpha. The other one rests at
 		// scale 1 and 0.66 alpha on both its text and sprite.
 		Vector3 buttonScale = new Vector3 (1.2f, 1.2f, 1.0f);
 
 		if (active) {
-			Color textColor = (Color) buttonText.color;
+			Color textColor = buttonText.color;
 			textColor.a = 1.0f;
 			buttonText.color = textColor;
 
@@ -1203,11 +1199,11 @@ public class MainMenuGUIController : GUIController
 
 			clickAction.SetInitialScale (buttonScale);
 		} else {
-			Color textColor = (Color) buttonText.color;
-			textColor.a = (float) 0.66;
+			Color textColor = buttonText.color;
+			textColor.a = 0.66f;
 			buttonText.color = textColor;
 
-			button.GetComponent<SpriteRenderer> ().color = new Color(1.0f, 1.0f, 1.0f, (float) 0.66);
+			button.GetComponent<SpriteRenderer> ().color = new Color(1.0f, 1.0f, 1.0f, 0.66f);
 
 			clickAction.SetInitialScale (  UnityEngine.Vector3.one  );
 		}
@@ -1422,31 +1418,31 @@ public class MainMenuGUIController : GUIController
 		MediaButtons.SetActive (false);
 		
 		currentState = guiStates.levelsMenu;
-		int it = 0;
+		int stageNumber = 0;
 		switch (stage) 
 		{
 		case stagesEnum.first:
 			whatStage = stagesEnum.first;
-			it = 1;
+			stageNumber = 1;
 			break;
 		case stagesEnum.second:
 			whatStage = stagesEnum.second;
 			nextStage = stagesEnum.third;
-			it = 2;
+			stageNumber = 2;
 			break;
 		case stagesEnum.third:
 			whatStage = stagesEnum.third;
 			nextStage = stagesEnum.fourth;
-			it = 3;
+			stageNumber = 3;
 			break;
 		case stagesEnum.fourth:
 			whatStage = stagesEnum.fourth;
 			nextStage = stagesEnum.fifth;
-			it = 4;
+			stageNumber = 4;
 			break;
 		case stagesEnum.fifth:
 			whatStage = stagesEnum.fifth;
-			it = 5;
+			stageNumber = 5;
 			break;
 		default :
 			break;
@@ -1479,11 +1475,11 @@ public class MainMenuGUIController : GUIController
 			break;
 		}
 		
-		// stages is indexed from 0, so stages[it] is the stage after the one shown; it=2 checks
+		// stages is indexed from 0, so stages[stageNumber] is the next stage; stageNumber=2 checks
 		// stages[2], the third stage. Stage five has no next stage and is excluded so the index
 		// stays within five entries.
-		if (it > 0 && it < 5) {
-			if (stages [it].StageStatus == StageStatus.Locked) {
+		if (stageNumber > 0 && stageNumber < 5) {
+			if (stages [stageNumber].StageStatus == StageStatus.Locked) {
 				ChangeStageButtons.GetComponentsInChildren<SpriteRenderer>()[1].color = new Color (0f,0f,0f,0.6f);
 				isRightActive = false;
 			}
@@ -1491,19 +1487,19 @@ public class MainMenuGUIController : GUIController
 
 
 		GameManagerScript.Instance.openStage = whatStage;
-		enableLevels (it);
+		enableLevels (stageNumber);
 	}
 	private void disableLevels(stagesEnum stage)
 	{
-		int it = stageToInt (stage);
-		if(it == 0) {
+		int stageNumber = stageToInt (stage);
+		if(stageNumber == 0) {
 			return;
 		}
-		// For stage it (1..5) this walks nine keys, e.g. it=2 gives i=9..17 and keys "Level_2_10"
+		// For stageNumber 1..5 this walks nine keys, e.g. 2 gives i=9..17 and keys "Level_2_10"
 		// to "Level_2_18", so level numbers run across stages rather than restarting at 1. A stage
 		// value outside first..fifth returns 0 and leaves every level untouched.
-		for (int i = 9 * it - 9; i < 9*it; i++) {
-			string levelId = "Level_" + it + "_" + (i + 1);
+		for (int i = 9 * stageNumber - 9; i < 9*stageNumber; i++) {
+			string levelId = "Level_" + stageNumber + "_" + (i + 1);
 			levels[levelId].SetActive(false);
 		}
 	}
@@ -1585,8 +1581,8 @@ public class MainMenuGUIController : GUIController
                     // slower.
                     if (Mathf.Abs (startMenuPosition.verticalMargin - inMenuStartMargin) > 0.03f)
                     {
-                        startMenuPosition.verticalMargin = Mathf.SmoothDamp(startMenuPosition.verticalMargin, inMenuStartMargin, ref currentVelocity, slideSpeed);
-                        settingsMenuPosition.verticalMargin = Mathf.SmoothDamp(settingsMenuPosition.verticalMargin, outMenuMargin, ref currentVelocity2, slideSpeed);
+                        startMenuPosition.verticalMargin = Mathf.SmoothDamp(startMenuPosition.verticalMargin, inMenuStartMargin, ref startMenuVelocity, slideSpeed);
+                        settingsMenuPosition.verticalMargin = Mathf.SmoothDamp(settingsMenuPosition.verticalMargin, outMenuMargin, ref settingsMenuVelocity, slideSpeed);
                     }else
                     {
                         startMenuPosition.verticalMargin = inMenuStartMargin;
@@ -1600,8 +1596,8 @@ public class MainMenuGUIController : GUIController
                 case guiStates.settingsMenu: 
                     if (Mathf.Abs (startMenuPosition.verticalMargin - outMenuMargin) > 0.03f)
 						 {
-                        startMenuPosition.verticalMargin = Mathf.SmoothDamp(startMenuPosition.verticalMargin, outMenuMargin, ref currentVelocity, slideSpeed);
-                        settingsMenuPosition.verticalMargin = Mathf.SmoothDamp(settingsMenuPosition.verticalMargin,inMenuSettingsMargin , ref currentVelocity2, slideSpeed);
+                        startMenuPosition.verticalMargin = Mathf.SmoothDamp(startMenuPosition.verticalMargin, outMenuMargin, ref startMenuVelocity, slideSpeed);
+                        settingsMenuPosition.verticalMargin = Mathf.SmoothDamp(settingsMenuPosition.verticalMargin,inMenuSettingsMargin , ref settingsMenuVelocity, slideSpeed);
                     }else
                     {
 	              startMenuPosition.verticalMargin = outMenuMargin;
