@@ -131,9 +131,9 @@ public class PackStoreRow : StoreRow {
 	/// </summary>
 	GameObject findPackObject(string name)
 	{
-		GameObject tmp = packObject.transform.FindChild(name).gameObject;
-		tmp.SetActive(false);
-		return tmp;
+		GameObject icon = packObject.transform.FindChild(name).gameObject;
+		icon.SetActive(false);
+		return icon;
 	}
 	
 	/// <summary>
@@ -141,14 +141,14 @@ public class PackStoreRow : StoreRow {
 	/// lastItemWidth ends at 3.9, so the pack sits at -3.9/2 + 0.65 = -1.3. Setting a count twice
 	/// adds another slot, since lastItemWidth never resets.
 	/// </summary>
-	void showAndCalculate(int count, GameObject o)
+	void showAndCalculate(int count, GameObject icon)
 	{
-		UnityEngine.UI.Text t = o.transform.FindChild("Canvas").FindChild("Text").GetComponent<UnityEngine.UI.Text>();
-		t.text ="x"+count;
-		o.transform.localPosition = new Vector2 (lastItemWidth , 0);
+		UnityEngine.UI.Text countText = icon.transform.FindChild("Canvas").FindChild("Text").GetComponent<UnityEngine.UI.Text>();
+		countText.text ="x"+count;
+		icon.transform.localPosition = new Vector2 (lastItemWidth , 0);
 		lastItemWidth += 1.3f;
 		packObject.transform.localPosition = new Vector2 (-lastItemWidth / 2 + 0.65f, packObject.transform.localPosition.y);
-		o.SetActive(true);
+		icon.SetActive(true);
 	}
 	
 	// Use this for initialization
@@ -167,7 +167,7 @@ public class PackStoreRow : StoreRow {
 	/// </summary>
 	public override void payment() 
 	{
-		((StoreController)FindObjectOfType<StoreController>()).indicator.gameObject.SetActive(true);			
+		FindObjectOfType<StoreController>().indicator.gameObject.SetActive(true);			
 
 		GameObject.Find("StoreList").GetComponent<Animator>().SetBool("show", false);
 		GameObject.Find("MeatList").GetComponent<Animator>().SetBool("show", false);
@@ -184,7 +184,7 @@ public class PackStoreRow : StoreRow {
 		// Too little meat only shows a warning; nothing is bought.
 		if(GameManagerScript.Instance.heroGameState.currentMeatsCollected < price)
 		{
-			((PointsManager)FindObjectOfType<PointsManager>()).tooFewMeat();
+			FindObjectOfType<PointsManager>().tooFewMeat();
 		}
 		else
 		{

@@ -163,7 +163,7 @@ public class SingleStoreRow : StoreRow {
 	
 	public override void payment() 
 	{
-		((StoreController)FindObjectOfType<StoreController>()).indicator.gameObject.SetActive(true);
+		FindObjectOfType<StoreController>().indicator.gameObject.SetActive(true);
 			
 
 		// Hides all three lists before buying so only the indicator shows; a missing list object
@@ -182,7 +182,7 @@ public class SingleStoreRow : StoreRow {
 		
 		if(GameManagerScript.Instance.heroGameState.currentMeatsCollected < price)
 		{
-			((PointsManager)FindObjectOfType<PointsManager>()).tooFewMeat();
+			FindObjectOfType<PointsManager>().tooFewMeat();
 		}
 		else
 		{
