@@ -86,20 +86,20 @@ public class ScrollController : MonoBehaviour {
 								
 								infoButton = row.transform.Find("showInfo").gameObject;
 								
-								Vector3 vectorMinShow = buyMeat.renderer.bounds.min;
-								Vector3 vectorMaxShow  = buyMeat.renderer.bounds.max;
+								Vector3 vectorMinBuyMeat = buyMeat.renderer.bounds.min;
+								Vector3 vectorMaxBuyMeat  = buyMeat.renderer.bounds.max;
 										
-								Vector3 vectorMinBuy = buyMoney.renderer.bounds.min;
-								Vector3 vectorMaxBuy = buyMoney.renderer.bounds.max;
+								Vector3 vectorMinBuyMoney = buyMoney.renderer.bounds.min;
+								Vector3 vectorMaxBuyMoney = buyMoney.renderer.bounds.max;
 										
 								// Pressed look is the "on" sprite at 0.9 scale. lastPickedButton
 								// is kept so a drag can restore it.
-								if( startPos.y >= vectorMinShow.y && startPos.y <= vectorMaxShow.y && startPos.x >= vectorMinShow.x && startPos.x <= vectorMaxShow.x ) {
+								if( startPos.y >= vectorMinBuyMeat.y && startPos.y <= vectorMaxBuyMeat.y && startPos.x >= vectorMinBuyMeat.x && startPos.x <= vectorMaxBuyMeat.x ) {
 									buyMeatRenderer = buyMeat.GetComponent<SpriteRenderer>();
 									buyMeatRenderer.sprite = OnBuyMeatSprite;
 									buyMeat.transform.localScale = new Vector3(0.9f, 0.9f);
 									lastPickedButton = buyMeat.GetComponent<SpriteRenderer>();
-								}else if( startPos.y >= vectorMinBuy.y && startPos.y <= vectorMaxBuy.y && startPos.x >= vectorMinBuy.x && startPos.x <= vectorMaxBuy.x ) {
+								}else if( startPos.y >= vectorMinBuyMoney.y && startPos.y <= vectorMaxBuyMoney.y && startPos.x >= vectorMinBuyMoney.x && startPos.x <= vectorMaxBuyMoney.x ) {
 									buyRenderer = buyMoney.GetComponent<SpriteRenderer>();
 									buyRenderer.sprite = OnBuySprite;
 									buyMoney.transform.localScale = new Vector3(0.9f, 0.9f);
@@ -198,7 +198,7 @@ public class ScrollController : MonoBehaviour {
 									}
 									// The container name selects the row component type, and any
 									// other name does nothing. showInfo gets the child index.
-									switch((actualListOn as GameObject).name){
+									switch(actualListOn.name){
 									case "ListContainerAbilities":
 										RowScrollViewAbilities rsva = row.GetComponent<RowScrollViewAbilities>();
 										if(isInfoPicked)
