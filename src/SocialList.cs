@@ -57,21 +57,21 @@ public class SocialList : UIScrollView<SingleStoreRow> {
 
 	public void createList(){
 		
-		foreach (SocialData x in data) {
-			SocialRow tmp = Instantiate(socialRowPrefab) as SocialRow;
-            tmp.itemReward = x.PrizeCount.ToString();
-            tmp.itemDescription = x.Text;
-			tmp.itemButton = x.ButtonText;
+		foreach (SocialData task in data) {
+			SocialRow row = Instantiate(socialRowPrefab) as SocialRow;
+            row.itemReward = task.PrizeCount.ToString();
+            row.itemDescription = task.Text;
+			row.itemButton = task.ButtonText;
 			
             // Received takes the flag as given. For invites it is true once 10 friends have been
             // invited, while the other tasks pass the saved flag directly.
-            tmp.Received = x.Received;
+            row.Received = task.Received;
 
             // The row's button runs the task's action. Adding with += appends to any handler the
             // prefab already has.
-            tmp.buttonAction += x.Action;
+            row.buttonAction += task.Action;
             
-            addItemToList(tmp.gameObject);
+            addItemToList(row.gameObject);
 		}
         // addItemToList does not create a collider, so one is built here after all rows are added.
         createScrollCollider();

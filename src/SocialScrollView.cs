@@ -21,76 +21,76 @@ public class SocialScrollView : UIScrollView<SocialRow> {
 		// Rows are built only for rewards the saved state says are unclaimed.
 		if(!GameManagerScript.Instance.heroGameState.friendInvitePrizeRecived)
 		{
-			SocialRow o = Instantiate(prefab) as SocialRow;
-			addItemToList(o.gameObject);
+			SocialRow row = Instantiate(prefab) as SocialRow;
+			addItemToList(row.gameObject);
 			
-			o.itemDescription = "Invite 10 friends";
-			o.itemButton = "Invite";
-			o.buttonAction += inviteFriend;
+			row.itemDescription = "Invite 10 friends";
+			row.itemButton = "Invite";
+			row.buttonAction += inviteFriend;
 			// Only the invite row sets a reward amount, so the others keep the prefab's text.
-			o.itemReward = "500";
+			row.itemReward = "500";
 			
-			list[0] = o;
+			list[0] = row;
 		}
 		
 		if(!GameManagerScript.Instance.heroGameState.likeDinoFBPage)
 		{
-			SocialRow o = Instantiate(prefab) as SocialRow;
-			addItemToList(o.gameObject);
+			SocialRow row = Instantiate(prefab) as SocialRow;
+			addItemToList(row.gameObject);
 			
-			o.itemDescription = "Like Dino the Beast on Facebook";
-			o.itemButton = "Like";
-			o.buttonAction += likeDino;
+			row.itemDescription = "Like Dino the Beast on Facebook";
+			row.itemButton = "Like";
+			row.buttonAction += likeDino;
 			
-			list[1] = o;
+			list[1] = row;
 		}
 		
 		if(!GameManagerScript.Instance.heroGameState.likeTorvotorFBPage)
 		{
-			SocialRow o = Instantiate(prefab) as SocialRow;
-			addItemToList(o.gameObject);
+			SocialRow row = Instantiate(prefab) as SocialRow;
+			addItemToList(row.gameObject);
 			
-			o.itemDescription = "Like TORVOTOR on Facebook";
-			o.itemButton = "Like";
-			o.buttonAction += likeTorvotor;
+			row.itemDescription = "Like TORVOTOR on Facebook";
+			row.itemButton = "Like";
+			row.buttonAction += likeTorvotor;
 			
-			list[2] = o;
+			list[2] = row;
 		}
 		
 		if(!GameManagerScript.Instance.heroGameState.visitTorvotorPage)
 		{
-			SocialRow o = Instantiate(prefab) as SocialRow;
-			addItemToList(o.gameObject);
+			SocialRow row = Instantiate(prefab) as SocialRow;
+			addItemToList(row.gameObject);
 			
-			o.itemDescription = "Visit TORVOTOR webpage";
-			o.itemButton = "Visit";
-			o.buttonAction += visitTorvotor;
+			row.itemDescription = "Visit TORVOTOR webpage";
+			row.itemButton = "Visit";
+			row.buttonAction += visitTorvotor;
 			
-			list[3] = o;
+			list[3] = row;
 		}
 		
 		if(!GameManagerScript.Instance.heroGameState.followTorvotorTwitterPage)
 		{
-			SocialRow o = Instantiate(prefab) as SocialRow;
-			addItemToList(o.gameObject);
+			SocialRow row = Instantiate(prefab) as SocialRow;
+			addItemToList(row.gameObject);
 			
-			o.itemDescription = "Follow TORVOTOR on Twitter";
-			o.itemButton = "Follow";
-			o.buttonAction += followTorvotor;
+			row.itemDescription = "Follow TORVOTOR on Twitter";
+			row.itemButton = "Follow";
+			row.buttonAction += followTorvotor;
 			
-			list[4] = o;
+			list[4] = row;
 		}
 		
 		if(!GameManagerScript.Instance.heroGameState.subscribeTorvotorYT)
 		{
-			SocialRow o = Instantiate(prefab) as SocialRow;
-			addItemToList(o.gameObject);
+			SocialRow row = Instantiate(prefab) as SocialRow;
+			addItemToList(row.gameObject);
 			
-			o.itemDescription = "Subscribe TORVOTOR on Youtube";
-			o.itemButton = "Subscribe";
-			o.buttonAction += subscribeTorvotor;
+			row.itemDescription = "Subscribe TORVOTOR on Youtube";
+			row.itemButton = "Subscribe";
+			row.buttonAction += subscribeTorvotor;
 			
-			list[5] = o;
+			list[5] = row;
 		}
 		
 

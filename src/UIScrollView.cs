@@ -40,8 +40,8 @@ public class UIScrollView<T> : MonoBehaviour {
     }
     //Ruch listy w zależności od kierunku i prędkości przesunięcia
     protected void Update(){
-        Vector3 temp = Finger.realPosition;
-        Vector2 fingerPoint = new Vector2(temp.x, temp.y);
+        Vector3 touchPosition = Finger.realPosition;
+        Vector2 fingerPoint = new Vector2(touchPosition.x, touchPosition.y);
 
         // Touch handling happens only while the finger is over this list's own collider; otherwise
         // the list springs back toward its limits.
@@ -129,10 +129,10 @@ public class UIScrollView<T> : MonoBehaviour {
         int i = 0;
         foreach(GameObject item in _items) {
             if(i>0) {
-                GameObject itemS = _items [i - 1];
+                GameObject previousItem = _items [i - 1];
                 // Example: with the previous item at y 0 and 1 high, and this item 2 high, the
                 // centre lands at 0 - 0.5 - 1 = -1.5, and then margin.y is subtracted.
-                float y = itemS.transform.localPosition.y - lastItemBounds.y * 1f / 2 - item.renderer.bounds.size.y * 1f / 2;
+                float y = previousItem.transform.localPosition.y - lastItemBounds.y * 1f / 2 - item.renderer.bounds.size.y * 1f / 2;
                 Debug.Log ("y:" + y);
                 prevPosition = new Vector2 (zeroPosition.x + margin.x, y - margin.y);
             }
