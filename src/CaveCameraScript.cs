@@ -66,7 +66,7 @@ public class CaveCameraScript : MonoBehaviour {
 		purchaseLock.SetActive(false);
 		
 		
-		backgroundAnimation = (Animator)GameObject.Find("Background").GetComponent<Animator>();
+		backgroundAnimation = GameObject.Find("Background").GetComponent<Animator>();
 		currentStatus = BackgroundStatus.NORMAL;
 		caveManager = FindObjectOfType(typeof(CaveManager)) as CaveManager;
 		actualDinoCounter = CaveManager.currentDinoState;
@@ -113,9 +113,9 @@ public class CaveCameraScript : MonoBehaviour {
 		zooming = false;
 	}	
 	
-	private IEnumerator colliderDelay(bool flag){
+	private IEnumerator colliderDelay(bool enable){
 		yield return new WaitForSeconds(0.5f);
-		dinoTapCollider.enabled = flag;				
+		dinoTapCollider.enabled = enable;				
 	}
 
 	
@@ -194,7 +194,7 @@ public class CaveCameraScript : MonoBehaviour {
 	}
 	
 	public void dinoJump(){
-		    actualHero.GetComponent<Rigidbody2D>().rigidbody2D.AddForce(new Vector2 (0, 20),ForceMode2D.Impulse);	
+		    actualHero.GetComponent<Rigidbody2D>().AddForce(new Vector2 (0, 20),ForceMode2D.Impulse);	
 	}
 	
 	public void dinoHit(){
