@@ -21,7 +21,7 @@ public class ButtonClickCave : MonoBehaviour
 	{
 		guiCave = GameObject.Find ("GUICave").GetComponent<GUICave> ();
 		
-		renderer_ = (SpriteRenderer)GetComponent<SpriteRenderer> ();
+		renderer_ = GetComponent<SpriteRenderer> ();
 		
 		// The pressed sprite is swapped in only when both a renderer and OnSprite exist; the
 		// original sprite is kept so it can be restored.
@@ -40,14 +40,14 @@ public class ButtonClickCave : MonoBehaviour
 		if (Input.touchSupported) {
 			// Exactly one touch; two or more fingers reset the button instead of clicking.
 			if (Input.touchCount > 0 && Input.touchCount < 2) {
-				Touch tempTouch = Input.GetTouch (0);
-				Vector2 minCord = Camera.main.ScreenToWorldPoint (tempTouch.position);
+				Touch touch = Input.GetTouch (0);
+				Vector2 worldPoint = Camera.main.ScreenToWorldPoint (touch.position);
 				
 				// On touch the click fires on the first frame of contact, not on release.
-				if (tempTouch.phase == TouchPhase.Began) {
+				if (touch.phase == TouchPhase.Began) {
 					// OverlapPoint returns only one collider, so an overlapping collider at that
 					// point can stop this button from being hit.
-					if (collider2D == Physics2D.OverlapPoint (minCord)) {
+					if (collider2D == Physics2D.OverlapPoint (worldPoint)) {
 						OnClick ();
 						
 						if (onSpriteActive) {
@@ -79,10 +79,10 @@ public class ButtonClickCave : MonoBehaviour
 			// With a mouse, holding only shows the pressed look and the click fires on release
 			// over the button, so dragging off cancels it.
 			if (Input.GetMouseButton (0)) {
-				var minCord = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+				var worldPoint = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 				
 				
-				if (collider2D == Physics2D.OverlapPoint (minCord)) {
+				if (collider2D == Physics2D.OverlapPoint (worldPoint)) {
 					if (onSpriteActive) {
 						renderer_.sprite = OnSprite;
 					}
@@ -100,10 +100,10 @@ public class ButtonClickCave : MonoBehaviour
 				
 				
 			} else if (Input.GetMouseButtonUp (0)) {
-				var minCord = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+				var worldPoint = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 				
 				
-				if (collider2D == Physics2D.OverlapPoint (minCord)) {
+				if (collider2D == Physics2D.OverlapPoint (worldPoint)) {
 					OnClick ();
 				}
 				
