@@ -476,11 +476,11 @@ public class CaveManager : MonoBehaviour
 	/// Arguments are counts to add, not indices: first indestructibility, then super attack, then
 	/// extra life.
 	/// </summary>
-	public void updateMultipackItems (int index1, int index2, int index3)
+	public void updateMultipackItems (int indestructibilityCount, int superAttackCount, int extraLifeCount)
 	{
-        updateIndestructibilityItems(index1);
-        updateSuperAttackItems(index2);
-        updateExtraLifeItems(index3);
+        updateIndestructibilityItems(indestructibilityCount);
+        updateSuperAttackItems(superAttackCount);
+        updateExtraLifeItems(extraLifeCount);
 	}
 
     public void updateIndestructibilityItems(int count)
@@ -539,14 +539,14 @@ public class CaveManager : MonoBehaviour
         // exactly five rows must follow it.
         for (int i = 1; i <= CaveManager.abilitiesListName.Length; i++)
         {
-            RowScrollViewAbilities a = rowScrollContainer.gameObject.transform.GetChild(i).GetComponent<RowScrollViewAbilities>();
-            GameObject saleWykrzyknik = a.transform.FindChild("WykrzyknikObject").gameObject.transform.GetChild(0).gameObject;
+            RowScrollViewAbilities row = rowScrollContainer.gameObject.transform.GetChild(i).GetComponent<RowScrollViewAbilities>();
+            GameObject saleWykrzyknik = row.transform.FindChild("WykrzyknikObject").gameObject.transform.GetChild(0).gameObject;
          
-            if (!a.reachedMax)
+            if (!row.reachedMax)
             {
 		        // A row gets a mark when the player can afford its next level; the tab mark shows
 		        // if any row has one.
-		        if (GameManagerScript.Instance.heroGameState.currentMeatsCollected >= a.CostMeat)
+		        if (GameManagerScript.Instance.heroGameState.currentMeatsCollected >= row.CostMeat)
                 {
                     saleWykrzyknik.SetActive(true);
 	                atLeastOneUpgradeAvailable = true;
