@@ -13,7 +13,7 @@ public class CollectionObject : MonoBehaviour
         // coroutine; if this object is disabled or destroyed first, the coroutine stops and the
         // particle remains.
         GameObject particle = (GameObject)Instantiate(Resources.Load("CaveScene/Collection/ParticleCollection"));
-        particle.transform.parent = transform.parent.transform;
+        particle.transform.parent = transform.parent;
         particle.transform.position = transform.position;
         StartCoroutine(destroyParticle(particle));
     }
@@ -40,14 +40,12 @@ public class CollectionObject : MonoBehaviour
             currentState = value;
             if (currentState == CollectionState.LOCKED)
             {
-                Vector2 startScale = gameObject.transform.localScale;
                 //locked
                 gameObject.transform.localScale = new Vector2(1, 1);
                 gameObject.GetComponent<SpriteRenderer>().color = new Color(0.1f, 0.1f, 0.1f, 0.6f);
             }
             else
             {
-                Vector2 startScale = gameObject.transform.localScale;
                 //unlocked
                 gameObject.transform.localScale = new Vector2(1.5f, 1.5f);
                 gameObject.GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, 1);
