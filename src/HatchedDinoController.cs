@@ -6,11 +6,10 @@ public class HatchedDinoController : MonoBehaviour {
     /// Every child must have both a SpriteRenderer and an Animator, or this throws.
     /// </summary>
     public void unhide() {
-        GameObject go = gameObject;
-        int childCount = go.transform.childCount;
+        int childCount = transform.childCount;
         for (int i = 0; i < childCount; i++) {
-            go.transform.GetChild(i).GetComponent<SpriteRenderer>().enabled = true;
-            go.transform.GetChild(i).GetComponent<Animator>().enabled = true;
+            transform.GetChild(i).GetComponent<SpriteRenderer>().enabled = true;
+            transform.GetChild(i).GetComponent<Animator>().enabled = true;
         }
 	}
 
