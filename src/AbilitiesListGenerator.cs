@@ -65,7 +65,7 @@ public class AbilitiesListGenerator : MonoBehaviour
                 {
                     // Of an ability's items, only the one whose level segment matches actualLevel
                     // becomes its row.
-                    if (rowIndex == 0 && getItemByLevel(item.Id, actualLevel))
+                    if (rowIndex == 0 && matchesLevel(item.Id, actualLevel))
                     {
                         createAbiltiesRow(item, rowYPos, actualLevel);
                         rowYPos -= (int)abilitiesRowYDiferrence;
@@ -75,7 +75,7 @@ public class AbilitiesListGenerator : MonoBehaviour
 
                 if (isAbilities(item.Id, "scorebooster"))
                 {
-                    if (rowIndex == 1 && getItemByLevel(item.Id, actualLevel))
+                    if (rowIndex == 1 && matchesLevel(item.Id, actualLevel))
                     {
                         createAbiltiesRow(item, rowYPos, actualLevel);
                         rowYPos -= (int)abilitiesRowYDiferrence;
@@ -85,7 +85,7 @@ public class AbilitiesListGenerator : MonoBehaviour
 
                 if (isAbilities(item.Id, "extrapower"))
                 {
-                    if (rowIndex == 2 && getItemByLevel(item.Id, actualLevel))
+                    if (rowIndex == 2 && matchesLevel(item.Id, actualLevel))
                     {
                         createAbiltiesRow(item, rowYPos, actualLevel);
                         rowYPos -= (int)abilitiesRowYDiferrence;
@@ -95,7 +95,7 @@ public class AbilitiesListGenerator : MonoBehaviour
 
                 if (isAbilities(item.Id, "fearlesskiller"))
                 {
-                    if (rowIndex == 3 && getItemByLevel(item.Id, actualLevel))
+                    if (rowIndex == 3 && matchesLevel(item.Id, actualLevel))
                     {
                         createAbiltiesRow(item, rowYPos, actualLevel);
                         rowYPos -= (int)abilitiesRowYDiferrence;
@@ -105,7 +105,7 @@ public class AbilitiesListGenerator : MonoBehaviour
 
                 if (isAbilities(item.Id, "unbeatablesprinter"))
                 {
-                    if (rowIndex == 4 && getItemByLevel(item.Id, actualLevel))
+                    if (rowIndex == 4 && matchesLevel(item.Id, actualLevel))
                     {
                         createAbiltiesRow(item, rowYPos, actualLevel);
                         rowYPos -= (int)abilitiesRowYDiferrence;
@@ -137,7 +137,7 @@ public class AbilitiesListGenerator : MonoBehaviour
     void fillRowAbilities(RowScrollViewAbilities row, int actualLevel, PurchasableItem item)
     {
         row.LevelText = "LV " + actualLevel;
-        row.NameText = string.Empty + removeLevelText(item.name);
+        row.NameText = removeLevelText(item.name);
         row.purchaseID = item.Id;
         // abilitiesListLevelCost needs an entry for every actualLevel used.
         row.CostMeat = CaveManager.abilitiesListLevelCost[actualLevel];
@@ -168,7 +168,7 @@ public class AbilitiesListGenerator : MonoBehaviour
         {
             if (isAbilities(item.Id, name))
             {
-                if (getItemByLevel(item.Id, actualLevel))
+                if (matchesLevel(item.Id, actualLevel))
                 {
                     row.LevelText = "LV " + actualLevel;
                     row.purchaseID = item.Id;
@@ -196,7 +196,7 @@ public class AbilitiesListGenerator : MonoBehaviour
     /// Ids split on '.'; segment 3 must name the next level, so level 0 matches "lvl1" and level 3
     /// matches "lvl4".
     /// </summary>
-    bool getItemByLevel(string itemId, int actualLevel)
+    bool matchesLevel(string itemId, int actualLevel)
     {
         char[] delimiterChars = { '.' };
         string getLevel = string.Empty;
