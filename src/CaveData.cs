@@ -13,12 +13,6 @@ public class CaveData : MonoBehaviour
 	static List<PurchasableItem> abilitesList;
 	
 	
-	private static Dictionary<string, int> ip;
-	
-	
-	private static Dictionary<string, int> iq;
-	
-	
 	/// <summary>
 	/// Each read rebuilds the list from the catalogue.
 	/// </summary>
@@ -216,7 +210,7 @@ public class CaveData : MonoBehaviour
 			} else if (i.Id.Contains ("unbeatablesprinter")) {
 				GameManagerScript.Instance.heroGameState.unbeatableSprinterLevel++;
 			}
-			animatePowerups(i);
+			updateAbilityRows(i);
 			break;
 		}
 		
@@ -276,7 +270,7 @@ public class CaveData : MonoBehaviour
 		return false;
 	}
 	
-	private static void animatePowerups(PurchasableItem i){
+	private static void updateAbilityRows(PurchasableItem item){
 		// Every ability row is given the bought ID with its own ability name and current level;
 		// AbilitiesListGenerator decides what to do with them.
 		foreach (RowScrollViewAbilities row in FindObjectsOfType(typeof(RowScrollViewAbilities)) as RowScrollViewAbilities[]) {
@@ -306,14 +300,14 @@ public class CaveData : MonoBehaviour
 			}
 			// Rows with an unknown label keep a null generator and are skipped.
 			if (abilitiesListGenerator) {
-				abilitiesListGenerator.updateLevel (row, i.Id, name, level);
+				abilitiesListGenerator.updateLevel (row, item.Id, name, level);
 			}
 		}		
 	}
 	
-	public static void animateItem(RowLeftViewItems i){
+	public static void animateItem(RowLeftViewItems row){
 		// The row needs an Animator with an "itemsLeftAnimation" state.
-		i.GetComponent<Animator>().Play("itemsLeftAnimation");			
+		row.GetComponent<Animator>().Play("itemsLeftAnimation");			
 	}
 
 }
