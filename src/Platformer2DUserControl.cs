@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using DinoRunner;
 
 /// <summary>
 /// Move is called every frame on PlatformerCharacter2D, so that component must sit on the same
@@ -34,7 +35,7 @@ public class Platformer2DUserControl : MonoBehaviour
         buttons = GameObject.FindObjectOfType<RunnerGameController>().ControlButtons.GetComponentsInChildren<ButtonRunnerTouchEffect>();
         // Buttons are 24% of screen height wide, e.g. 1080 px high gives about 259 px, so two
         // buttons per side take about 518 px.
-        clickablebuttonWidthPixels = 0.24f * screenHeight; //clickable area of buttons. We just need this once
+        clickablebuttonWidthPixels = Constants.GameButtonClickableHeight * screenHeight; //clickable area of buttons. We just need this once
     }
 
     private void OnEnable()

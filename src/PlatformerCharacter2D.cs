@@ -64,18 +64,18 @@ public class PlatformerCharacter2D : MonoBehaviour
     private Vector2 fallDown = new Vector2(8, -8);
     protected Vector2 velVector;
 
-    protected Transform jg;
+    protected Transform cachedTransform;
 
     public ParticleSystem dustSystem;
 
     void Awake()
     {
         // Setting up references.
-        jg = transform;
+        cachedTransform = transform;
         // These child paths must exist on the prefab, or the Find calls return null and later uses
         // throw.
-        groundCheck = jg.Find("GroundCheck");
-        ceilingCheck = jg.Find("dino_upper_body/dino_head/CeilingCheck");
+        groundCheck = cachedTransform.Find("GroundCheck");
+        ceilingCheck = cachedTransform.Find("dino_upper_body/dino_head/CeilingCheck");
         anim = GetComponent<Animator>();
         floorCollider = GetComponent<CircleCollider2D>();
         rigBody = rigidbody2D;
@@ -87,13 +87,13 @@ public class PlatformerCharacter2D : MonoBehaviour
 
         if (DoubleJumpFx == null)
         {
-            if (jg.Find("GroundCheck/DoubleJumpPoofFx"))
+            if (cachedTransform.Find("GroundCheck/DoubleJumpPoofFx"))
             {
-                DoubleJumpFx = jg.Find("GroundCheck/DoubleJumpPoofFx").gameObject.GetComponent<ParticleSystem>();
+                DoubleJumpFx = cachedTransform.Find("GroundCheck/DoubleJumpPoofFx").gameObject.GetComponent<ParticleSystem>();
             }
             else
             {
-                DoubleJumpFx = jg.Find("GroundCheck/RunDustEffect").gameObject.GetComponent<ParticleSystem>();
+                DoubleJumpFx = cachedTransform.Find("GroundCheck/RunDustEffect").gameObject.GetComponent<ParticleSystem>();
             }
         }
 
@@ -118,7 +118,7 @@ public class PlatformerCharacter2D : MonoBehaviour
         if (downTrigger)
         {
             //We fall
-            if (jg.position.y > -2)
+            if (cachedTransform.position.y > -2)
             {
                 grounded = false;
                 oneWayPlatform = true;
@@ -175,7 +175,7 @@ public class PlatformerCharacter2D : MonoBehaviour
 
         // Turns the floor collider back on once the character is falling fast outside a drop, or
         // falling near the bottom (y below -1.35), so it lands.
-        if ((rigBody.velocity.y < -3 && downTrigger == false) || (rigBody.velocity.y < 0 && jg.position.y < -1.35f))
+        if ((rigBody.velocity.y < -3 && downTrigger == false) || (rigBody.velocity.y < 0 && cachedTransform.position.y < -1.35f))
             oneWayPlatform = false;
 
         // The floor collider is off while on a one-way platform, which is what lets the character
@@ -315,7 +315,7 @@ public class PlatformerCharacter2D : MonoBehaviour
             velVector.x = move * maxSpeed;
             // Below y = -4, velocity is fixed at (8, -8) so the character keeps falling off
             // screen.
-            rigBody.velocity = (jg.position.y > -4) ? velVector : fallDown;
+            rigBody.velocity = (cachedTransform.position.y > -4) ? velVector : fallDown;
         }
         // If the player should jump...
         if (grounded && jump && !oneWayPlatform && !isKnocked && jumpReset)

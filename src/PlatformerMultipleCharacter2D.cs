@@ -35,7 +35,7 @@ public class PlatformerMultipleCharacter2D : PlatformerCharacter2D
         _Character.name = "CurrentCharacter";
         
         // Setting up references.
-        jg = transform;
+        cachedTransform = transform;
         groundCheck = _Character.transform.Find("GroundCheck");
         anim = _Character.GetComponent<Animator>();
         floorCollider = _Character.GetComponent<CircleCollider2D>();
@@ -47,13 +47,13 @@ public class PlatformerMultipleCharacter2D : PlatformerCharacter2D
 
         StartCoroutine("Blink");
 
-        if (jg.Find("CurrentCharacter/GroundCheck/DoubleJumpPoofFx"))
+        if (cachedTransform.Find("CurrentCharacter/GroundCheck/DoubleJumpPoofFx"))
         {
-            DoubleJumpFx = jg.Find("CurrentCharacter/GroundCheck/DoubleJumpPoofFx").gameObject.GetComponent<ParticleSystem>();
+            DoubleJumpFx = cachedTransform.Find("CurrentCharacter/GroundCheck/DoubleJumpPoofFx").gameObject.GetComponent<ParticleSystem>();
         }
         else
         {
-            DoubleJumpFx = jg.Find("CurrentCharacter/GroundCheck/RunDustEffect").gameObject.GetComponent<ParticleSystem>();
+            DoubleJumpFx = cachedTransform.Find("CurrentCharacter/GroundCheck/RunDustEffect").gameObject.GetComponent<ParticleSystem>();
         }
 
         dustSystem = transform.Find("CurrentCharacter/GroundCheck/RunDustEffect").gameObject.GetComponent<ParticleSystem>();
