@@ -196,21 +196,20 @@ public class RunnerGameController : GUIController
 	}
 	private IEnumerator UnloadUnusecAssetsCoroutine()
 	{
-		AsyncOperation op = Resources.UnloadUnusedAssets ();
-		yield return op;
+		yield return Resources.UnloadUnusedAssets ();
 	}
 	private void LoadEndlessLevel(int level = 1)
 	{
-		GameObject gameObject = Resources.Load<GameObject>("EndlessLevels/EndlessSpawner");
-		if (gameObject != null)
+		GameObject endlessSpawner = Resources.Load<GameObject>("EndlessLevels/EndlessSpawner");
+		if (endlessSpawner != null)
 		{
-			gameObject = (Instantiate(gameObject, Vector3.zero, Quaternion.identity) as GameObject);
+			endlessSpawner = (Instantiate(endlessSpawner, Vector3.zero, Quaternion.identity) as GameObject);
 		}
 		else
 		{
 			Debug.LogError("script: RunnerGameController/LoadEndlessLevel(), error loading endless level");
 		}
-		spawnerManager = gameObject.GetComponent<SpawnerManager>();
+		spawnerManager = endlessSpawner.GetComponent<SpawnerManager>();
 		LoadEndlessPatterns(level);
 	}
 	
@@ -436,12 +435,12 @@ public class RunnerGameController : GUIController
 		}
 	}
 	
-	private IEnumerator WaitForTutotrial (GameObject gameObject)
+	private IEnumerator WaitForTutotrial (GameObject tutorial)
 	{
 		ControlButtons.SetActive (false);
 		PowerUpButtons.SetActive (false);
 		
-		while (gameObject.activeInHierarchy) {
+		while (tutorial.activeInHierarchy) {
 			yield return 0;
 		}
 		Instance = this;
@@ -655,7 +654,7 @@ public class RunnerGameController : GUIController
 		} else {
 			// On a resume or resurrect after a VS fight, the time since the VS scene started is
 			// added to vsTime, so LevelTime() leaves it out.
-			vsTime += (float)(Time.time - vsStartTime);
+			vsTime += Time.time - vsStartTime;
 			heroGameState.ResetLevelBetweenBigBossFight ();
 		}
 		characterBehaviourScript.RestartCharacter ();
@@ -1233,8 +1232,7 @@ public class RunnerGameController : GUIController
 	{
 		// The elapsed run time minus the total spent in VS scenes. For example, a start at 10 s,
 		// now 100 s and 20 s in VS gives 70 s.
-		float time = Time.time - startTime - vsTime;
-		return time;
+		return Time.time - startTime - vsTime;
 	}
 	
 	public static float LevelWinTime (bool inVsScene = false)
