@@ -495,7 +495,7 @@ public class RunnerGameController : GUIController
 		}
 		
 		if (heroGameState.timeSlowState != HeroGameState.PowerUpState.off) {
-			timeSlowPowerUp.startRecharging (15, 0);
+			timeSlowPowerUp.startRecharging (Constants.SlowTimeRechargeTime, 0);
 		}
 		
 		if (MagnetScript)
@@ -835,7 +835,7 @@ public class RunnerGameController : GUIController
 				} else if (Time.timeScale != 1) {
 					Time.timeScale = 1;
 					GameManagerScript.Instance.SetMusicTempo (1);
-					timeSlowPowerUp.startRecharging (15, 0);
+					timeSlowPowerUp.startRecharging (Constants.SlowTimeRechargeTime, 0);
 				}
 				
 			} else if (name.Equals ("Settings")) {
@@ -1104,7 +1104,7 @@ public class RunnerGameController : GUIController
 			// Same proportional recharge as the tough-skin button, e.g. a saved charge of 50 gives
 			// 7.5 seconds. The saved value is cleared right after, so only the first check after a
 			// VS scene resumes from it.
-			timeSlowPowerUp.startRecharging (15 * (100-timeChargeSlowValue)/100, timeChargeSlowValue);
+			timeSlowPowerUp.startRecharging (Constants.SlowTimeRechargeTime * (100-timeChargeSlowValue)/100, timeChargeSlowValue);
 			timeChargeSlowValue = 0;
 		}else{
 			timeSlowPowerUp.gameObject.SetActive (false);
@@ -1367,12 +1367,12 @@ public class RunnerGameController : GUIController
 		GameManagerScript.Instance.SetMusicTempo (0.5f);
 		Time.timeScale = 0.5f;
 		
-		timeSlowPowerUp.startUnloading (10);
+		timeSlowPowerUp.startUnloading (Constants.SlowTimeLength);
 		// WaitForSeconds runs on scaled time, so at timeScale 0.5 this lasts about 20 real
 		// seconds.
-		yield return new WaitForSeconds (10f);
+		yield return new WaitForSeconds (Constants.SlowTimeLength);
 		
-		timeSlowPowerUp.startRecharging (15, 0);
+		timeSlowPowerUp.startRecharging (Constants.SlowTimeRechargeTime, 0);
 		Time.timeScale = 1;
 		GameManagerScript.Instance.SetMusicTempo (1);
 	}
@@ -1391,7 +1391,7 @@ public class RunnerGameController : GUIController
 		
 		// Recharge time scales with the charge saved before the VS scene, where 0 means empty: a
 		// saved charge of 40 gives 15 * 60 / 100 = 9 seconds, and 100 gives 0 seconds.
-		float rechargeTime = 15 * (100-toughChargeSkinValue)/100;
+		float rechargeTime = Constants.ToughSkinRechargeTime * (100-toughChargeSkinValue)/100;
 		toughPowerUp.startRecharging (rechargeTime, toughChargeSkinValue);
 		yield return new WaitForSeconds (rechargeTime);
 		
@@ -1414,7 +1414,7 @@ public class RunnerGameController : GUIController
 
 			// Lasts 6 seconds plus one second per magnet level. The magnet object is created once
 			// and reused.
-			bonusIconScript.StartWorking (BonusCollectScript.Bonuses.Magnet, 6 + heroGameState.magnetLevel);
+			bonusIconScript.StartWorking (BonusCollectScript.Bonuses.Magnet, Constants.boostersBaseDuration + heroGameState.magnetLevel);
 			MagnetScript.StartWorking (heroGameState.magnetLevel);
 			GameManagerScript.Instance.EventMagnet ();
 			break;
@@ -1476,11 +1476,11 @@ public class RunnerGameController : GUIController
 	private IEnumerator ScoreBooster ()
 	{
 		
-		bonusIconScript.StartWorking (BonusCollectScript.Bonuses.ScoreBooster, 6 + heroGameState.scoreBoosterLevel);
+		bonusIconScript.StartWorking (BonusCollectScript.Bonuses.ScoreBooster, Constants.boostersBaseDuration + heroGameState.scoreBoosterLevel);
 		heroGameState.SetScoreBoosterActive (true);
 		// Lasts 6 seconds plus one second per booster level, matching the length of the bonus
 		// icon.
-		yield return new WaitForSeconds (6 + heroGameState.scoreBoosterLevel);
+		yield return new WaitForSeconds (Constants.boostersBaseDuration + heroGameState.scoreBoosterLevel);
 		heroGameState.SetScoreBoosterActive (false);
 	}
 	
