@@ -169,8 +169,7 @@ public class GameVSController : GUIController
         }
         currentHero = GameManagerScript.Instance.currentHeroState;
 
-        GameObject heroTemp = CreateHero();
-        heroController = heroTemp.GetComponent<VSCharacterController>();
+        heroController = CreateHero().GetComponent<VSCharacterController>();
 
         //Play battle music
         GameManagerScript.Instance.StopMusic();
@@ -606,8 +605,7 @@ public class GameVSController : GUIController
             // With power 10, effectiveness 1.2, a critical bonus of 0.5 and defence 2: 10 * 1.2 *
             // 1.5 - 2 = 16. The result is not clamped, so a defence larger than the attack gives
             // negative damage and heals the enemy.
-            float dmg = VSModel.ATTACK_POWER_HERO * (0 + VSModel.ATTACK_EFFECTIVNESS_HERO) * critic - VSModel.DEF_ENEMY;
-            return dmg;
+            return VSModel.ATTACK_POWER_HERO * (0 + VSModel.ATTACK_EFFECTIVNESS_HERO) * critic - VSModel.DEF_ENEMY;
         }
         else
         {
@@ -623,8 +621,7 @@ public class GameVSController : GUIController
             // Enemy damage also uses ATTACK_POWER_HERO, and mirrors effectiveness as (2 - e). With
             // e = 1.2 the enemy hits at 0.8 of the hero's power, so 10 * 0.8 - DEF_HERO. Raising
             // the hero's effectiveness lowers the enemy's damage by the same amount.
-            float dmg = VSModel.ATTACK_POWER_HERO * (2 - VSModel.ATTACK_EFFECTIVNESS_HERO) * critic - VSModel.DEF_HERO;
-            return dmg;
+            return VSModel.ATTACK_POWER_HERO * (2 - VSModel.ATTACK_EFFECTIVNESS_HERO) * critic - VSModel.DEF_HERO;
         }
     }
 
@@ -752,9 +749,9 @@ public class GameVSController : GUIController
     {
         GameObject[] enemyObjs = GameObject.FindGameObjectsWithTag("Enemy");
 
-        foreach (GameObject tmp in enemyObjs)
+        foreach (GameObject enemy in enemyObjs)
         {
-            Destroy(tmp);
+            Destroy(enemy);
         }
 
 
@@ -773,17 +770,17 @@ public class GameVSController : GUIController
 
     private GameObject CreateHero()
     {
-        GameObject enemyPrefab = Resources.Load<GameObject>("HeroStates/VS_HeroState" + GameManagerScript.Instance.currentHeroState);
-        GameObject enemyObj = (GameObject)Instantiate(enemyPrefab);
+        GameObject heroPrefab = Resources.Load<GameObject>("HeroStates/VS_HeroState" + GameManagerScript.Instance.currentHeroState);
+        GameObject heroObj = (GameObject)Instantiate(heroPrefab);
 
-        Vector3 posPrefab = enemyObj.transform.position;
-        Vector3 scalePrefab = enemyObj.transform.localScale;
+        Vector3 posPrefab = heroObj.transform.position;
+        Vector3 scalePrefab = heroObj.transform.localScale;
 
-        enemyObj.transform.parent = GameObject.Find("HeroContainer").transform;
-        enemyObj.transform.localPosition = posPrefab;
-        enemyObj.transform.localScale = scalePrefab;
+        heroObj.transform.parent = GameObject.Find("HeroContainer").transform;
+        heroObj.transform.localPosition = posPrefab;
+        heroObj.transform.localScale = scalePrefab;
 
-        return enemyObj;
+        return heroObj;
     }
 
     public void NextRound()
