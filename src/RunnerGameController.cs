@@ -196,21 +196,20 @@ public class RunnerGameController : GUIController
 	}
 	private IEnumerator UnloadUnusecAssetsCoroutine()
 	{
-		AsyncOperation op = Resources.UnloadUnusedAssets ();
-		yield return op;
+		yield return Resources.UnloadUnusedAssets ();
 	}
 	private void LoadEndlessLevel(int level = 1)
 	{
-		GameObject gameObject = Resources.Load<GameObject>("EndlessLevels/EndlessSpawner");
-		if (gameObject != null)
+		GameObject endlessSpawner = Resources.Load<GameObject>("EndlessLevels/EndlessSpawner");
+		if (endlessSpawner != null)
 		{
-			gameObject = (Instantiate(gameObject, Vector3.zero, Quaternion.identity) as GameObject);
+			endlessSpawner = (Instantiate(endlessSpawner, Vector3.zero, Quaternion.identity) as GameObject);
 		}
 		else
 		{
 			Debug.LogError("script: RunnerGameController/LoadEndlessLevel(), error loading endless level");
 		}
-		spawnerManager = gameObject.GetComponent<SpawnerManager>();
+		spawnerManager = endlessSpawner.GetComponent<SpawnerManager>();
 		LoadEndlessPatterns(level);
 	}
 	
@@ -436,12 +435,12 @@ public class RunnerGameController : GUIController
 		}
 	}
 	
-	private IEnumerator WaitForTutotrial (GameObject gameObject)
+	private IEnumerator WaitForTutotrial (GameObject tutorial)
 	{
 		ControlButtons.SetActive (false);
 		PowerUpButtons.SetActive (false);
 		
-		while (gameObject.activeInHierarchy) {
+		while (tutorial.activeInHierarchy) {
 			yield return 0;
 		}
 		Instance = this;
@@ -496,7 +495,7 @@ public class RunnerGameController : GUIController
 		}
 		
 		if (heroGameState.timeSlowState != HeroGameState.PowerUpState.off) {
-			timeSlowPowerUp.startRecharging (15, 0);
+			timeSlowPowerUp.startRecharging (Constants.SlowTimeRechargeTime, 0);
 		}
 		
 		if (MagnetScript)
@@ -655,7 +654,7 @@ public class RunnerGameController : GUIController
 		} else {
 			// On a resume or resurrect after a VS fight, the time since the VS scene started is
 			// added to vsTime, so LevelTime() leaves it out.
-			vsTime += (float)(Time.time - vsStartTime);
+			vsTime += Time.time - vsStartTime;
 			heroGameState.ResetLevelBetweenBigBossFight ();
 		}
 		characterBehaviourScript.RestartCharacter ();
@@ -836,7 +835,7 @@ public class RunnerGameController : GUIController
 				} else if (Time.timeScale != 1) {
 					Time.timeScale = 1;
 					GameManagerScript.Instance.SetMusicTempo (1);
-					timeSlowPowerUp.startRecharging (15, 0);
+					timeSlowPowerUp.startRecharging (Constants.SlowTimeRechargeTime, 0);
 				}
 				
 			} else if (name.Equals ("Settings")) {
@@ -1105,7 +1104,7 @@ public class RunnerGameController : GUIController
 			// Same proportional recharge as the tough-skin button, e.g. a saved charge of 50 gives
 			// 7.5 seconds. The saved value is cleared right after, so only the first check after a
 			// VS scene resumes from it.
-			timeSlowPowerUp.startRecharging (15 * (100-timeChargeSlowValue)/100, timeChargeSlowValue);
+			timeSlowPowerUp.startRecharging (Constants.SlowTimeRechargeTime * (100-timeChargeSlowValue)/100, timeChargeSlowValue);
 			timeChargeSlowValue = 0;
 		}else{
 			timeSlowPowerUp.gameObject.SetActive (false);
@@ -1233,8 +1232,7 @@ public class RunnerGameController : GUIController
 	{
 		// The elapsed run time minus the total spent in VS scenes. For example, a start at 10 s,
 		// now 100 s and 20 s in VS gives 70 s.
-		float time = Time.time - startTime - vsTime;
-		return time;
+		return Time.time - startTime - vsTime;
 	}
 	
 	public static float LevelWinTime (bool inVsScene = false)
@@ -1369,12 +1367,12 @@ public class RunnerGameController : GUIController
 		GameManagerScript.Instance.SetMusicTempo (0.5f);
 		Time.timeScale = 0.5f;
 		
-		timeSlowPowerUp.startUnloading (10);
+		timeSlowPowerUp.startUnloading (Constants.SlowTimeLength);
 		// WaitForSeconds runs on scaled time, so at timeScale 0.5 this lasts about 20 real
 		// seconds.
-		yield return new WaitForSeconds (10f);
+		yield return new WaitForSeconds (Constants.SlowTimeLength);
 		
-		timeSlowPowerUp.startRecharging (15, 0);
+		timeSlowPowerUp.startRecharging (Constants.SlowTimeRechargeTime, 0);
 		Time.timeScale = 1;
 		GameManagerScript.Instance.SetMusicTempo (1);
 	}
@@ -1393,7 +1391,7 @@ public class RunnerGameController : GUIController
 		
 		// Recharge time scales with the charge saved before the VS scene, where 0 means empty: a
 		// saved charge of 40 gives 15 * 60 / 100 = 9 seconds, and 100 gives 0 seconds.
-		float rechargeTime = 15 * (100-toughChargeSkinValue)/100;
+		float rechargeTime = Constants.ToughSkinRechargeTime * (100-toughChargeSkinValue)/100;
 		toughPowerUp.startRecharging (rechargeTime, toughChargeSkinValue);
 		yield return new WaitForSeconds (rechargeTime);
 		
@@ -1416,7 +1414,7 @@ public class RunnerGameController : GUIController
 
 			// Lasts 6 seconds plus one second per magnet level. The magnet object is created once
 			// and reused.
-			bonusIconScript.StartWorking (BonusCollectScript.Bonuses.Magnet, 6 + heroGameState.magnetLevel);
+			bonusIconScript.StartWorking (BonusCollectScript.Bonuses.Magnet, Constants.boostersBaseDuration + heroGameState.magnetLevel);
 			MagnetScript.StartWorking (heroGameState.magnetLevel);
 			GameManagerScript.Instance.EventMagnet ();
 			break;
@@ -1478,11 +1476,11 @@ public class RunnerGameController : GUIController
 	private IEnumerator ScoreBooster ()
 	{
 		
-		bonusIconScript.StartWorking (BonusCollectScript.Bonuses.ScoreBooster, 6 + heroGameState.scoreBoosterLevel);
+		bonusIconScript.StartWorking (BonusCollectScript.Bonuses.ScoreBooster, Constants.boostersBaseDuration + heroGameState.scoreBoosterLevel);
 		heroGameState.SetScoreBoosterActive (true);
 		// Lasts 6 seconds plus one second per booster level, matching the length of the bonus
 		// icon.
-		yield return new WaitForSeconds (6 + heroGameState.scoreBoosterLevel);
+		yield return new WaitForSeconds (Constants.boostersBaseDuration + heroGameState.scoreBoosterLevel);
 		heroGameState.SetScoreBoosterActive (false);
 	}
 	
