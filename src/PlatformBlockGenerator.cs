@@ -1,4 +1,5 @@
 using UnityEngine;
+using DinoRunner;
 
 [ExecuteInEditMode]
 public class PlatformBlockGenerator : MonoBehaviour 
@@ -16,10 +17,10 @@ public class PlatformBlockGenerator : MonoBehaviour
 	/// Edge pieces take 0.7225 units and each middle piece 1.5325, so a length 3 platform with both
 	/// edges ends 3*1.5325+0.7225 = 5.32 past X.
 	/// </summary>
-	private float outsideElementsWidth = 0.7225f;
+	private float outsideElementsWidth = Constants.OutsidePlatformWidth;
 
 	
-	private float middleElementWidth = 1.5325f;
+	private float middleElementWidth = Constants.MiddlePlatformWidth;
 
 	[Range(1,200)]
 	public int length;
@@ -117,14 +118,14 @@ public class PlatformBlockGenerator : MonoBehaviour
 
 	Vector3 nearestPlatformPosition()
 	{
-		var delta = float.PositiveInfinity;
+		var nearestDistance = float.PositiveInfinity;
 		var position = new Vector3();
 		foreach(var spawnScript in platformsSpawnScripts)
 		{
-			var d = Mathf.Abs(transform.position.y - spawnScript.transform.position.y);
-			if(d < delta)
+			var distance = Mathf.Abs(transform.position.y - spawnScript.transform.position.y);
+			if(distance < nearestDistance)
 			{
-				delta = d;
+				nearestDistance = distance;
 				position = spawnScript.transform.position;
 			}
 		}

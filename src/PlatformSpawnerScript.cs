@@ -1,4 +1,5 @@
 using UnityEngine;
+using DinoRunner;
 
 public class PlatformSpawnerScript : MonoBehaviour 
 {
@@ -51,10 +52,10 @@ public class PlatformSpawnerScript : MonoBehaviour
 
 	public SpawnerManager spawnerManager;
 
-	private float outsideElementsWidth = 0.7225f;
+	private float outsideElementsWidth = Constants.OutsidePlatformWidth;
 
 	
-	private float middleElementWidth = 1.5325f;
+	private float middleElementWidth = Constants.MiddlePlatformWidth;
 
 	private Vector3 startPosition;
 
@@ -158,8 +159,8 @@ public class PlatformSpawnerScript : MonoBehaviour
 		// their own.
 		boxCollider.size += Vector2.right * (length * middleElementWidth + outsideElementsWidth*1.75f);
 		boxCollider.center += Vector2.right * (length * middleElementWidth + outsideElementsWidth*1.25f)/2;
-		var RecyclerScript = spawnedElement.GetComponent<RecyclerScript>();
-		RecyclerScript.PlatformColliderRecycler(length * middleElementWidth + 2f);
+		var recycler = spawnedElement.GetComponent<RecyclerScript>();
+		recycler.PlatformColliderRecycler(length * middleElementWidth + 2f);
 		for(int i = 0; i < length; i++)
 		{
 			SpawnMiddleElement();
@@ -182,8 +183,8 @@ public class PlatformSpawnerScript : MonoBehaviour
 		boxCollider.center = spawnerManager.downPlatformCenter;
 		boxCollider.size += Vector2.right * (length * middleElementWidth + outsideElementsWidth*3);
 		boxCollider.center += Vector2.right * (length * middleElementWidth + outsideElementsWidth*1.25f)/2;
-		var RecyclerScript = spawnedElement.GetComponent<RecyclerScript>();
-		RecyclerScript.PlatformColliderRecycler(length * middleElementWidth + 2f);
+		var recycler = spawnedElement.GetComponent<RecyclerScript>();
+		recycler.PlatformColliderRecycler(length * middleElementWidth + 2f);
 		for(int i = 0; i < length; i++)
 		{
 			SpawnMiddleElement();
@@ -201,11 +202,11 @@ public class PlatformSpawnerScript : MonoBehaviour
 		spawnedElement = leftElement.Spawn(localPosition, Quaternion.identity);
 		spawnedElement.transform.parent = platformsRoot;
 		spawnedElement.GetComponentInChildren<SpriteRenderer>().color = LastColor;
-		int retVal = spawnedElement.GetComponent<PlatformEdgeScript>().LoadRandomSprite(length);
+		int replacedTiles = spawnedElement.GetComponent<PlatformEdgeScript>().LoadRandomSprite(length);
 		lastSpawnedElementType = SpawnedElementType.Left;
 		platformEndX += outsideElementsWidth;
 
-		return retVal;
+		return replacedTiles;
 	}
 
 	public void SpawnRightElement(int length = 0)
@@ -215,9 +216,9 @@ public class PlatformSpawnerScript : MonoBehaviour
 		spawnedElement = rightElement.Spawn(localPosition, Quaternion.identity);
 		spawnedElement.transform.parent = platformsRoot;
 		spawnedElement.GetComponentInChildren<SpriteRenderer>().color = LastColor;
-		int retVal = spawnedElement.GetComponent<PlatformEdgeScript>().LoadRandomSprite(length);
+		int replacedTiles = spawnedElement.GetComponent<PlatformEdgeScript>().LoadRandomSprite(length);
 		// A wide right edge is pushed right by the tiles it replaces, one middle width each.
-		spawnedElement.transform.position += Vector3.right*retVal*middleElementWidth;
+		spawnedElement.transform.position += Vector3.right*replacedTiles*middleElementWidth;
 		lastSpawnedElementType = SpawnedElementType.Right;
 		platformEndX += outsideElementsWidth;
 	}

@@ -67,8 +67,8 @@ public class SpawnerManager : MonoBehaviour
 	private bool platformSpawned = false;
 	private int PlatformsLeft = 0;
 	
-	private float outsideElementsWidth = 0.7225f;
-	private float middleElementWidth = 1.5325f;
+	private float outsideElementsWidth = Constants.OutsidePlatformWidth;
+	private float middleElementWidth = Constants.MiddlePlatformWidth;
 	
 	private RandomObjectsSpawner randomObjectsSpawnerScript;
 	private RandomOrnamentsScript randomOrnamentsScript;
@@ -197,7 +197,7 @@ public class SpawnerManager : MonoBehaviour
 			// and plays as a standard level.
 			if(!GameManagerScript.IsResumedOrRessurect){
 				chasingEnemy.GetComponent<EnemyChasingController>().ResetState(false);
-				platforms[0].restart(30);
+				platforms[0].restart(Constants.EscapePlatfromLength);
 				platforms[1].platformEndX = platforms[0].platformEndX;
 				randomObjectsSpawnerScript.StartSpawning(RandomObjectsSpawner.SpawnModes.OnlyOrnaments);
 			}else{
@@ -403,25 +403,25 @@ public class SpawnerManager : MonoBehaviour
 					yield return new WaitForSeconds(0.05f);
 					randomOrnamentsScript.spawnOrnaments(script.length, position + child.transform.localPosition, platformsRoot);
 				}
-				foreach(Transform child2 in child.transform)
+				foreach(Transform element in child.transform)
 				{
-					var tmp = ObjectPool.findPrefabByName(child2.gameObject);
-					tmp = tmp.Spawn(platformsRoot, position + child.transform.localPosition + child2.transform.localPosition, child2.transform.rotation);
+					var piece = ObjectPool.findPrefabByName(element.gameObject);
+					piece = piece.Spawn(platformsRoot, position + child.transform.localPosition + element.transform.localPosition, element.transform.rotation);
 					if(platform) {
-						tmp.GetComponentInChildren<SpriteRenderer>().color = LastColor;
+						piece.GetComponentInChildren<SpriteRenderer>().color = LastColor;
 						if(!first_element) {
 							first_element = true;
 							// Only the first spawned piece of each platform gets one collider
 							// covering the whole platform.
-							var coll = tmp.AddComponent<BoxCollider2D>();
-							var recycler = tmp.GetComponent<RecyclerScript>();
+							var coll = piece.AddComponent<BoxCollider2D>();
+							var recycler = piece.GetComponent<RecyclerScript>();
 							// Recycle distance is the platform width plus 2; length 4 gives 4 ×
 							// 1.5325 + 2 = 8.13.
 							recycler.PlatformColliderRecycler((script.length * middleElementWidth) + 2);
 							// Platforms below y = -7 count as ground rows and use the taller
 							// collider.
-							coll.center = tmp.transform.position.y < -7? downPlatformCenter : otherPlatformCenter;
-							coll.size = tmp.transform.position.y < -7? downPlatformSize : otherPlatformSize;
+							coll.center = piece.transform.position.y < -7? downPlatformCenter : otherPlatformCenter;
+							coll.size = piece.transform.position.y < -7? downPlatformSize : otherPlatformSize;
 							switch (script.PlatfromEdgesType) {
 							case PlatformBlockGenerator.edgeElements.all:
 								// Collider width depends on which edge pieces exist. For "all"
@@ -448,8 +448,8 @@ public class SpawnerManager : MonoBehaviour
 			} else {
 				yield return new WaitForSeconds(0.05f);
 				//spawn enemies
-				var tmp = ObjectPool.findPrefabByName(child.gameObject);
-				var spawned = tmp.gameObject.Spawn(position + child.transform.localPosition, child.transform.rotation);
+				var prefab = ObjectPool.findPrefabByName(child.gameObject);
+				var spawned = prefab.gameObject.Spawn(position + child.transform.localPosition, child.transform.rotation);
 				spawned.transform.parent = enemiesRoot;
 			}
 		}
