@@ -32,8 +32,8 @@ public class EnemiesContainer : MonoBehaviour {
 	void SpawnEnemy(int value)
 	{
 		// Each enemy lands within 5 units either side of this container on x, at its y.
-		var temp = transform.position+new Vector3(UnityEngine.Random.Range(-5.0f,5.0f),0);
-		var enemy_ = enemy.Spawn(root, temp, Quaternion.identity);
+		var position = transform.position+new Vector3(UnityEngine.Random.Range(-5.0f,5.0f),0);
+		enemy.Spawn(root, position, Quaternion.identity);
 	}
 
 	void SpawnEnemyEditor(int value)
@@ -43,9 +43,9 @@ public class EnemiesContainer : MonoBehaviour {
 		SetOrderInLayer(spawned, value);
 	}
 
-	private void SetOrderInLayer(GameObject obj, int newOrder)
+	private void SetOrderInLayer(GameObject target, int newOrder)
 	{
 		// Pushes the object back by half a unit of z per index, so index 4 sits at z + 2.
-		obj.transform.position = obj.transform.position+Vector3.forward*(newOrder*0.5f);
+		target.transform.position = target.transform.position+Vector3.forward*(newOrder*0.5f);
 	}
 }

@@ -106,9 +106,7 @@ public class EnemyRunnerController : MonoBehaviour
 		// the same contact.
 		if(!isDead && !bloodSpawned && coll.gameObject.tag == "HeroHead")
 		{
-		    var attack = GetPlatformer(coll).getIsAttack();
-
-		    if (attack)
+		    if (GetPlatformer(coll).getIsAttack())
 		    {
 		        GetHit();
 		    }
@@ -174,9 +172,7 @@ public class EnemyRunnerController : MonoBehaviour
 	void OnTriggerStay2D(Collider2D coll) {
 	    if (coll.gameObject.tag == "HeroHead" && !bloodSpawned && !isDead)
 	    {
-	        var attack = GetPlatformer(coll).getIsAttack();
-
-            if (attack)
+            if (GetPlatformer(coll).getIsAttack())
 	        {
 	            GetHit();
 	        }
