@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using DinoRunner;
 
 /// <summary>
 /// Vine pair that scrolls at twice the camera's speed and respawns ahead once it leaves its range.
@@ -18,7 +19,7 @@ public class LianeScript : MonoBehaviour
 	/// <summary>
 	/// Horizontal width of one tile, used to size the wrap range.
 	/// </summary>
-	private float tileWidth = 20.48f;
+	private float tileWidth = Constants.backgroundTileWidth;
 
 	// Use this for initialization
 	void Start()
@@ -59,10 +60,10 @@ public class LianeScript : MonoBehaviour
 
 	private void RandomLianes()
 	{
-		Vector3 aux = liane1Start;
+		Vector3 lianePosition = liane1Start;
 		// Offsets each vine from its start by -1 to 2 on x and -1 to 5 on y.
-		aux = aux + (new Vector3(UnityEngine.Random.Range(-1.0f, 2.0f), UnityEngine.Random.Range(-1.0f, 5.0f)));
-		liane1.transform.localPosition = aux;
+		lianePosition = lianePosition + (new Vector3(UnityEngine.Random.Range(-1.0f, 2.0f), UnityEngine.Random.Range(-1.0f, 5.0f)));
+		liane1.transform.localPosition = lianePosition;
 
 		if (UnityEngine.Random.value > 0.5){
 			liane1.transform.eulerAngles = new Vector3(0, 0, 90f);
@@ -71,8 +72,8 @@ public class LianeScript : MonoBehaviour
 			liane1.transform.eulerAngles = new Vector3(0, 0, -90f);
 		}
 
-		aux = liane2Start;
-		aux = aux + (new Vector3(UnityEngine.Random.Range(-1.0f, 2.0f), UnityEngine.Random.Range(-1.0f, 5.0f)));
+		lianePosition = liane2Start;
+		lianePosition = lianePosition + (new Vector3(UnityEngine.Random.Range(-1.0f, 2.0f), UnityEngine.Random.Range(-1.0f, 5.0f)));
 
 		if (UnityEngine.Random.value > 0.5){
 			liane2.transform.eulerAngles = new Vector3(0, 0, 90f);
@@ -80,6 +81,6 @@ public class LianeScript : MonoBehaviour
 		else {
 			liane2.transform.eulerAngles = new Vector3(0, 0, -90f);
 		}
-		liane2.transform.localPosition = aux;
+		liane2.transform.localPosition = lianePosition;
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DinoRunner;
 using System.Collections;
 
 public class MountainScript : MonoBehaviour
@@ -8,7 +9,7 @@ public class MountainScript : MonoBehaviour
 
 	public float speed = 2f;
 
-	private float tileWidth = 20.48f;
+	private float tileWidth = Constants.backgroundTileWidth;
 
 	public Color[] colors = new Color[6]
 	{

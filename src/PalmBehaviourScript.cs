@@ -1,4 +1,5 @@
 using UnityEngine;
+using DinoRunner;
 using System.Collections;
 
 public class PalmBehaviourScript : MonoBehaviour 
@@ -7,7 +8,7 @@ public class PalmBehaviourScript : MonoBehaviour
 
 	public float speed = 2f;
 
-	private float tileWidth = 20.48f;
+	private float tileWidth = Constants.backgroundTileWidth;
 
 	private Transform cameraTransform;
 
@@ -47,18 +48,18 @@ public class PalmBehaviourScript : MonoBehaviour
 			// A palm that leaves on the left comes back between half a tile and 1.5 tiles to the
 			// right.
 			var randomX = Random.Range(tileWidth/2,1.5f*tileWidth);
-			var randomFloat = Random.Range(minScale,maxScale);
-			_transform.localScale = new Vector3(randomFloat,randomFloat,1);
+			var randomScale = Random.Range(minScale,maxScale);
+			_transform.localScale = new Vector3(randomScale,randomScale,1);
 			// Y drops as the scale shrinks so smaller palms sit lower: scale 0.8 gives y -0.4,
 			// scale 1.3 gives y 0.6.
-			_transform.localPosition = new Vector3(randomX, -2*(1-randomFloat), 0);
+			_transform.localPosition = new Vector3(randomX, -2*(1-randomScale), 0);
 			
 		}
 		else if(_transform.localPosition.x >= 3*tileWidth)
 		{
-			var randomFloat = Random.Range(minScale,maxScale);
-			_transform.localScale = new Vector3(randomFloat,randomFloat,1);
-			_transform.localPosition = new Vector3(startPositionX+2*tileWidth, -2*(1-randomFloat), 0);
+			var randomScale = Random.Range(minScale,maxScale);
+			_transform.localScale = new Vector3(randomScale,randomScale,1);
+			_transform.localPosition = new Vector3(startPositionX+2*tileWidth, -2*(1-randomScale), 0);
 		}
 		StartCoroutine(checkIfReset());
 	}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DinoRunner;
 using System.Collections;
 
 public class ParalaxBackgroundScript : MonoBehaviour
@@ -9,7 +10,7 @@ public class ParalaxBackgroundScript : MonoBehaviour
 
 	public float speed = 2f;
 
-	private float tileWidth = 20.48f;
+	private float tileWidth = Constants.backgroundTileWidth;
 
 	public Color[] colors = new Color[6]
 	{

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DinoRunner;
 
 /// <summary>
 /// Background creature moving with parallax against the camera. Once it drifts past one tile width,
@@ -6,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class PterodactylBackground : MonoBehaviour 
 {
-	private float tileWidth = 20.48f;
+	private float tileWidth = Constants.backgroundTileWidth;
 	public float speed = 2f;
 	public float minScale = 0.8f;
 	public float maxScale = 1.3f;
