@@ -53,14 +53,13 @@ public class MagnetScript : MonoBehaviour
 		GameManagerScript.Instance.heroGameState.isMagnetActive = false;
 	}
 
-    IEnumerator Magnet(Transform t)
+    IEnumerator Magnet(Transform piece)
     {
         do {
             yield return 0;
-                var vect = (Vector2)(Target.position - t.position);
             // Pulls at 12 units per second until the piece is inactive or the time runs out.
-            t.position = Vector3.MoveTowards(t.position, Target.position, forceMultiplier * Time.deltaTime);
-        } while (t.gameObject.activeInHierarchy&&timeLeft>0);
+            piece.position = Vector3.MoveTowards(piece.position, Target.position, forceMultiplier * Time.deltaTime);
+        } while (piece.gameObject.activeInHierarchy&&timeLeft>0);
     }
 
 	IEnumerator ZasysaczMiesa()

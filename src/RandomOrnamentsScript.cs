@@ -26,7 +26,7 @@ public class RandomOrnamentsScript : MonoBehaviour {
 	{
         // Tiles are 1.5325 wide. The start point is half a tile left of position, minus minFree,
         // so the first gap ends up at least at the tile's left edge.
-        float platformEndX = position.x + length * 1.5325f;
+        float platformEndX = position.x + length * Constants.MiddlePlatformWidth;
         float lastSpawnOrnamentX = position.x - 0.76625f - minFree;
         while (true) {
             GameObject objectToSpawn = Ornaments[Random.Range(0, Ornaments.Length)];

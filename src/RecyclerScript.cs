@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using DinoRunner;
 /// <summary>
 /// Pooled object that recycles itself after RecycleTime seconds, once it falls behind the camera,
 /// or whichever comes first, depending on recycleType.
@@ -68,8 +69,8 @@ public class RecyclerScript : MonoBehaviour
         yield return new WaitForSeconds(2f);
         // Stays alive while within 20 + distance units behind the camera on x and within 40 units
         // on y; with distance 5 it goes at 25 units behind.
-        while (cameraTransform.position.x - 20 - distance < transform.position.x &&
-            Mathf.Abs(cameraTransform.position.y - transform.position.y) < 40)
+        while (cameraTransform.position.x - Constants.DestroyBoundaryX - distance < transform.position.x &&
+            Mathf.Abs(cameraTransform.position.y - transform.position.y) < Constants.MaxY)
         {
             yield return new WaitForSeconds(0.5f);
         }
