@@ -67,18 +67,18 @@ public class ScoreDialogScript : MonoBehaviour {
 		
 		// Each rate covers the whole distance in about one second, with floors so that small
 		// targets still move. A score of 500 rises 500 per second.
-		float maxDelta1 = Mathf.Max(10f, targetScore);
-		float maxDelta2 = Mathf.Max(1f, targetTime);
-		float maxDelta3 = Mathf.Max(0.1f, targetThighsCount);
+		float scoreRate = Mathf.Max(10f, targetScore);
+		float timeRate = Mathf.Max(1f, targetTime);
+		float thighsRate = Mathf.Max(0.1f, targetThighsCount);
 		 
 		do {
 			// Using IndependentTime keeps the count-up running while the game is paused.
 			yield return null; // every frame
-			score = Mathf.MoveTowards(score, targetScore, maxDelta1 * IndependentTime.deltaTime);
+			score = Mathf.MoveTowards(score, targetScore, scoreRate * IndependentTime.deltaTime);
 			scoreText.Text = "Score " + Mathf.Round(score);
-			time = Mathf.MoveTowards(time, targetTime, maxDelta2 * IndependentTime.deltaTime);
+			time = Mathf.MoveTowards(time, targetTime, timeRate * IndependentTime.deltaTime);
 			timeText.Text = DinoRunner.Constants.TimeToString(time);
-			thighsCount = Mathf.MoveTowards(thighsCount, targetThighsCount, maxDelta3 * IndependentTime.deltaTime);
+			thighsCount = Mathf.MoveTowards(thighsCount, targetThighsCount, thighsRate * IndependentTime.deltaTime);
 			thighText.Text = Mathf.Round(thighsCount) + "";
 		} while (score != targetScore || time != targetTime || thighsCount != targetThighsCount);
 		

@@ -93,7 +93,7 @@ public class TutorialButtonClick : MonoBehaviour
                     Vector2 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                     if (collider2D == Physics2D.OverlapPoint(mousePosition))
                     {
-                        transform.localScale = transform.localScale = initialScale * 0.9f;
+                        transform.localScale = initialScale * 0.9f;
                     }
                     else
                     {
@@ -134,13 +134,13 @@ public class TutorialButtonClick : MonoBehaviour
 
             barRect.height = barRect.height * procentage;
 
-            Sprite barSprite = Sprite.Create(barTexture, barRect,
+            Sprite croppedSprite = Sprite.Create(barTexture, barRect,
                 new Vector2(0.5f, 0f), pixelsToUnits);
 
             // The previous cropped sprite is destroyed; the original bar sprite is kept.
             if (this.barRenderer.sprite != this.barSprite)
                 Destroy(this.barRenderer.sprite);
-            this.barRenderer.sprite = barSprite;
+            this.barRenderer.sprite = croppedSprite;
         }
     }
 
