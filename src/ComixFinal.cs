@@ -34,7 +34,7 @@ public class ComixFinal : MonoBehaviour {
 			isNextButtonActive = false;
 			nextButton.GetComponent<Animator>().SetTrigger("End");
 			
-			Cutscene cutscene = FindObjectOfType<Cutscene>() as Cutscene;
+			Cutscene cutscene = FindObjectOfType<Cutscene>();
 			// Without a Cutscene in the scene, skipping only animates the button.
 			if(cutscene != null) {
 				cutscene.NextButtonClick();

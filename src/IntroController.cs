@@ -17,12 +17,12 @@ public class IntroController : MonoBehaviour
         GameManagerScript.Instance.StopMusic();
 
         // Keeps the screen on during the cutscene; it is set back in playNextScene.
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     public void playNextScene()
     {
-        Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
+        Screen.sleepTimeout = SleepTimeout.SystemSetting;
         FindObjectOfType<SkipScript>().clicked = true; //to prevent scene skipping
         
         screenFader = FindObjectOfType<ScreenFaderController>();

@@ -245,8 +245,7 @@ public class PowerUpBuyDialogController : MonoBehaviour
         // At most one ad offer per opening: the meat button of one randomly chosen panel is
         // swapped for the ad button, and that panel is kept for GetForFree.
         if (RewardAds.instance.adIsReady && freeButtonsList.Count > 0) {
-            int i = 0;
-            i = Random.Range (0, freeButtonsList.Count);
+            int i = Random.Range (0, freeButtonsList.Count);
             GameObject btn = freeButtonsList [i];
             btn.SetActive (false);
             targetAdsObject = btn.transform.parent.gameObject;
@@ -357,7 +356,7 @@ public class PowerUpBuyDialogController : MonoBehaviour
     public void GetForFree ()
     {
         print (targetAdsObject);
-        switch (targetAdsObject.name.ToString()) {
+        switch (targetAdsObject.name) {
         case "ButtonDoubleJump":
             heroGameState.doubleJumpCount ++;
             if (heroGameState.doubleJumpState != HeroGameState.PowerUpState.unlimited) {
@@ -377,7 +376,7 @@ public class PowerUpBuyDialogController : MonoBehaviour
                 }
                 break;
             default:
-                Debug.LogError ("PowerUpBuyDialogController.GetForFree(): " + targetAdsObject.name.ToString() + " error");
+                Debug.LogError ("PowerUpBuyDialogController.GetForFree(): " + targetAdsObject.name + " error");
                 break;
         }
 

@@ -14,7 +14,7 @@ public class ResurrectionDialogScript : MonoBehaviour
     {
         // With no lives left, the egg and the resurrection button are shown instead of the heart
         // and the extra-life button.
-        float extraLifeCount = GameManagerScript.Instance.heroGameState.extraLifeCount;
+        int extraLifeCount = GameManagerScript.Instance.heroGameState.extraLifeCount;
         isExtraLifeLeft = (extraLifeCount > 0);
         transform.Find("heart").gameObject.SetActive(isExtraLifeLeft);
         transform.Find("heart/CountText").GetComponent<TypogenicText>().Text = "EXTRA LIFE\n" + extraLifeCount + " LEFT";

@@ -167,8 +167,7 @@ public class UIScript : MonoBehaviour {
 	public void ShowLifePoints()
 	{
 		lastPointsValue = hero.currentLifePoints;
-		int activeHeartIndex = hero.currentLifePoints;
-		int i = activeHeartIndex;
+		int i = hero.currentLifePoints;
 		
 		foreach(Transform tr in LifePoints)
 		{
