@@ -114,10 +114,10 @@ public class ScoreDialogScript : MonoBehaviour {
 	
 	private IEnumerator ShowTooth(float delay, Transform item) {
 		
-		float start = 0;
+		float elapsed = 0;
 		ParticleSystem system = item.FindChild("ToothStar").GetComponent<ParticleSystem>();
 		
-		while ((start = start + IndependentTime.deltaTime) < delay) {
+		while ((elapsed = elapsed + IndependentTime.deltaTime) < delay) {
 			yield return null; // every frame
 		}
 		
