@@ -17,7 +17,7 @@ public class HeroGameState
 	/// </summary>
 	public HeroGameState()
 	{
-		initialLifePoints = 3;
+		initialLifePoints = Constants.initialLifePoints;
 		lifePointsLost = 0;
 
 		collectionObject = new bool[9];
@@ -372,19 +372,19 @@ public class HeroGameState
 		switch (Model.GAME_STATE)
 		{
 			case Model.GameStates.State_Standard:
-				AddRageBarValue(distance * 0.05f);
+				AddRageBarValue(distance * Constants.distanceRageBarChangeFactor);
 				break;
 			case Model.GameStates.State_VS:
 				break;
 			case Model.GameStates.State_Chase:
 			case Model.GameStates.State_Escape:
 				if (speed > 8.0f)
-                	AddRunBarValue(distance * 0.05f);
+                	AddRunBarValue(distance * Constants.distanceRunBarChangeFactor);
 				else
-					AddRunBarValue(-distance * 0.05f * 10);
+					AddRunBarValue(-distance * Constants.distanceRunBarChangeFactor * 10);
 				break;
 			default:
-				AddRageBarValue(distance * 0.05f);
+				AddRageBarValue(distance * Constants.distanceRageBarChangeFactor);
 				break;
 		}
 		currentDistance += distance;
@@ -505,11 +505,11 @@ public class HeroGameState
 		// A fast finish counts only the first time the level is beaten under 100 seconds, meaning
 		// no best time exists yet or the previous best was 100 or more. This must run before
 		// bestTime is updated below.
-		if (Time < 100)
+		if (Time < Constants.FastFinishedLevelTime)
 		{
 			if (CurrentLevel().bestTime != 0)
 			{
-				if (CurrentLevel().bestTime >= 100)
+				if (CurrentLevel().bestTime >= Constants.FastFinishedLevelTime)
 				{
 					fastFinishedLevels++;
 				}
@@ -524,11 +524,11 @@ public class HeroGameState
 		// over. For example, 15 seconds over gives 1000*45/60 = 750.
 		float timeLimitCoeff = Time - CurrentLevel().timeLimit;
 		if (timeLimitCoeff <= 0) {
-			currentScore += 1000f;
-			totalScore += 1000f;
-		} else if (timeLimitCoeff < 60) {
-			currentScore += 1000f * (60 - timeLimitCoeff) / 60;
-			totalScore += 1000f * (60 - timeLimitCoeff) / 60;
+			currentScore += Constants.maxTimeBonus;
+			totalScore += Constants.maxTimeBonus;
+		} else if (timeLimitCoeff < Constants.bonusSecondsCount) {
+			currentScore += Constants.maxTimeBonus * (Constants.bonusSecondsCount - timeLimitCoeff) / Constants.bonusSecondsCount;
+			totalScore += Constants.maxTimeBonus * (Constants.bonusSecondsCount - timeLimitCoeff) / Constants.bonusSecondsCount;
 		}
 
 		if (CurrentLevel().bestTime == 0 || Time < CurrentLevel().bestTime)
@@ -543,7 +543,7 @@ public class HeroGameState
 		{
 			progress = DinoRunner.LevelProgress.ThreeCanine;
 		}
-		else if (currentScore >= CurrentLevel().scoreLimit * 0.6f)
+		else if (currentScore >= CurrentLevel().scoreLimit * Constants.MiddleScoreLimit)
 		{
 			progress = DinoRunner.LevelProgress.TwoCanine;
 		}
@@ -580,8 +580,8 @@ public class HeroGameState
 		currentState = HeroStates.alive;
 		currentLifePoints = initialLifePoints;
 		lifePointsLost = 0;
-		rageBarValue = 0f;
-		runBarValue = 30f;
+		rageBarValue = Constants.initialRageBarValue;
+		runBarValue = Constants.initialRunBarValue;
 		levelDeaths = 0;
 		currentDistance = 0f;
 		currentScore = 0f;
@@ -603,7 +603,7 @@ public class HeroGameState
 	public void ResetLevelBetweenBigBossFight()
 	{
 		currentState = HeroStates.alive;
-		runBarValue = (30f);
+		runBarValue = Constants.initialRunBarValue;
 	}
 
 	public void HardResetHero()
@@ -721,8 +721,8 @@ public class HeroGameState
         levelMeatsCollected += increaseValue;
         currentMeatsCollected += increaseValue;
         totalMeatsCollected += increaseValue;
-        currentScore += 10f;
-        totalScore += 10f;
+        currentScore += Constants.meatPoints;
+        totalScore += Constants.meatPoints;
 		if (OnClickedMeatCollect != null)
 		{
 			OnClickedMeatCollect (increaseValue);
@@ -762,7 +762,7 @@ public class HeroGameState
 	public void AddLifePoint()
 	{
 		currentLifePoints++;
-		currentLifePoints = Mathf.Min(currentLifePoints, 10);
+		currentLifePoints = Mathf.Min(currentLifePoints, Constants.maxLifePoints);
 	}
 
     public void setNewDinoUnlocked(bool state)
@@ -915,7 +915,7 @@ public class HeroGameState
 	/// </summary>
 	public bool addInitialLifePoint(int count)
 	{
-		if (this.initialLifePoints + count <= 10)
+		if (this.initialLifePoints + count <= Constants.maxLifePoints)
 		{
 			initialLifePoints += count;
 			return true;
