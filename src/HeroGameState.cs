@@ -293,12 +293,12 @@ public class HeroGameState
 	/// Run bar for chase and escape modes: reaching 0 loses the chase and reaching 100 wins it.
 	/// Changes are applied only while alive, so any change after a death or win is ignored.
 	/// </summary>
-	private void AddRunBarValue(float rage)
+	private void AddRunBarValue(float value)
 	{
 
 		if (currentState == HeroStates.alive)
 		{
-			runBarValue += rage;
+			runBarValue += value;
 			if (runBarValue <= 0)
 			{
 				runBarValue = 0f;
@@ -776,14 +776,14 @@ public class HeroGameState
 		totalMeatsCollected += meat;
 	}
 
-	public void AddSlotIndestructibility(int num)
+	public void AddSlotIndestructibility(int count)
 	{
-		indestructibilityCount += num;
+		indestructibilityCount += count;
 	}
 
-	public void AddSlotSuperAttack(int num)
+	public void AddSlotSuperAttack(int count)
 	{
-		superAttackCount += num;
+		superAttackCount += count;
 	}
 
 	public void DecreaseSlotSuperAttack()
@@ -794,14 +794,14 @@ public class HeroGameState
 		}
 	}
 
-	public void AddSlotExtraLife(int num)
+	public void AddSlotExtraLife(int count)
 	{
-		extraLifeCount += num;
+		extraLifeCount += count;
 	}
 
-	public void AddLots(int num)
+	public void AddLots(int count)
 	{
-		lotsCount += num;
+		lotsCount += count;
 	}
 
 	public void decreaseLots()
