@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
+using DinoRunner;
 
 /// <summary>
 /// Persisted through MissionSerializer; missionsDataXML is excluded and reloaded from the bundled
@@ -41,7 +42,7 @@ public class MissionsData {
 		
         missionsDataXML = MissionContainer.LoadMissionsFromXml();
 
-        bundleVersion = "1.2";
+        bundleVersion = Constants.BUNDLE_VERSION;
 
 
 
@@ -83,7 +84,7 @@ public class MissionsData {
     /// </summary>
     public void UpdateDataFromXML()
     {
-        bundleVersion = "1.2";
+        bundleVersion = Constants.BUNDLE_VERSION;
         missionsDataXML = MissionContainer.LoadMissionsFromXml();
 
         // poziom trudności struktury tabel
@@ -199,7 +200,7 @@ public class MissionsData {
     public List<Mission> InitActiveMissions()
     {
         activeMissions = new List<Mission>();
-        int ii = 0;
+        int activeCount = 0;
 
         for (int i = 0; i < missionsArray.Length; i++)
         {
@@ -210,16 +211,16 @@ public class MissionsData {
                     item.MissionState = Mission.MissionStates.disabled;
                     Debug.Log("Mission.MissionStates.disabled");
                 }
-                if (ii < maxActiveMissions && item.MissionState == Mission.MissionStates.active)
+                if (activeCount < maxActiveMissions && item.MissionState == Mission.MissionStates.active)
                 {
                     activeMissions.Add(item);
-                    ii++;
+                    activeCount++;
                 }
             }
         }
         // Tops up to maxActiveMissions. ActivateNewMission always returns a mission, but the same
         // one can be returned more than once and listed twice.
-        for (int i = ii; i < maxActiveMissions; i++)
+        for (int i = activeCount; i < maxActiveMissions; i++)
         {
 			Mission activateMission = ActivateNewMission(activeMissions);
 			if(activateMission== null)
@@ -239,15 +240,15 @@ public class MissionsData {
         Debug.Log("UpdateActiveMissions()");
         activeMissions = new List<Mission>();
 
-        for (int item = activeMissions.Count - 1; item >= 0; item--)
+        for (int i = activeMissions.Count - 1; i >= 0; i--)
         {
-            if (activeMissions[item].MissionState == Mission.MissionStates.finished)
+            if (activeMissions[i].MissionState == Mission.MissionStates.finished)
             {
-                activeMissions[item].MissionState = Mission.MissionStates.disabled;
-                activeMissions.RemoveAt(item);
+                activeMissions[i].MissionState = Mission.MissionStates.disabled;
+                activeMissions.RemoveAt(i);
             }
         }
-        int ii = 0;
+        int activeCount = 0;
         // przejrzenie misji w postępie
         for (int i = 0; i < missionsArray.Length; i++)
         {
@@ -261,16 +262,16 @@ public class MissionsData {
                 {
                     item.MissionState = Mission.MissionStates.active;
                 }
-                if (ii < maxActiveMissions && item.MissionState == Mission.MissionStates.active)
+                if (activeCount < maxActiveMissions && item.MissionState == Mission.MissionStates.active)
                 {
                     activeMissions.Add(item);
-                    ii++;
+                    activeCount++;
                 }
             }
         }
 
         // wypełnienie nowymi misjami jeżeli jest za mało, active
-        for (int i = ii; i < maxActiveMissions; i++)
+        for (int i = activeCount; i < maxActiveMissions; i++)
         {
             activeMissions.Add(ActivateNewMission(activeMissions));
         }
@@ -375,10 +376,10 @@ public class MissionsData {
         /// <summary>
         /// Initializes a new instance of the <see cref="MissionSerializer"/> class.
         /// </summary>
-        /// <param name="hero">Hero.</param>
-        public MissionSerializer(MissionsData hero)
+        /// <param name="missionData">Mission data.</param>
+        public MissionSerializer(MissionsData missionData)
         {
-            this.missionData = hero;
+            this.missionData = missionData;
         }
 
         /// <summary>

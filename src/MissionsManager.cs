@@ -107,7 +107,7 @@ public class MissionsManager : MonoBehaviour {
         }
 
         // jeżeli wersja pliku się zmieniła to przeładujemy misje z pliku, a z save zachowamy tylko misje active i finished
-        if ("1.2" != missionsModel.bundleVersion)
+        if (Constants.BUNDLE_VERSION != missionsModel.bundleVersion)
         {
             print("Mission update XML Data");
             missionsModel.UpdateDataFromXML();
