@@ -169,8 +169,8 @@ public class MissionRow : MonoBehaviour {
 	}
 
 	private void HideIcons() {
-		foreach (GameObject gameObject in iconList) {
-			gameObject.SetActive(false);
+		foreach (GameObject icon in iconList) {
+			icon.SetActive(false);
 		}
 	}
 	

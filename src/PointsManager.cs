@@ -50,13 +50,13 @@ public class PointsManager : MonoBehaviour
         plus = Points.transform.FindChild("Plus").gameObject;
         circlePic = SlotMachine.transform.FindChild("kolko").gameObject;
         lotsCounter = SlotMachine.transform.FindChild("GuiText").FindChild("losCount").gameObject;
-        BuyMeatsDialog = base.gameObject.transform.Find("BuyMeatsDialog").gameObject;
+        BuyMeatsDialog = gameObject.transform.Find("BuyMeatsDialog").gameObject;
         BuyMeatsDialog.SetActive(true);
         buy3kText = GameObject.Find("BuyMeat3kText").GetComponent<UnityEngine.UI.Text>();
         buy12kText = GameObject.Find("BuyMeat12kText").GetComponent<UnityEngine.UI.Text>();
         buy200kText = GameObject.Find("BuyMeat200kText").GetComponent<UnityEngine.UI.Text>();
         BuyMeatsDialog.SetActive(false);
-        base.gameObject.transform.Find("loading").gameObject.SetActive(true);
+        gameObject.transform.Find("loading").gameObject.SetActive(true);
         indicator = GetComponentInChildren<LoadingIndicator>();
         indicator.gameObject.SetActive(false);
         BuyMeatsDialog.SetActive(false);
@@ -254,8 +254,7 @@ public class PointsManager : MonoBehaviour
     public void slotMachineClicked()
     {
         GameManagerScript.Instance.PlaySoundEffect(DinoRunner.SoundNames.BtnClickSound);
-        Vector3 Scale = eggPic.transform.localScale;
-        eggPic.transform.localScale = Scale * 0.9f;
+        eggPic.transform.localScale = eggPic.transform.localScale * 0.9f;
         screenFader.GetComponent<ScreenFaderController>().goToNextScene("SlotMachine");
     }
 
@@ -271,10 +270,10 @@ public class PointsManager : MonoBehaviour
         SlotMachine.GetComponent<ScreenRelativePosition>().verticalMargin = -30;
     }
 
-    public void setPoints(int p)
+    public void setPoints(int points)
     {
         eggPic = SlotMachine.transform.FindChild("eggPic").gameObject;
-        MeatsAmount.GetComponent<UnityEngine.UI.Text>().text = p.ToString();
+        MeatsAmount.GetComponent<UnityEngine.UI.Text>().text = points.ToString();
     }
 
 
