@@ -113,22 +113,22 @@ public class MissionsData {
 
             // Matching is by id only. Missions whose id is no longer in the XML are dropped, and
             // locked, unlocked, disabled or failed ones restart as locked with zero progress.
-            Mission temp = GetMissionByID(missionsXML[i].id);
-            if (temp != null)
+            Mission oldMission = GetMissionByID(missionsXML[i].id);
+            if (oldMission != null)
             {
-                if (temp.MissionState == Mission.MissionStates.active
-                    || temp.MissionState == Mission.MissionStates.finished)
+                if (oldMission.MissionState == Mission.MissionStates.active
+                    || oldMission.MissionState == Mission.MissionStates.finished)
                 {
                     // The saved difficulty level is kept, but the mission was already filed under
                     // the XML level above, so a changed level only affects the stored value.
-                    newMission.DifficultyLevel = temp.DifficultyLevel;
-                    newMission.ProgressValue = temp.ProgressValue;
-                    newMission.TargetValue = temp.TargetValue;
-                    newMission.MissionState = temp.MissionState;
-                    newMission.MissionTarget = temp.MissionTarget;
-                    newMission.FinishCondition = temp.FinishCondition;
-                    newMission.MissionPlacement = temp.MissionPlacement;
-                    newMission.MissionTime = temp.MissionTime;
+                    newMission.DifficultyLevel = oldMission.DifficultyLevel;
+                    newMission.ProgressValue = oldMission.ProgressValue;
+                    newMission.TargetValue = oldMission.TargetValue;
+                    newMission.MissionState = oldMission.MissionState;
+                    newMission.MissionTarget = oldMission.MissionTarget;
+                    newMission.FinishCondition = oldMission.FinishCondition;
+                    newMission.MissionPlacement = oldMission.MissionPlacement;
+                    newMission.MissionTime = oldMission.MissionTime;
                 }
             }
         }
