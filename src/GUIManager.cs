@@ -67,8 +67,7 @@ public class GUIManager : MonoBehaviour
 			if(GetComponent<SpriteRenderer>() == null){
 				gameObject.AddComponent<SpriteRenderer>();	
 			}
-			SpriteRenderer sr = renderer as SpriteRenderer;
-			sr.sprite = sprite;
+			(renderer as SpriteRenderer).sprite = sprite;
 		}
 
 	}
@@ -95,7 +94,7 @@ public class GUIManager : MonoBehaviour
 		{
 			// Logs only when GameManagerScript.Instance exists: category "Button", trigger's name,
 			// this object's name, value 1.
-			if((bool)GameManagerScript.Instance)
+			if(GameManagerScript.Instance)
 				GameManagerScript.Instance.googleAnalytics.LogEvent("Button",
 			                                                    trigger.name,
 			                                                    name ,

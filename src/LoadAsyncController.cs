@@ -25,8 +25,7 @@ public class LoadAsyncController : MonoBehaviour {
 	/// </summary>
 	IEnumerator StartUnloadAssets()
 	{
-		AsyncOperation async = Resources.UnloadUnusedAssets();
-		yield return async;
+		yield return Resources.UnloadUnusedAssets();
 		System.GC.Collect();
 		
 		StartCoroutine(StartLoadAsync());
@@ -41,8 +40,7 @@ public class LoadAsyncController : MonoBehaviour {
 			GameObject sounds = (GameObject)Instantiate(request.asset as GameObject);
 			GameManagerScript.Instance.LoadSounds(sounds);
 		}
-		AsyncOperation async = Application.LoadLevelAsync(GameManagerScript.Instance.nextLoadedScene);
-		yield return async;
+		yield return Application.LoadLevelAsync(GameManagerScript.Instance.nextLoadedScene);
 		
 		print("Loading complete");
 	}

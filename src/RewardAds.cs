@@ -90,9 +90,9 @@ public class RewardAds : Ads
 
     public override void adShownSuccess()
     {
-        GUIController script = GUIController.Instance;
-        if (script != null)
-            script.RewardAdsSuccess();
+        GUIController gui = GUIController.Instance;
+        if (gui != null)
+            gui.RewardAdsSuccess();
 
         // Only menu scenes grant the prize and start the cooldown; play scenes just notify
         // GUIController and log.
@@ -114,9 +114,9 @@ public class RewardAds : Ads
 
     public override void adSkipped()
     {
-        GUIController script = GUIController.Instance;
-        if (script != null)
-            script.RewardAdsSuccess();
+        GUIController gui = GUIController.Instance;
+        if (gui != null)
+            gui.RewardAdsSuccess();
 
         if (Application.loadedLevelName != "RunnerScene" && Application.loadedLevelName != "VSScene")
         {
@@ -135,9 +135,9 @@ public class RewardAds : Ads
     public override void adShownFailed()
     {
         Debug.Log("adShownFailed");
-        GUIController script = GUIController.Instance;
-        if (script != null)
-            script.RewardAdsSuccess();
+        GUIController gui = GUIController.Instance;
+        if (gui != null)
+            gui.RewardAdsSuccess();
 
         if (Application.loadedLevelName != "RunnerScene" && Application.loadedLevelName != "VSScene")
         {
@@ -158,15 +158,15 @@ public class RewardAds : Ads
     private IEnumerator showButton()
     {
         // DateTime.Now is the device clock, so changing the clock moves the wait.
-        TimeSpan diff = nextAdShowTime.Subtract(DateTime.Now);
+        TimeSpan timeLeft = nextAdShowTime.Subtract(DateTime.Now);
 
         // Example: 2.5 minutes left gives a 150 second wait; a time already passed gives zero.
-        float floatDiff = (float)diff.TotalMinutes;
+        float minutesLeft = (float)timeLeft.TotalMinutes;
 
-        if (floatDiff < 0)
-            floatDiff = 0;
+        if (minutesLeft < 0)
+            minutesLeft = 0;
 
-        yield return new WaitForSeconds(floatDiff * 60);
+        yield return new WaitForSeconds(minutesLeft * 60);
 
         this.setIconActive(true);
     }
@@ -213,10 +213,10 @@ public class RewardAds : Ads
             // The get-free tutorial is requested only when the icon turns on.
             if(state==true)
             {
-                MainMenuGUIController script = FindObjectOfType<MainMenuGUIController>();
+                MainMenuGUIController menu = FindObjectOfType<MainMenuGUIController>();
 
-                if (script != null)
-                    script.ShowTutorialGetFree();
+                if (menu != null)
+                    menu.ShowTutorialGetFree();
             }
         }
         catch (Exception ex)

@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class ScreenTap : MonoBehaviour {
 
-    GUIController GUIController;
+    GUIController guiController;
     SlotMachinePterodactylController pteroController;
     lotteryController lotController;
 	void Start ()
     {
-        GUIController = global::GUIController.Instance;
+        guiController = GUIController.Instance;
         pteroController = GetComponentInChildren<SlotMachinePterodactylController>();
         lotController = GetComponentInChildren<lotteryController>();
 	}
