@@ -86,9 +86,9 @@ namespace UnityEngine
 			Phase("LateUpdate");
 			while (doomed.Count > 0)
 			{
-				Object[] l = doomed.ToArray();
+				Object[] batch = doomed.ToArray();
 				doomed.Clear();
-				foreach (Object o in l) DestroyNow(o);
+				foreach (Object o in batch) DestroyNow(o);
 			}
 			behaviours.RemoveAll(c => c.destroyed);
 			if (nextScene != null)
@@ -167,9 +167,9 @@ namespace UnityEngine
 			if (--defer > 0) return;
 			while (pending.Count > 0)
 			{
-				Component[] l = pending.ToArray();
+				Component[] batch = pending.ToArray();
 				pending.Clear();
-				foreach (Component c in l) Wake(c);
+				foreach (Component c in batch) Wake(c);
 			}
 		}
 
@@ -284,11 +284,11 @@ namespace UnityEngine
 				foreach (Coroutine p in coroutines.ToArray()) if (!p.done && p.wait == c) Step(p);
 				return;
 			}
-			object y = c.routine.Current;
+			object yielded = c.routine.Current;
 			c.frame = Time.frameCount;
-			if (y is WaitForSeconds) c.until = Time.time + ((WaitForSeconds)y).seconds;
-			if (y is IEnumerator) y = StartRoutine(c.owner, (IEnumerator)y, null);
-			c.wait = y;
+			if (yielded is WaitForSeconds) c.until = Time.time + ((WaitForSeconds)yielded).seconds;
+			if (yielded is IEnumerator) yielded = StartRoutine(c.owner, (IEnumerator)yielded, null);
+			c.wait = yielded;
 		}
 
 		static void RunCoroutines()
@@ -303,11 +303,11 @@ namespace UnityEngine
 
 		static bool Ready(Coroutine c)
 		{
-			object w = c.wait;
+			object wait = c.wait;
 			if (c.frame >= Time.frameCount) return false;
-			if (w is WaitForSeconds) return Time.time + 1e-5f >= c.until;
-			if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
-			if (w is Coroutine) return ((Coroutine)w).done;
+			if (wait is WaitForSeconds) return Time.time + 1e-5f >= c.until;
+			if (wait is AsyncOperation) return ((AsyncOperation)wait).isDone;
+			if (wait is Coroutine) return ((Coroutine)wait).done;
 			return true;
 		}
 

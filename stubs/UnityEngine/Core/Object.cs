@@ -140,10 +140,10 @@ namespace UnityEngine
 			if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
 			if (t.IsArray) return t.GetArrayRank() == 1 && depth == 0 && Serializable(t.GetElementType(), 1);
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return depth == 0 && Serializable(t.GetGenericArguments()[0], 1);
-			return t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !Sys(t) && !t.IsAbstract;
+			return t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !IsSystemType(t) && !t.IsAbstract;
 		}
 
-		static bool Sys(Type t) { return (t.Namespace ?? "").StartsWith("System"); }
+		static bool IsSystemType(Type t) { return (t.Namespace ?? "").StartsWith("System"); }
 
 		static object CopyValue(object v, Dictionary<object, object> map, int depth)
 		{
@@ -170,7 +170,7 @@ namespace UnityEngine
 				foreach (DictionaryEntry e in (IDictionary)v) d[e.Key] = CopyValue(e.Value, map, depth + 1);
 				return d;
 			}
-			if (t.IsSerializable && !Sys(t) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+			if (t.IsSerializable && !IsSystemType(t) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
 			{
 				object r = Activator.CreateInstance(t, true);
 				CopyFields(v, r, map, depth + 1);
