@@ -32,10 +32,10 @@ public class ObjectPool : MonoBehaviour
 			pooledObjects[pool.prefab] = list;
 			for (int i = 0; i < pool.size; i++)
 			{
-				GameObject obj = (GameObject)Instantiate(pool.prefab);
-				obj.transform.parent = transform;
-				obj.SetActive(false);
-				list.Add(obj);
+				GameObject copy = (GameObject)Instantiate(pool.prefab);
+				copy.transform.parent = transform;
+				copy.SetActive(false);
+				list.Add(copy);
 			}
 		}
 	}
@@ -60,27 +60,27 @@ public class ObjectPool : MonoBehaviour
 	/// Reuses a recycled instance of a pooled prefab, or makes a new one; a prefab without a pool is only instantiated.
 	public static GameObject Spawn(GameObject prefab, Transform parent, Vector3 position, Quaternion rotation)
 	{
-		GameObject obj = null;
+		GameObject spawned = null;
 		List<GameObject> list;
 		bool pooled = instance.pooledObjects.TryGetValue(prefab, out list);
 		if (pooled)
 		{
-			while (!obj && list.Count > 0)
+			while (!spawned && list.Count > 0)
 			{
-				obj = list[list.Count - 1];
+				spawned = list[list.Count - 1];
 				list.RemoveAt(list.Count - 1);
 			}
 		}
-		if (!obj)
-			obj = (GameObject)Instantiate(prefab);
+		if (!spawned)
+			spawned = (GameObject)Instantiate(prefab);
 		if (pooled)
-			instance.spawnedObjects[obj] = prefab;
-		Transform t = obj.transform;
+			instance.spawnedObjects[spawned] = prefab;
+		Transform t = spawned.transform;
 		t.parent = parent;
 		t.localPosition = position;
 		t.localRotation = rotation;
-		obj.SetActive(true);
-		return obj;
+		spawned.SetActive(true);
+		return spawned;
 	}
 
 	/// Puts a spawned instance back into its prefab's pool; an object that did not come from a pool is destroyed.
@@ -102,12 +102,12 @@ public class ObjectPool : MonoBehaviour
 
 	public static void RecycleAll()
 	{
-		foreach (GameObject obj in new List<GameObject>(instance.spawnedObjects.Keys))
+		foreach (GameObject spawned in new List<GameObject>(instance.spawnedObjects.Keys))
 		{
-			if (obj)
-				Recycle(obj);
+			if (spawned)
+				Recycle(spawned);
 			else
-				instance.spawnedObjects.Remove(obj);
+				instance.spawnedObjects.Remove(spawned);
 		}
 	}
 }
