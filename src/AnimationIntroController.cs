@@ -51,7 +51,8 @@ public class AnimationIntroController : MonoBehaviour {
 	
 	/// <summary>
 	/// Roar sequence: each step shows or hides named objects and schedules the next step 0.75 s
-	/// later, with the last two at 0.5 s. Step 7 schedules nothing, so the chain ends there.
+	/// later, with the last two at 0.5 s. Step 7 schedules a step 8, which matches no case, so the
+	/// chain ends there.
 	/// </summary>
 	private void nextRoarStep() {
 		roarStep++;
